@@ -303,7 +303,7 @@ public partial class MainWindow : Window
             // committed to the previously current event and not the newly clicked one.
             EventAcceptFunction();
             UnselectAllEvents();
-            SelectEvent(index, eventAccept: true);
+            SelectEvent(index, true);
             currEvent = index;
             grapher.HighlightGraphElement(Context.DataSet[index].EventNumber);
             navigator.CloseRightView();
@@ -313,7 +313,7 @@ public partial class MainWindow : Window
 
     private void EscapeButton_Click(Object sender, RoutedEventArgs e)
     {
-        EscapeButtonFunction();
+        EscapeButtonFunction(true);
         e.Handled = true;
     }
 
@@ -556,7 +556,7 @@ public partial class MainWindow : Window
         else
         {
             UnselectAllEvents();
-            SelectEvent(index, eventAccept: true);
+            SelectEvent(index, true);
             currEvent = index;
         }
         

@@ -1,9 +1,5 @@
-using PlasmaInterconStandalone.MatLib;
-using PlasmaInterconStandalone.Setting_Menu;
-using PlasmaInterconStandalone.Setting_Menu.Common;
 using PlasmaInterconStandalone.View;
 using PlasmaInterconStandalone.View.EventList;
-using PlasmaInterconStandalone.View.EventMenu;
 using PlasmaInterconStandalone.ViewModel;
 using System;
 using System.Collections.Generic;
@@ -21,11 +17,8 @@ using System.Xml;
 using System.Windows.Input;
 using netDxf;
 using NestingLibPort;
-using PlasmaInterconStandalone.DXF.Convert;
-using PlasmaInterconStandalone.DXF_SVG;
 using System.Globalization;
 using System.Threading;
-using PlasmaInterconStandalone.Settings_Setup;
 using static PlasmaInterconStandalone.Constants;
 
 namespace PlasmaInterconStandalone
@@ -37,7 +30,6 @@ namespace PlasmaInterconStandalone
         /// rather than one flat list.
         /// </summary>
         private readonly Stack<Stack<Data>> clipboard = new Stack<Stack<Data>>();
-        public enum Menu { Main, Help, File, Settings, Trails, Mode, Gage, Functions, Splash, DXF, SVG, NC, AddEvent, ModEvent, Preferences, ARC_ARC, LINE_ARC, ARC_ARC_ARC, LINE_ARC_ARC, LINE_LINE, LINE_ARC_LINE, ARC_ARC_LINE, OneEvent, OneEventDegRad, ARC_TRI, LINE_TRI, ModEvent_SetSub, AddEvent_SetSub, View_Geo, MathSub, ARC_ARC_OneEvent, Rect_Dialog, TDash_Dialog, Spacer_Dialog, DXF_Leads, SVG_Leads }
         public bool mathHelpGraphicsOn = true;
         private readonly Data Placeholder = new Data();
         public double scaleFactor = 1, scaleLeftRight = 50.0, scaleUpDown = 50.0;

@@ -1,15 +1,7 @@
-using Fonts;
-using KeylokManagedDll;
 using netDxf;
 using netDxf.Entities;
 using PlasmaInterconStandalone.MessageBox;
-using PlasmaInterconStandalone.Models;
-using PlasmaInterconStandalone.Models.ReadWriteClasses;
-using PlasmaInterconStandalone.PopUp;
-using PlasmaInterconStandalone.ViewModels;
-using PlasmaInterconStandalone.Views;
 using Svg2Xaml;
-using Svg2Xaml.Model.Shapes;
 using System;
 using System.Collections.Generic;
 using System.IO;

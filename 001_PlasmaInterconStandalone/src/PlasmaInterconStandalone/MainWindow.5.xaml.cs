@@ -7,15 +7,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.ComponentModel;
-using Logic;
 using PlasmaInterconStandalone.Commands;
-using PlasmaInterconStandalone.ViewSvc;
 using PlasmaInterconStandalone.TeachWindow;
-using PlasmaInterconStandalone.Validation;
-using PlasmaInterconStandalone.Services;
 using PlasmaInterconStandalone.MessageBox;
-using PlasmaInterconStandalone.Properties;
-using PlasmaInterconStandalone.Validation.ValidationRules;
 
 namespace PlasmaInterconStandalone
 {
@@ -496,7 +490,7 @@ namespace PlasmaInterconStandalone
             {
 
                 Directory.SetCurrentDirectory(CurrentDirectory);
-                if (dxf.GetError() == Error.NoError)
+                if (dxf.GetError() == Constants.Errors.NoError)
                 {
 
 

@@ -9,11 +9,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Microsoft.Win32;
-using netDxf.Header;
-using PlasmaInterconStandalone.ButtonMenus.RightMenus;
 using PlasmaInterconStandalone.Commands;
 using PlasmaInterconStandalone.MessageBox;
 using PlasmaInterconStandalone.ViewModel;
+using Type = PlasmaInterconStandalone.MessageBox.RYOMessageBox.MessageBoxType;
 
 namespace PlasmaInterconStandalone;
 
@@ -55,7 +54,7 @@ public partial class MainWindow : Window
         HelperFunctions.UpdateSubEventParentType(Context.DataSet[currEvent]);
 
         // Close the right menu to show that it has been created
-        EscapeButtonFunction();
+        EscapeButtonFunction(false);
     }
     private void MirrorAcceptFunction()
     {
@@ -85,7 +84,7 @@ public partial class MainWindow : Window
         HelperFunctions.UpdateSubEventParentType(Context.DataSet[currEvent]);
 
         // Close the right menu to show that it has been created
-        EscapeButtonFunction();
+        EscapeButtonFunction(false);
     }
     private void UnmodifiableAcceptFunction()
 	{
@@ -114,7 +113,7 @@ public partial class MainWindow : Window
         InstructionNumberRecount();
         
         // Close the right menu to show that it has been created
-        EscapeButtonFunction();
+        EscapeButtonFunction(false);
     }
     private void NestAcceptFunction()
     {
@@ -281,7 +280,7 @@ public partial class MainWindow : Window
                 else
                 {
                     InstructionNumberRecount();
-                    EscapeButtonFunction();
+                    EscapeButtonFunction(false);
                 }
             }
             else
@@ -319,7 +318,7 @@ public partial class MainWindow : Window
                             HelperFunctions.SetSkipEventTrueAllEvents(Context.DataSet[i].SubEvents[j].SubEvents);
                     }
         }
-        EscapeButtonFunction();
+        EscapeButtonFunction(false);
     }
     #endregion
 
@@ -559,7 +558,7 @@ public partial class MainWindow : Window
         // Startup settings are written on every save, so the last file path survives a restart.
         SaveStartup("\\PlasmaInterconStartupInfo.xml");
         if (currMenu != MainWindow.Menu.Main)
-            EscapeButtonFunction();
+            EscapeButtonFunction(false);
     }
 
     private void SaveICP(string filePath)

@@ -31,6 +31,7 @@ namespace PlasmaInterconStandalone
     /// </summary>
     public enum Menu
     {
+      None,
       Insert,
       Line,
       Arc,

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
-using PlasmaInterconStandalone.Infrastructure.Command;
 using PlasmaInterconStandalone.MessageBox;
 using PlasmaInterconStandalone.ViewModel;
 
@@ -179,7 +178,7 @@ namespace PlasmaInterconStandalone
                 // A changed lead-in/out centre diameter means existing events have to be
                 // recalculated. This path returns without calling EscapeButtonFunction, unlike the
                 // normal exit below.
-                CheckAllMath(preventSquareCheck: false);
+                CheckAllMath(false, false);
                 return;
             }
             EscapeButtonFunction(false);

@@ -28,29 +28,6 @@ namespace PlasmaInterconStandalone
         internal static UndoRedo editor;
         internal Grapher grapher;
 
-        public enum Menu
-        {
-            None,
-            Header,
-            Line,
-            Arc,
-            CircFrame,
-            RecFrame,
-            Rapid,
-            Setup,
-            Group,
-            GroupEnd,
-            Repeat,
-            Rotate,
-            Mirror,
-            Footer,
-            Nesting,
-            Unmodifiable,
-            New,
-            MathHelp,
-            None1
-        }
-
         /// <summary>
         /// Key handling branches on this. New, Setup and None change what Enter, Delete, copy,
         /// paste and the zoom keys do, and the teach X and Y keys choose their target from it in

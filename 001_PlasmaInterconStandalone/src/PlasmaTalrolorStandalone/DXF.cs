@@ -10,7 +10,7 @@ using netDxf.Entities;
 using NestingLibPort.Data;
 using NestingLibPort.Util;
 
-namespace PlasmaTalrolorStandalone
+namespace PlasmaInterconStandalone
 {
     class DXF
     {

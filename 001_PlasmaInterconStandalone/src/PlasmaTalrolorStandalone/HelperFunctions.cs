@@ -5,14 +5,14 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Controls;
-using PlasmaTalrolorStandalone.ViewModel;
+using PlasmaInterconStandalone.ViewModel;
 using Microsoft.Win32;
 using System.Windows.Threading;
 using System.ComponentModel;
 using System.Windows.Markup;
 using NestingLibPort;
 
-namespace PlasmaTalrolorStandalone
+namespace PlasmaInterconStandalone
 {
     static class HelperFunctions
     {

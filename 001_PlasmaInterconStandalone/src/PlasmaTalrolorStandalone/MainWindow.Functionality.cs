@@ -7,14 +7,14 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 using Microsoft.Win32;
-using PlasmaTalrolorStandalone.MoveOriginWindow;
-using PlasmaTalrolorStandalone.ViewModel;
-using PlasmaTalrolorStandalone.SaveDialog;
-using PlasmaTalrolorStandalone.MessageBox;
-using PlasmaTalrolorStandalone.Commands;
+using PlasmaInterconStandalone.MoveOriginWindow;
+using PlasmaInterconStandalone.ViewModel;
+using PlasmaInterconStandalone.SaveDialog;
+using PlasmaInterconStandalone.MessageBox;
+using PlasmaInterconStandalone.Commands;
 using System.Windows.Controls;
 
-namespace PlasmaTalrolorStandalone
+namespace PlasmaInterconStandalone
 {
     public partial class MainWindow : Window
     {

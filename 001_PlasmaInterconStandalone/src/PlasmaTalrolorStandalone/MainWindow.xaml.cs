@@ -12,7 +12,6 @@ using System.Windows.Threading;
 using System.Drawing;
 using System.Drawing.Imaging;
 using NestingLibPort;
-using clipper_library;
 using System.Diagnostics.Eventing.Reader;
 using System.CodeDom;
 using static System.Windows.Forms.UserControl;
@@ -27,7 +26,7 @@ using System.Timers;
 
 
 
-namespace PlasmaTalrolorStandalone
+namespace PlasmaInterconStandalone
 {
     /// <summary>
     /// Interaction logic for MainWindow.xaml

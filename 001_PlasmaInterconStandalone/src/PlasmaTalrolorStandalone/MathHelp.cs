@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using Svg2Xaml;
 
-namespace PlasmaTalrolorStandalone
+namespace PlasmaInterconStandalone
 {
 	/// <summary>
 	/// Static helpers for the triangle, tangent and intersection help screen: angle and side

@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Media;
+
+namespace PlasmaInterconStandalone
+{
+    /// <summary>
+    /// ExportDXF.
+    /// </summary>
+    public class ExportDXF
+    {
+        public ExportDXF(List<Data> data, string baseName)
+        {
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Media;
+
+namespace PlasmaInterconStandalone.ViewModel
+{
+    /// <summary>
+    /// RapidMenuViewModel.
+    /// </summary>
+    public class RapidMenuViewModel : MainViewModel
+    {
+        public void CheckValues()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void AbsInc()
+        {
+            throw new NotImplementedException();
+        }
+
+        public string RapidEndXScreen { get; set; }
+
+        public string RapidEndYScreen { get; set; }
+
+        public string RapidAngScreen { get; set; }
+
+        public string RapidLengthScreen { get; set; }
+
+        public string RotDegreesScreen { get; set; }
+
+        public string RotMinutesScreen { get; set; }
+
+        public string RotSecondsScreen { get; set; }
+
+        public string RotDecDegreesScreen { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace KeyboardJogPanel
+{
+    /// <summary>
+    /// The application; it opens <see cref="MainWindow"/> at start-up.
+    /// </summary>
+    public partial class App : Application
+    {
+    }
+}
