@@ -1,42 +1,76 @@
-using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.IO;
+using System.ComponentModel;
+using System.Linq;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
 using System.Windows.Media;
 
 namespace PlasmaInterconStandalone
 {
     /// <summary>
-    /// Data.
+    /// One event of a job: its kind, its place in the list, its geometry (start and end points, arc,
+    /// frame and Bezier values, leads), its cut settings and, for groups, repeats, rotations,
+    /// mirrors and nests, the events it holds. The Shadow values are the drawn positions, after the
+    /// parents' translations. The list shows Text in FontColor on BackgroundColor, so those and the
+    /// other values the list shows tell it when they change.
     /// </summary>
-    public class Data
+    public class Data : INotifyPropertyChanged
     {
+        private int _eventNumber;
+        private bool _collapsed;
+        private bool _skipEvent;
+        private string _text = "";
+        private SolidColorBrush _fontColor;
+        private SolidColorBrush _backgroundColor;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
         public Data.Shape Type { get; set; }
 
         public Data.Shape ParentType { get; set; }
 
-        public int UID { get; set; }
+        public int UID { get; set; } = -1;
 
-        public int EventNumber { get; set; }
+        public int EventNumber
+        {
+            get { return _eventNumber; }
+            set
+            {
+                _eventNumber = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("EventNumber"));
+            }
+        }
 
         public int GroupNumber { get; set; }
 
         public int MaxGroupNumber { get; set; }
 
-        public string GroupName { get; set; }
+        public string GroupName { get; set; } = "";
 
         public Constants.GroupApplications GroupApplication { get; set; }
 
-        public bool Collapsed { get; set; }
+        public bool Collapsed
+        {
+            get { return _collapsed; }
+            set
+            {
+                _collapsed = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Collapsed"));
+            }
+        }
 
-        public List<Data> SubEvents { get; set; }
+        public List<Data> SubEvents { get; set; } = new List<Data>();
 
-        public bool SkipEvent { get; set; }
+        public bool SkipEvent
+        {
+            get { return _skipEvent; }
+            set
+            {
+                _skipEvent = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("SkipEvent"));
+            }
+        }
 
-        public List<int> SkipEventList { get; set; }
+        public List<int> SkipEventList { get; set; } = new List<int>();
 
         public int StartEvent { get; set; }
 
@@ -72,7 +106,7 @@ namespace PlasmaInterconStandalone
 
         public Constants.Direction LeadInDir { get; set; }
 
-        public string LeadOutDir { get; set; }
+        public string LeadOutDir { get; set; } = "CW";
 
         public double LeadInLengthOrRadius { get; set; }
 
@@ -82,17 +116,17 @@ namespace PlasmaInterconStandalone
 
         public Point LeadOutEnd { get; set; }
 
-        public List<Point> LeadInArcBezierPoints { get; set; }
+        public List<Point> LeadInArcBezierPoints { get; set; } = new List<Point>();
 
-        public List<Point> LeadOutArcBezierPoints { get; set; }
+        public List<Point> LeadOutArcBezierPoints { get; set; } = new List<Point>();
 
         public double ConnRad { get; set; }
 
         public Point ConnRadEnd { get; set; }
 
-        public List<Point> ConnRadBezierPoints { get; set; }
+        public List<Point> ConnRadBezierPoints { get; set; } = new List<Point>();
 
-        public List<Point> EventBezierPoints { get; set; }
+        public List<Point> EventBezierPoints { get; set; } = new List<Point>();
 
         public int Degree { get; set; }
 
@@ -104,13 +138,13 @@ namespace PlasmaInterconStandalone
 
         public double ArcAngle { get; set; }
 
-        public string ArcAngleLess { get; set; }
+        public string ArcAngleLess { get; set; } = "";
 
         public double ArcMidX { get; set; }
 
         public double ArcMidY { get; set; }
 
-        public string ArcDir { get; set; }
+        public string ArcDir { get; set; } = "CW";
 
         public double CircFrameCentX { get; set; }
 
@@ -130,27 +164,27 @@ namespace PlasmaInterconStandalone
 
         public Constants.PositionTypes RectFramePosType { get; set; }
 
-        public Point[] RecCorners { get; set; }
+        public Point[] RecCorners { get; set; } = new Point[4];
 
-        public Point[] ShadowRecCornersStart { get; set; }
+        public Point[] ShadowRecCornersStart { get; set; } = new Point[4];
 
-        public Point[] ShadowRecCornersEnd { get; set; }
+        public Point[] ShadowRecCornersEnd { get; set; } = new Point[4];
 
-        public Point[] ShadowRecCornersCent { get; set; }
+        public Point[] ShadowRecCornersCent { get; set; } = new Point[4];
 
-        public List<Point>[] RecCornersBezierPoints { get; set; }
+        public List<Point>[] RecCornersBezierPoints { get; set; } = new List<Point>[] { new List<Point>(), new List<Point>(), new List<Point>(), new List<Point>() };
 
         public Constants.FrameTypes FrameType { get; set; }
 
-        public string CutDir { get; set; }
+        public string CutDir { get; set; } = "CW";
 
-        public string KerfOff { get; set; }
+        public string KerfOff { get; set; } = "Center";
 
-        public double FeedrateOverridePercentage { get; set; }
+        public double FeedrateOverridePercentage { get; set; } = 100;
 
-        public List<int> GroupEventStartList { get; set; }
+        public List<int> GroupEventStartList { get; set; } = new List<int>();
 
-        public List<int> NumCopiesList { get; set; }
+        public List<int> NumCopiesList { get; set; } = new List<int>();
 
         public double SheetLength { get; set; }
 
@@ -158,47 +192,90 @@ namespace PlasmaInterconStandalone
 
         public double NestSpacing { get; set; }
 
-        public string PostComment { get; set; }
+        public string PostComment { get; set; } = "";
 
-        public string FileName { get; set; }
+        public string FileName { get; set; } = "";
 
-        public string JobName { get; set; }
+        public string JobName { get; set; } = "";
 
-        public string Text { get; set; }
+        public string Text
+        {
+            get { return _text; }
+            set
+            {
+                _text = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Text"));
+            }
+        }
 
-        public SolidColorBrush FontColor { get; set; }
+        public SolidColorBrush FontColor
+        {
+            get { return _fontColor; }
+            set
+            {
+                _fontColor = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("FontColor"));
+            }
+        }
 
-        public SolidColorBrush BackgroundColor { get; set; }
+        public SolidColorBrush BackgroundColor
+        {
+            get { return _backgroundColor; }
+            set
+            {
+                _backgroundColor = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("BackgroundColor"));
+            }
+        }
 
         public int DecAcc { get; set; }
 
+        /// <summary>
+        /// A deep copy: the lists, the arrays and the sub-events are copied too, so that undo and the
+        /// clipboard keep their snapshot whatever later happens to this event.
+        /// </summary>
         public Data Clone()
         {
-            throw new NotImplementedException();
+            Data clone = (Data)MemberwiseClone();
+            clone.PropertyChanged = null;
+            clone.SubEvents = SubEvents?.Select(subEvent => subEvent.Clone()).ToList();
+            clone.SkipEventList = SkipEventList?.ToList();
+            clone.LeadInArcBezierPoints = LeadInArcBezierPoints?.ToList();
+            clone.LeadOutArcBezierPoints = LeadOutArcBezierPoints?.ToList();
+            clone.ConnRadBezierPoints = ConnRadBezierPoints?.ToList();
+            clone.EventBezierPoints = EventBezierPoints?.ToList();
+            clone.RecCorners = (Point[])RecCorners?.Clone();
+            clone.ShadowRecCornersStart = (Point[])ShadowRecCornersStart?.Clone();
+            clone.ShadowRecCornersEnd = (Point[])ShadowRecCornersEnd?.Clone();
+            clone.ShadowRecCornersCent = (Point[])ShadowRecCornersCent?.Clone();
+            clone.RecCornersBezierPoints = RecCornersBezierPoints?.Select(points => points?.ToList()).ToArray();
+            clone.GroupEventStartList = GroupEventStartList?.ToList();
+            clone.NumCopiesList = NumCopiesList?.ToList();
+            return clone;
         }
 
         /// <summary>
-        /// Shape.
+        /// The kind of an event.
         /// </summary>
         public enum Shape
         {
+            None,
+            Header,
+            Rapid,
+            Line,
             Arc,
-            Bezier,
             Circ,
-            EndProg,
+            Rect,
+            Bezier,
             Group,
             GroupEnd,
-            Header,
-            Line,
-            Mirror,
-            Nest,
-            None,
-            Placeholder,
-            Rapid,
-            Rect,
             Repeat,
             Rotate,
-            Unmodifiable
+            Mirror,
+            Nest,
+            Unmodifiable,
+            Placeholder,
+            EndProg
         }
     }
 }

@@ -14,6 +14,11 @@ namespace PlasmaInterconStandalone.ViewModel
     /// </summary>
     public class ArcMenuViewModel : MainViewModel
     {
+        public ArcMenuViewModel(MainViewModel context, List<Data> data, int currEvent, bool modify)
+        {
+            throw new NotImplementedException();
+        }
+
         public object ArcType { get; set; }
 
         public bool AllValuesAcceptable(object arcType)

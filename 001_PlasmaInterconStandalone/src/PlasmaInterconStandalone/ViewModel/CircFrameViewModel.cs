@@ -14,6 +14,11 @@ namespace PlasmaInterconStandalone.ViewModel
     /// </summary>
     public class CircFrameViewModel : MainViewModel
     {
+        public CircFrameViewModel(MainViewModel context, List<Data> data, int currEvent, bool modify)
+        {
+            throw new NotImplementedException();
+        }
+
         public double CircFrameDia { get; set; }
 
         public void AbsInc()

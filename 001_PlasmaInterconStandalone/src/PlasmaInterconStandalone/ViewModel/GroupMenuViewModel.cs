@@ -14,6 +14,11 @@ namespace PlasmaInterconStandalone.ViewModel
     /// </summary>
     public class GroupMenuViewModel : MainViewModel
     {
+        public GroupMenuViewModel(MainViewModel context, List<Data> data, int currEvent)
+        {
+            throw new NotImplementedException();
+        }
+
         public int GroupNumber { get; set; }
 
         public string GroupName { get; set; }

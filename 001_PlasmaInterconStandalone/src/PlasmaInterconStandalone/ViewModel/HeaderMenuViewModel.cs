@@ -14,5 +14,9 @@ namespace PlasmaInterconStandalone.ViewModel
     /// </summary>
     public class HeaderMenuViewModel : MainViewModel
     {
+        public HeaderMenuViewModel(MainViewModel context, List<Data> data)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

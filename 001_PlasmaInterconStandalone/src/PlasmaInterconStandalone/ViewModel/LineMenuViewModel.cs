@@ -14,6 +14,11 @@ namespace PlasmaInterconStandalone.ViewModel
     /// </summary>
     public class LineMenuViewModel : MainViewModel
     {
+        public LineMenuViewModel(MainViewModel context, List<Data> data, int currEvent, bool modify)
+        {
+            throw new NotImplementedException();
+        }
+
         public void CheckValues()
         {
             throw new NotImplementedException();

@@ -14,6 +14,11 @@ namespace PlasmaInterconStandalone.ViewModel
     /// </summary>
     public class MathHelpMenuViewModel : MainViewModel
     {
+        public MathHelpMenuViewModel(MainViewModel context)
+        {
+            throw new NotImplementedException();
+        }
+
         public void MathHelpClearAll()
         {
             throw new NotImplementedException();

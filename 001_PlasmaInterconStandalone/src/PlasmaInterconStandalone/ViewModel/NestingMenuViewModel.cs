@@ -14,6 +14,11 @@ namespace PlasmaInterconStandalone.ViewModel
     /// </summary>
     public class NestingMenuViewModel : MainViewModel
     {
+        public NestingMenuViewModel(MainViewModel context, List<Data> data, int currEvent, bool modify)
+        {
+            throw new NotImplementedException();
+        }
+
         public ObservableCollection<NestingItem> NestingItems { get; set; }
 
         public double SheetLength { get; set; }

@@ -14,5 +14,9 @@ namespace PlasmaInterconStandalone.ViewModel
     /// </summary>
     public class NewMenuViewModel : MainViewModel
     {
+        public NewMenuViewModel(MainViewModel context)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -14,6 +14,11 @@ namespace PlasmaInterconStandalone.ViewModel
     /// </summary>
     public class RapidMenuViewModel : MainViewModel
     {
+        public RapidMenuViewModel(MainViewModel context, List<Data> data, int currEvent, bool modify)
+        {
+            throw new NotImplementedException();
+        }
+
         public void CheckValues()
         {
             throw new NotImplementedException();

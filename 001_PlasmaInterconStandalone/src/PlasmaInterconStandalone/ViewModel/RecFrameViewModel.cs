@@ -14,6 +14,11 @@ namespace PlasmaInterconStandalone.ViewModel
     /// </summary>
     public class RecFrameViewModel : MainViewModel
     {
+        public RecFrameViewModel(MainViewModel context, List<Data> data, int currEvent, bool modify)
+        {
+            throw new NotImplementedException();
+        }
+
         public double RecFrameLength { get; set; }
 
         public double RecFrameWidth { get; set; }

@@ -14,6 +14,11 @@ namespace PlasmaInterconStandalone.ViewModel
     /// </summary>
     public class RepeatMenuViewModel : MainViewModel
     {
+        public RepeatMenuViewModel(MainViewModel context, List<Data> data, int currEvent, bool modify)
+        {
+            throw new NotImplementedException();
+        }
+
         public int StartEvent { get; set; }
 
         public int EndEvent { get; set; }

@@ -14,6 +14,11 @@ namespace PlasmaInterconStandalone.ViewModel
     /// </summary>
     public class UnmodifiableMenuViewModel : MainViewModel
     {
+        public UnmodifiableMenuViewModel(MainViewModel context, List<Data> data, int currEvent)
+        {
+            throw new NotImplementedException();
+        }
+
         public void MoveStartForward()
         {
             throw new NotImplementedException();
