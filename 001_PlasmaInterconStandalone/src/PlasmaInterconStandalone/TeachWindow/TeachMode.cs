@@ -1,22 +1,19 @@
-using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.IO;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Media;
 using CncSkinning;
 
 namespace PlasmaInterconStandalone.TeachWindow
 {
     /// <summary>
-    /// TeachMode.
+    /// The teach window: it shows the machine position, which the X, Y, Z and A keys copy into the
+    /// open menu's fields.
     /// </summary>
     public partial class TeachMode : Window
     {
         public TeachMode(Skinning skin, TeachModeViewModel context)
         {
+            InitializeComponent();
+            Context = context;
+            DataContext = context;
         }
 
         public TeachModeViewModel Context { get; }

@@ -1,30 +1,74 @@
-using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.IO;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Media;
+using System.ComponentModel;
 using PlasmaInterconStandalone.ViewModel;
 
 namespace PlasmaInterconStandalone.TeachWindow
 {
     /// <summary>
-    /// TeachModeViewModel.
+    /// The machine position shown in the teach window. The X, Y, Z and A keys copy these values
+    /// into the field of the open menu.
     /// </summary>
-    public class TeachModeViewModel
+    public class TeachModeViewModel : INotifyPropertyChanged
     {
+        private string _xValueScreen = "0";
+        private string _yValueScreen = "0";
+        private string _zValueScreen = "0";
+        private string _aValueScreen = "0";
+
         public TeachModeViewModel(MainViewModel context)
         {
+            Context = context;
         }
 
-        public string XValueScreen { get; set; }
+        public event PropertyChangedEventHandler PropertyChanged;
 
-        public string YValueScreen { get; set; }
+        /// <summary>
+        /// The window's view model, whose colours the window is drawn with.
+        /// </summary>
+        public MainViewModel Context { get; }
 
-        public string ZValueScreen { get; set; }
+        public string XValueScreen
+        {
+            get { return _xValueScreen; }
+            set
+            {
+                _xValueScreen = value;
+                OnPropertyChanged("XValueScreen");
+            }
+        }
 
-        public string AValueScreen { get; set; }
+        public string YValueScreen
+        {
+            get { return _yValueScreen; }
+            set
+            {
+                _yValueScreen = value;
+                OnPropertyChanged("YValueScreen");
+            }
+        }
+
+        public string ZValueScreen
+        {
+            get { return _zValueScreen; }
+            set
+            {
+                _zValueScreen = value;
+                OnPropertyChanged("ZValueScreen");
+            }
+        }
+
+        public string AValueScreen
+        {
+            get { return _aValueScreen; }
+            set
+            {
+                _aValueScreen = value;
+                OnPropertyChanged("AValueScreen");
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
     }
 }
