@@ -54,6 +54,12 @@ namespace PlasmaInterconStandalone {
 
             highlightedEventNumbers = new List<int>();
 
+            // The scale marks are kept to the edges of the clip rectangle.
+            mainWindowContext.XAxisX1 = x1;
+            mainWindowContext.XAxisX2 = x1 + width;
+            mainWindowContext.YAxisY1 = y1;
+            mainWindowContext.YAxisY2 = y1 + height;
+
             toolDic.RegisterTool(delegate (Tuple<Brush, double> tuple) {
                 return new Pen(tuple.Item1, tuple.Item2);
             });

@@ -263,6 +263,7 @@ namespace PlasmaInterconStandalone
                     // 0.9 -> 0.81. A minus then a plus does not restore it: 1.0 -> 0.9 -> 0.99.
                     scaleFactor = Math.Max(0.1, scaleFactor - 0.1 * scaleFactor);
                     grapher.UpdateGraph(ref scaleFactor, ref scaleLeftRight, ref scaleUpDown, null);
+                    grapher.PersistHighlight();
                     e.Handled = true;
                 }
             }
@@ -273,6 +274,7 @@ namespace PlasmaInterconStandalone
                     // There is no upper limit: 1.0 -> 1.1 -> 1.21.
                     scaleFactor += 0.1 * scaleFactor;
                     grapher.UpdateGraph(ref scaleFactor, ref scaleLeftRight, ref scaleUpDown, null);
+                    grapher.PersistHighlight();
                     e.Handled = true;
                 }
             }

@@ -1,21 +1,29 @@
-using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.IO;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
 using System.Windows.Media;
 
 namespace PlasmaInterconStandalone
 {
     /// <summary>
-    /// CustomGeometry.
+    /// A shape of the graph given as a <see cref="StreamGeometry"/> in GraphGrid pixels: arcs,
+    /// Beziers, circle and rectangle frames with their leads, crosshairs.
     /// </summary>
     public class CustomGeometry : CustomUIElement
     {
+        private readonly StreamGeometry geometry;
+
+        /// <summary>
+        /// Makes a shape that strokes <paramref name="geometry"/>.
+        /// </summary>
         public CustomGeometry(StreamGeometry geometry)
         {
+            this.geometry = geometry;
+        }
+
+        /// <summary>
+        /// The geometry given to the constructor.
+        /// </summary>
+        protected override System.Windows.Media.Geometry GetGeometry()
+        {
+            return geometry;
         }
     }
 }

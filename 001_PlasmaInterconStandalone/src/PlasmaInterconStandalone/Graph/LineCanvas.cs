@@ -1,42 +1,82 @@
-using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.IO;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
 using System.Windows.Media;
 
 namespace PlasmaInterconStandalone
 {
     /// <summary>
-    /// LineCanvas.
+    /// The layer under MainWindow.GraphGrid that draws the scales: Grapher.CreateHashMarks fills
+    /// <see cref="lines"/> (the hash marks) and <see cref="texts"/> (their labels) in GraphGrid
+    /// pixels and then calls InvalidateVisual, and this draws them all in one pass.
     /// </summary>
     public class LineCanvas : FrameworkElement
     {
-        public List<LineCanvas.Lline> lines;
-
-        public List<LineCanvas.Text> texts;
+        /// <summary>
+        /// The hash marks to draw.
+        /// </summary>
+        public List<LineCanvas.Lline> lines = new List<LineCanvas.Lline>();
 
         /// <summary>
-        /// Lline.
+        /// The labels to draw.
+        /// </summary>
+        public List<LineCanvas.Text> texts = new List<LineCanvas.Text>();
+
+        /// <summary>
+        /// Draws every line with its pen, then every label with its top left corner at its start.
+        /// </summary>
+        protected override void OnRender(DrawingContext drawingContext)
+        {
+            foreach (Lline line in lines)
+            {
+                if (line.brush != null)
+                {
+                    drawingContext.DrawLine(line.brush, line.start, line.end);
+                }
+            }
+
+            foreach (Text text in texts)
+            {
+                if (text.text != null)
+                {
+                    drawingContext.DrawText(text.text, text.start);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A straight scale mark.
         /// </summary>
         public class Lline
         {
+            /// <summary>
+            /// The pen the mark is drawn with.
+            /// </summary>
             public Pen brush;
 
+            /// <summary>
+            /// Where the mark ends.
+            /// </summary>
             public Point end;
 
+            /// <summary>
+            /// Where the mark starts.
+            /// </summary>
             public Point start;
         }
 
         /// <summary>
-        /// Text.
+        /// A scale label.
         /// </summary>
         public class Text
         {
+            /// <summary>
+            /// Top left corner of the label.
+            /// </summary>
             public Point start;
 
+            /// <summary>
+            /// The label, with its font, size and brush.
+            /// </summary>
             public FormattedText text;
         }
     }
