@@ -317,6 +317,8 @@ namespace PlasmaInterconStandalone
                 // The placeholder row shows the type of instruction being inserted.
                 Placeholder.Text = "Rapid";
             }
+            // The focus message goes out once the menu's view has been built and loaded.
+            Dispatcher.BeginInvoke(new Action(SetFocusOnFirstElement), DispatcherPriority.Input);
 
             // During a check run the view model is loaded but the keys are left as they are.
             if (!checking)
@@ -353,6 +355,8 @@ namespace PlasmaInterconStandalone
                 InstructionNumberRecount();
                 Placeholder.Text = "Line";
             }
+            // The focus message goes out once the menu's view has been built and loaded.
+            Dispatcher.BeginInvoke(new Action(SetFocusOnFirstElement), DispatcherPriority.Input);
 
             if (!checking)
             {
@@ -389,6 +393,8 @@ namespace PlasmaInterconStandalone
                 InstructionNumberRecount();
                 Placeholder.Text = "Arc";
             }
+            // The focus message goes out once the menu's view has been built and loaded.
+            Dispatcher.BeginInvoke(new Action(SetFocusOnFirstElement), DispatcherPriority.Input);
 
             if (!checking)
             {
@@ -425,6 +431,8 @@ namespace PlasmaInterconStandalone
                 InstructionNumberRecount();
                 Placeholder.Text = "Circular Frame";
             }
+            // The focus message goes out once the menu's view has been built and loaded.
+            Dispatcher.BeginInvoke(new Action(SetFocusOnFirstElement), DispatcherPriority.Input);
 
             if (!checking)
             {
@@ -461,6 +469,8 @@ namespace PlasmaInterconStandalone
                 InstructionNumberRecount();
                 Placeholder.Text = "Rect. Frame";
             }
+            // The focus message goes out once the menu's view has been built and loaded.
+            Dispatcher.BeginInvoke(new Action(SetFocusOnFirstElement), DispatcherPriority.Input);
 
             if (!checking)
             {

@@ -1,16 +1,7 @@
-using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.IO;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Media;
-
 namespace PlasmaInterconStandalone.MessageBox
 {
     /// <summary>
-    /// RYOMessageBoxButton.
+    /// The button of an RYOMessageBox notice: Button1 is its one OK button.
     /// </summary>
     public enum RYOMessageBoxButton
     {

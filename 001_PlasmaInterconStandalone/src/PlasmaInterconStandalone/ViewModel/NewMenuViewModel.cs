@@ -1,22 +1,16 @@
-using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.IO;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Media;
-
 namespace PlasmaInterconStandalone.ViewModel
 {
     /// <summary>
-    /// NewMenuViewModel.
+    /// The New menu: the name of the file to create, in the inherited FileName, which starts empty.
+    /// NewAcceptFunction reads it, adds ".icp" when missing and starts the new job with it.
     /// </summary>
     public class NewMenuViewModel : MainViewModel
     {
+        /// <summary>
+        /// The context is not needed: the new name stays here until it is accepted.
+        /// </summary>
         public NewMenuViewModel(MainViewModel context)
         {
-            throw new NotImplementedException();
         }
     }
 }
