@@ -290,6 +290,8 @@ namespace PlasmaInterconStandalone
                 return;
             }
 
+            // The job before the group markers go in, so that an undo can take the group out.
+            editor.SaveState(Context.DataSet.Select(objEntity => objEntity.Clone()).ToList());
             dataModified = true;
 
             Data groupBegin = new Data();
@@ -452,6 +454,8 @@ namespace PlasmaInterconStandalone
             // The view model gets a new list, but its entries are the same objects as in the data
             // set.
             groupMenu = navigator.LoadGroupMenuViewModel(Context.DataSet.ToList(), currEvent);
+            // The focus message goes out once the menu's view has been built and loaded.
+            Dispatcher.BeginInvoke(new Action(SetFocusOnFirstElement), System.Windows.Threading.DispatcherPriority.Input);
             if (!checking)
             {
                 SetButtonsForGroupMenu();
@@ -767,6 +771,8 @@ namespace PlasmaInterconStandalone
                 // labelled with the step type.
                 Placeholder.Text = "Repeat";
             }
+            // The focus message goes out once the menu's view has been built and loaded.
+            Dispatcher.BeginInvoke(new Action(SetFocusOnFirstElement), System.Windows.Threading.DispatcherPriority.Input);
             if (!checking)
             {
                 SetButtonsForRepeatMenu();
@@ -811,6 +817,8 @@ namespace PlasmaInterconStandalone
                 InstructionNumberRecount();
                 Placeholder.Text = "Rotate";
             }
+            // The focus message goes out once the menu's view has been built and loaded.
+            Dispatcher.BeginInvoke(new Action(SetFocusOnFirstElement), System.Windows.Threading.DispatcherPriority.Input);
             if (!checking)
             {
                 SetButtonsForRotateMenu();
@@ -854,6 +862,8 @@ namespace PlasmaInterconStandalone
                 InstructionNumberRecount();
                 Placeholder.Text = "Mirror";
             }
+            // The focus message goes out once the menu's view has been built and loaded.
+            Dispatcher.BeginInvoke(new Action(SetFocusOnFirstElement), System.Windows.Threading.DispatcherPriority.Input);
             if (!checking)
             {
                 SetButtonsForMirrorMenu();
@@ -901,6 +911,8 @@ namespace PlasmaInterconStandalone
                 InstructionNumberRecount();
                 Placeholder.Text = "Nest";
             }
+            // The focus message goes out once the menu's view has been built and loaded.
+            Dispatcher.BeginInvoke(new Action(SetFocusOnFirstElement), System.Windows.Threading.DispatcherPriority.Input);
             SetButtonsForNestMenu();
             if (helpMode)
             {
@@ -916,6 +928,8 @@ namespace PlasmaInterconStandalone
             RestoreScreen();
             currMenu = Menu.Unmodifiable;
             unmodMenu = navigator.LoadUnmodifiableMenuViewModel(Context.DataSet.ToList(), currEvent);
+            // The focus message goes out once the menu's view has been built and loaded.
+            Dispatcher.BeginInvoke(new Action(SetFocusOnFirstElement), System.Windows.Threading.DispatcherPriority.Input);
             if (!checking)
             {
                 SetButtonsForUnmodifiableMenu();
@@ -1011,6 +1025,9 @@ namespace PlasmaInterconStandalone
                     break;
                 case Menu.Nest:
                     simpleMessenger.RaiseMessageValueChanged("NestFocus");
+                    break;
+                case Menu.Unmodifiable:
+                    simpleMessenger.RaiseMessageValueChanged("UnmodifiableFocus");
                     break;
             }
         }

@@ -357,15 +357,18 @@ namespace PlasmaInterconStandalone
                 nextPositionEvent = HelperFunctions.GetNextPositionEvent(Context.DataSet.ToList(), currEvent + 1);
             }
 
+            //make sure group UID doesn't match an existing UID, if so, make it a new UID
+            Context.DataSet[currEvent].UID = UndoRedo.ValidateUID(Context.DataSet.ToList(), groupMenu.UID);
+            // As in the other accepts, the editor saves the job before any of the group's values
+            // change, so that an undo gives back the group start and end with the same name.
+            editor.UpdateUID(Context.DataSet[currEvent].UID);
+
             //group event
             Context.DataSet[currEvent].GroupName = groupMenu.GroupName;
             Context.DataSet[currEvent].GroupNumber = groupMenu.GroupNumber;
             Context.DataSet[currEvent].KerfOff = groupMenu.KerfOff;
             Context.DataSet[currEvent].PostComment = "Group " + groupMenu.GroupName;
-            //make sure group UID doesn't match an existing UID, if so, make it a new UID
-            Context.DataSet[currEvent].UID = UndoRedo.ValidateUID(Context.DataSet.ToList(), groupMenu.UID);
             Context.DataSet[currEvent].GroupApplication = groupMenu.GroupApplication;
-            editor.UpdateUID(Context.DataSet[currEvent].UID);
 
             //subevent updates
             if (Context.DataSet[currEvent].Collapsed)

@@ -293,8 +293,10 @@ namespace PlasmaInterconStandalone
 
 
             // The data set is emptied before the file is read. If the loader throws, the set is
-            // left empty and the exception reaches the caller.
+            // left empty and the exception reaches the caller. As for a new job, the undo history
+            // of the job before does not carry over.
             Context.DataSet.Clear();
+            editor.Clear();
             string fileNameNotUsed;
             List<Data> load = LoadSave.LoadICP(source, out fileNameNotUsed, out currEvent);
             for (int i = 0; i < load.Count; i++)
