@@ -582,6 +582,39 @@ public partial class MainWindow : Window
         e.Handled = true;
     }
 
+    /// <summary>
+    /// Opens the file a Recent Files item lists, as File → Load opens the chosen one. The item's
+    /// path binding is refreshed first: ParseStartup refreshes only the headers, and a replaced
+    /// element of Last20 raises no change notification. An empty slot does nothing. LoadICP
+    /// returns without loading when its save prompt is cancelled or the file cannot be opened;
+    /// only a job that was replaced makes the path the current file, so Save never writes the
+    /// old job to it.
+    /// </summary>
+    private void Recent_File_Click(object sender, RoutedEventArgs e)
+    {
+        MenuItem item = (MenuItem)sender;
+        item.GetBindingExpression(MenuItem.CommandParameterProperty)?.UpdateTarget();
+        string filePath = item.CommandParameter as string;
+        if (!string.IsNullOrEmpty(filePath))
+        {
+            try
+            {
+                Data headBefore = Context.DataSet.FirstOrDefault();
+                LoadICP(filePath);
+                if (Context.DataSet.Count > 0 && Context.DataSet[0] != headBefore)
+                {
+                    AddRecent(filePath);
+                }
+            }
+            catch
+            {
+                navigator.CloseRightView();
+            }
+            EscapeButtonFunction(false);
+        }
+        e.Handled = true;
+    }
+
     private void Exit_Click(object sender, RoutedEventArgs e)
     {
         ExitFunction();

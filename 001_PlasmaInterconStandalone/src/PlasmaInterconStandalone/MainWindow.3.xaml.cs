@@ -499,10 +499,10 @@ namespace PlasmaInterconStandalone
             }
             catch (Exception)
             {
-                // The colour defaults are six hex digits with no '#' and no alpha. ColorConverter
-                // in InitSettings and the Substring(3) calls that trim the first three characters
-                // both assume a different form, so these defaults may not work with that code.
-                startup.BackgroundCol = "071f31";
+                // The colour defaults have the form SaveStartup writes, Color.ToString()'s
+                // "#AARRGGBB", which ColorConverter in InitSettings reads and from which the
+                // Substring(3) calls there take the six RRGGBB digits for the setup menu.
+                startup.BackgroundCol = "#FF071F31";
             }
 
             try
@@ -511,7 +511,7 @@ namespace PlasmaInterconStandalone
             }
             catch
             {
-                startup.BodyTextCol = "ffffff";
+                startup.BodyTextCol = "#FFFFFFFF";
             }
 
             try
@@ -520,7 +520,7 @@ namespace PlasmaInterconStandalone
             }
             catch (Exception)
             {
-                startup.HeadlineCol = "fff200";
+                startup.HeadlineCol = "#FFFFF200";
             }
 
             try
@@ -529,7 +529,7 @@ namespace PlasmaInterconStandalone
             }
             catch (Exception)
             {
-                startup.FunctionKeyBackground = "071f31";
+                startup.FunctionKeyBackground = "#FF071F31";
             }
 
             try
@@ -538,7 +538,7 @@ namespace PlasmaInterconStandalone
             }
             catch (Exception)
             {
-                startup.FunctionKeyOutline = "f9f07b";
+                startup.FunctionKeyOutline = "#FFF9F07B";
             }
 
             try
@@ -547,7 +547,7 @@ namespace PlasmaInterconStandalone
             }
             catch (Exception)
             {
-                startup.GraphBackgroundCol = "000000";
+                startup.GraphBackgroundCol = "#FF000000";
             }
 
             try
@@ -556,7 +556,7 @@ namespace PlasmaInterconStandalone
             }
             catch (Exception)
             {
-                startup.GraphScalesCol = "ffffff";
+                startup.GraphScalesCol = "#FFFFFFFF";
             }
 
             try
@@ -565,7 +565,7 @@ namespace PlasmaInterconStandalone
             }
             catch (Exception)
             {
-                startup.GraphTHCOnCol = "fff200";
+                startup.GraphTHCOnCol = "#FFFFF200";
             }
 
             try
@@ -574,7 +574,7 @@ namespace PlasmaInterconStandalone
             }
             catch (Exception)
             {
-                startup.GraphTHCOffCol = "00aeef";
+                startup.GraphTHCOffCol = "#FF00AEEF";
             }
 
             try
@@ -583,7 +583,7 @@ namespace PlasmaInterconStandalone
             }
             catch (Exception)
             {
-                startup.GraphCrossHairCol = "ff0000";
+                startup.GraphCrossHairCol = "#FFFF0000";
             }
 
             try
@@ -592,7 +592,7 @@ namespace PlasmaInterconStandalone
             }
             catch (Exception)
             {
-                startup.GraphRapidCol = "d2232a";
+                startup.GraphRapidCol = "#FFD2232A";
             }
 
             try
@@ -601,7 +601,7 @@ namespace PlasmaInterconStandalone
             }
             catch (Exception)
             {
-                startup.GraphHighlightCol = "0099ff";
+                startup.GraphHighlightCol = "#FF0099FF";
             }
 
             try
@@ -610,7 +610,7 @@ namespace PlasmaInterconStandalone
             }
             catch (Exception)
             {
-                startup.GraphHoverCol = "ffffff";
+                startup.GraphHoverCol = "#FFFFFFFF";
             }
 
             try
@@ -619,7 +619,7 @@ namespace PlasmaInterconStandalone
             }
             catch (Exception)
             {
-                startup.DivLinesCol = "b1c0c9";
+                startup.DivLinesCol = "#FFB1C0C9";
             }
 
             try
@@ -628,7 +628,7 @@ namespace PlasmaInterconStandalone
             }
             catch (Exception)
             {
-                startup.HighlightCol = "b1c0c9";
+                startup.HighlightCol = "#FFB1C0C9";
             }
 
             try
@@ -999,8 +999,8 @@ namespace PlasmaInterconStandalone
                 // Open save menu
                 if (dialog.Selection.Equals("Save"))
                 {
-                    // A null argument and an empty name are passed, so Save As runs as a fresh
-                    // save rather than saving to the current file.
+                    // With no sender and no name, SaveAsFunction saves the modified job to the
+                    // current file, or asks for a path when the job is new and was never saved.
                     SaveAsFunction(null, "");
                 }
                 else if (dialog.Selection.Equals("Cancel"))
