@@ -95,7 +95,7 @@ namespace PlasmaInterconStandalone
             string tempDirectory = Directory.GetCurrentDirectory();
             // The current directory changes for the whole process. It is put back only after a
             // successful read.
-            Directory.SetCurrentDirectory("C:\\Plasma Talrolor");
+            Directory.SetCurrentDirectory("C:\\Plasma Intercon");
 
             // This assumes a three-letter extension. With "part.dxf", the range drops "dxf" and
             // the line below appends "xml", giving "part.xml" beside the input.
@@ -135,8 +135,8 @@ namespace PlasmaInterconStandalone
             var procStartInfo = new ProcessStartInfo()
             {
                 WindowStyle = ProcessWindowStyle.Hidden,
-                FileName = "C:\\Plasma Talrolor\\reader_dxf.exe",
-                WorkingDirectory = "C:\\Plasma Talrolor\\",
+                FileName = "C:\\Plasma Intercon\\reader_dxf.exe",
+                WorkingDirectory = "C:\\Plasma Intercon\\",
                 Arguments = "\"" + name + "\""
             };
             proc1.StartInfo = procStartInfo;
@@ -179,16 +179,15 @@ namespace PlasmaInterconStandalone
                         {
                             if (value.Name == "start")
                             {
-                                // The length IndexOf(",") - 1 also drops the character just before
-                                // the comma. For "12.5,3" the X text is "12.", which still parses
-                                // as 12.
-                                startX = Convert.ToDouble(value.InnerText.Substring(0, value.InnerText.IndexOf(",", 0) - 1));
+                                // X is the text before the comma and Y the text after it: "12.5,3"
+                                // gives 12.5 and 3.
+                                startX = Convert.ToDouble(value.InnerText.Substring(0, value.InnerText.IndexOf(",", 0)));
                                 startY = Convert.ToDouble(value.InnerText.Substring(value.InnerText.IndexOf(",", 0) + 1));
                             }
                             if(value.Name == "end")
                             {
 
-                                endX = Convert.ToDouble(value.InnerText.Substring(0, value.InnerText.IndexOf(",", 0) - 1));
+                                endX = Convert.ToDouble(value.InnerText.Substring(0, value.InnerText.IndexOf(",", 0)));
                                 endY = Convert.ToDouble(value.InnerText.Substring(value.InnerText.IndexOf(",", 0) + 1));
                             }
                         }
@@ -527,7 +526,7 @@ namespace PlasmaInterconStandalone
                 if (result != true)
                     return;
                 string fileName = dialog.FileName;
-                string tempDir = "C:\\Plasma Talrolor\\";
+                string tempDir = "C:\\Plasma Intercon\\";
                 Random Rand = new();
                 // A random number in the name keeps copies of the same file apart. File.Copy
                 // throws if the name already exists, and the message box shows that error.

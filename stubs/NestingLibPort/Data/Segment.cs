@@ -2,15 +2,37 @@
 namespace NestingLibPort.Data
 {
     /// <summary>
-    /// One vertex of a <see cref="NestPath"/>. Empty for now.
+    /// One vertex of a <see cref="NestPath"/>, at (<see cref="X"/>, <see cref="Y"/>); the path runs
+    /// from each vertex to the next.
     /// </summary>
     public class Segment
     {
         /// <summary>
-        /// Creates an empty segment.
+        /// Creates a vertex at the origin.
         /// </summary>
         public Segment()
         {
         }
+
+        /// <summary>
+        /// Creates a vertex at (<paramref name="x"/>, <paramref name="y"/>).
+        /// </summary>
+        /// <param name="x">The X coordinate.</param>
+        /// <param name="y">The Y coordinate.</param>
+        public Segment(double x, double y)
+        {
+            X = x;
+            Y = y;
+        }
+
+        /// <summary>
+        /// The X coordinate.
+        /// </summary>
+        public double X { get; set; }
+
+        /// <summary>
+        /// The Y coordinate.
+        /// </summary>
+        public double Y { get; set; }
     }
 }
