@@ -91,6 +91,8 @@ public partial class MainWindow : Window
         // The preceding position event is read before the current event is replaced, because the
         // rapid is adjusted to fit the new event.
         Data prevPosData = HelperFunctions.GetLastPositionEvent(Context.DataSet.ToList(), currEvent);
+        // As in the other accepts, the editor is told before the event is replaced.
+        editor.UpdateUID(Context.DataSet[currEvent].UID);
         
         Context.DataSet[currEvent] = AddData.AddUnmodifiableData(Context.DataSet.ToList(), currEvent);
 
@@ -123,10 +125,10 @@ public partial class MainWindow : Window
         int syncEventNum = Context.DataSet[currEvent].EventNumber;
         bool syncChecking = checking;
         List<NestingItem> nestingItems = nestMenu.NestingItems.ToList<NestingItem>();
-        // Entries whose start event is 0 or no longer points at a Group are dropped, and i is
-        // stepped back after each removal so the next entry is not skipped.
+        // Entries whose start event is 0, is no event or no longer points at a Group are
+        // dropped, and i is stepped back after each removal so the next entry is not skipped.
         for (int i = 0; i < nestingItems.Count; i++)
-            if (nestingItems[i].GroupStartEvent == 0 || Context.DataSet[HelperFunctions.GetIndexFromEventNumber(Context.DataSet.ToList<Data>(), nestingItems[i].GroupStartEvent)].Type != Data.Shape.Group)
+            if (nestingItems[i].GroupStartEvent == 0 || HelperFunctions.GetIndexFromEventNumber(Context.DataSet.ToList<Data>(), nestingItems[i].GroupStartEvent) == -1 || Context.DataSet[HelperFunctions.GetIndexFromEventNumber(Context.DataSet.ToList<Data>(), nestingItems[i].GroupStartEvent)].Type != Data.Shape.Group)
             {
                 nestingItems.RemoveAt(i);
                 i--;
@@ -716,6 +718,9 @@ public partial class MainWindow : Window
             newPath = "PlasmaInterconPreset1.xml";
         else
             newPath = "PlasmaInterconPreset2.xml";
+        // A preset file also holds the last file of the time it was saved, which ParseStartup
+        // reads into startup.LastFile; the open job's path is kept, so Save still writes to it.
+        string lastFile = startup.LastFile;
         // ParseStartup takes the bare file name while the existence check builds the full path;
         // the settings are applied only when parsing succeeds.
         if (!File.Exists(Environment.CurrentDirectory + "\\" + newPath))
@@ -724,6 +729,7 @@ public partial class MainWindow : Window
             InitSettings(); 
         else
             new RYOMessageBox("Preset could not be read", Type.Notification).ShowDialog();
+        startup.LastFile = lastFile;
         App.LastFocusedElement.Focus();
     }
     #endregion
