@@ -124,7 +124,7 @@ namespace PlasmaInterconStandalone
             OpenFileDialog dlg = new OpenFileDialog();
             dlg.DefaultExt = ".icp";
             dlg.Filter = "Talrolor Plasma files (.icp)|*.icp";
-            dlg.InitialDirectory = "C:\\Plasma Talrolor\\talrolor";
+            dlg.InitialDirectory = "C:\\Plasma Intercon\\intercon";
 
 
             // Display OpenFileWindow
