@@ -16,11 +16,13 @@ namespace PlasmaInterconStandalone
         public static IInputElement LastFocusedElement { get; set; }
 
         /// <summary>
-        /// Follows focus through every text box of the program, so LastFocusedElement stays current.
+        /// Follows focus through every text box of the program, and the math help selectors (its
+        /// only radio buttons), so LastFocusedElement stays current.
         /// </summary>
         protected override void OnStartup(StartupEventArgs e)
         {
             EventManager.RegisterClassHandler(typeof(TextBox), UIElement.GotKeyboardFocusEvent, new KeyboardFocusChangedEventHandler(TextBox_GotKeyboardFocus));
+            EventManager.RegisterClassHandler(typeof(RadioButton), UIElement.GotKeyboardFocusEvent, new KeyboardFocusChangedEventHandler(TextBox_GotKeyboardFocus));
             base.OnStartup(e);
         }
 

@@ -37,11 +37,16 @@ namespace PlasmaInterconStandalone
                 MathHelp.MathHelpGraphics();
 
             mathHelpMenu = navigator.LoadMathHelpMenuViewModel();
+            // The panel's view appears at the next layout pass, so its first selector is focused
+            // after it.
+            Dispatcher.BeginInvoke(new System.Action(SetFocusOnFirstElementSubMenu), System.Windows.Threading.DispatcherPriority.Input);
         }
 
         private void CloseMathHelp(bool calledFromRestore = false)
         {
             mathHelpMode = false;
+            // Back (EscapeButtonFunction) leaves the event menu again only once subMenu is Main.
+            subMenu = Menu.Main;
             navigator.CloseLeftView();
             Help.CloseHelp();
 

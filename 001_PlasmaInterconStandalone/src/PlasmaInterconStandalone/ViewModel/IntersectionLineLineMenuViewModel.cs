@@ -1,41 +1,192 @@
-using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.IO;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Media;
 
 namespace PlasmaInterconStandalone.ViewModel
 {
     /// <summary>
-    /// IntersectionLineLineMenuViewModel.
+    /// Math help, intersection line-line: where line 1 (L1P1 to L1P2) crosses line 2 (L2P1 to
+    /// L2P2), shown as I1. Each line is given by its two points or by one of them and its angle
+    /// in degrees; from two points the angle box is filled in. Parallel lines, or lines not yet
+    /// given, leave the intersection UNKNOWN. There is one solution only.
     /// </summary>
     public class IntersectionLineLineMenuViewModel : MainViewModel
     {
+        private static readonly string[] names =
+        {
+            "Line1X1Screen", "Line1Y1Screen", "Line1X2Screen", "Line1Y2Screen", "Line1AngleScreen",
+            "Line2X1Screen", "Line2Y1Screen", "Line2X2Screen", "Line2Y2Screen", "Line2AngleScreen",
+            "IntersectionXScreen", "IntersectionYScreen",
+        };
+
+        private readonly MathHelpFields fields;
+
+        /// <summary>
+        /// Starts with every box empty; values are shown with the decimal accuracy of context.
+        /// </summary>
         public IntersectionLineLineMenuViewModel(MainViewModel context)
         {
+            fields = new MathHelpFields(context, OnPropertyChanged);
         }
 
-        public string Line1X1Screen { get; set; }
+        /// <summary>
+        /// Steps to the next solution; the line-line crossing has only one.
+        /// </summary>
+        public void NextSolution()
+        {
+            fields.ForgetEmptied();
+            Solve();
+        }
 
-        public string Line1Y1Screen { get; set; }
+        /// <summary>
+        /// Steps to the previous solution; the line-line crossing has only one.
+        /// </summary>
+        public void PrevSolution()
+        {
+            fields.ForgetEmptied();
+            Solve();
+        }
 
-        public string Line1X2Screen { get; set; }
+        /// <summary>
+        /// Empties every box.
+        /// </summary>
+        public void ClearAll()
+        {
+            fields.Clear(names);
+        }
 
-        public string Line1Y2Screen { get; set; }
+        /// <summary>
+        /// X of line 1's first point (L1P1).
+        /// </summary>
+        public string Line1X1Screen
+        {
+            get { return fields.Get("Line1X1Screen"); }
+            set { Type("Line1X1Screen", value); }
+        }
 
-        public string Line1AngleScreen { get; set; }
+        /// <summary>
+        /// Y of line 1's first point (L1P1).
+        /// </summary>
+        public string Line1Y1Screen
+        {
+            get { return fields.Get("Line1Y1Screen"); }
+            set { Type("Line1Y1Screen", value); }
+        }
 
-        public string Line2X1Screen { get; set; }
+        /// <summary>
+        /// X of line 1's second point (L1P2).
+        /// </summary>
+        public string Line1X2Screen
+        {
+            get { return fields.Get("Line1X2Screen"); }
+            set { Type("Line1X2Screen", value); }
+        }
 
-        public string Line2Y1Screen { get; set; }
+        /// <summary>
+        /// Y of line 1's second point (L1P2).
+        /// </summary>
+        public string Line1Y2Screen
+        {
+            get { return fields.Get("Line1Y2Screen"); }
+            set { Type("Line1Y2Screen", value); }
+        }
 
-        public string Line2X2Screen { get; set; }
+        /// <summary>
+        /// Direction of line 1 in degrees, counter-clockwise from +X; filled in from its two points.
+        /// </summary>
+        public string Line1AngleScreen
+        {
+            get { return fields.Get("Line1AngleScreen"); }
+            set { Type("Line1AngleScreen", value); }
+        }
 
-        public string Line2Y2Screen { get; set; }
+        /// <summary>
+        /// X of line 2's first point (L2P1).
+        /// </summary>
+        public string Line2X1Screen
+        {
+            get { return fields.Get("Line2X1Screen"); }
+            set { Type("Line2X1Screen", value); }
+        }
 
-        public string Line2AngleScreen { get; set; }
+        /// <summary>
+        /// Y of line 2's first point (L2P1).
+        /// </summary>
+        public string Line2Y1Screen
+        {
+            get { return fields.Get("Line2Y1Screen"); }
+            set { Type("Line2Y1Screen", value); }
+        }
+
+        /// <summary>
+        /// X of line 2's second point (L2P2).
+        /// </summary>
+        public string Line2X2Screen
+        {
+            get { return fields.Get("Line2X2Screen"); }
+            set { Type("Line2X2Screen", value); }
+        }
+
+        /// <summary>
+        /// Y of line 2's second point (L2P2).
+        /// </summary>
+        public string Line2Y2Screen
+        {
+            get { return fields.Get("Line2Y2Screen"); }
+            set { Type("Line2Y2Screen", value); }
+        }
+
+        /// <summary>
+        /// Direction of line 2 in degrees, counter-clockwise from +X; filled in from its two points.
+        /// </summary>
+        public string Line2AngleScreen
+        {
+            get { return fields.Get("Line2AngleScreen"); }
+            set { Type("Line2AngleScreen", value); }
+        }
+
+        /// <summary>
+        /// X of the crossing (I1); found by the solver.
+        /// </summary>
+        public string IntersectionXScreen
+        {
+            get { return fields.Get("IntersectionXScreen"); }
+        }
+
+        /// <summary>
+        /// Y of the crossing (I1); found by the solver.
+        /// </summary>
+        public string IntersectionYScreen
+        {
+            get { return fields.Get("IntersectionYScreen"); }
+        }
+
+        private void Type(string name, string value)
+        {
+            fields.Type(name, value);
+            Solve();
+        }
+
+        private void Solve()
+        {
+            Point start1;
+            Vector direction1;
+            Point start2;
+            Vector direction2;
+            Point crossing;
+            bool haveLine1 = fields.TryReadLine("Line1X1Screen", "Line1Y1Screen", "Line1X2Screen", "Line1Y2Screen", "Line1AngleScreen", out start1, out direction1);
+            bool haveLine2 = fields.TryReadLine("Line2X1Screen", "Line2Y1Screen", "Line2X2Screen", "Line2Y2Screen", "Line2AngleScreen", out start2, out direction2);
+
+            if (!fields.AnyTyped)
+            {
+                fields.ShowBlank("IntersectionXScreen", "IntersectionYScreen");
+            }
+            else if (haveLine1 && haveLine2 && MathHelpGeometry.LineLine(start1, direction1, start2, direction2, out crossing))
+            {
+                fields.Show("IntersectionXScreen", "IntersectionYScreen", crossing);
+            }
+            else
+            {
+                fields.ShowUnknown("IntersectionXScreen", "IntersectionYScreen");
+            }
+        }
     }
 }

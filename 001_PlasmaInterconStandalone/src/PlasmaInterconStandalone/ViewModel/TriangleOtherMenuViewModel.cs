@@ -1,45 +1,221 @@
-using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.IO;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Media;
 
 namespace PlasmaInterconStandalone.ViewModel
 {
     /// <summary>
-    /// TriangleOtherMenuViewModel.
+    /// Math help, other triangle: any box may be typed, and TriangleSolver works out the others
+    /// from three sides, two sides and an angle, or two angles and a side, UNKNOWN where the typed
+    /// values do not fix them. Two sides and an angle not between them can give two triangles,
+    /// and two typed corners let the third lie on either side of them; Next/Previous Solution step
+    /// through the answers, the first being the one of the drawing, with A, B, C clockwise.
     /// </summary>
     public class TriangleOtherMenuViewModel : MainViewModel
     {
+        private static readonly string[] names =
+        {
+            "AXValueScreen", "AYValueScreen", "AAngleScreen", "BXValueScreen", "BYValueScreen", "BAngleScreen",
+            "CXValueScreen", "CYValueScreen", "CAngleScreen", "LengthABScreen", "LengthBCScreen", "LengthCAScreen",
+        };
+
+        private readonly MathHelpFields fields;
+        private List<Dictionary<string, double>> solutions = new List<Dictionary<string, double>>();
+        private int solution;
+
+        /// <summary>
+        /// Starts with every box empty; values are shown with the decimal accuracy of context.
+        /// </summary>
         public TriangleOtherMenuViewModel(MainViewModel context)
         {
+            fields = new MathHelpFields(context, OnPropertyChanged);
         }
 
-        public string AXValueScreen { get; set; }
+        /// <summary>
+        /// Shows the next solution, after the last the first.
+        /// </summary>
+        public void NextSolution()
+        {
+            Step(1);
+        }
 
-        public string AYValueScreen { get; set; }
+        /// <summary>
+        /// Shows the previous solution, before the first the last.
+        /// </summary>
+        public void PrevSolution()
+        {
+            Step(-1);
+        }
 
-        public string AAngleScreen { get; set; }
+        /// <summary>
+        /// Empties every box.
+        /// </summary>
+        public void ClearAll()
+        {
+            fields.Clear(names);
+            solutions.Clear();
+            solution = 0;
+        }
 
-        public string BXValueScreen { get; set; }
+        /// <summary>
+        /// X of corner A.
+        /// </summary>
+        public string AXValueScreen
+        {
+            get { return fields.Get("AXValueScreen"); }
+            set { Type("AXValueScreen", value); }
+        }
 
-        public string BYValueScreen { get; set; }
+        /// <summary>
+        /// Y of corner A.
+        /// </summary>
+        public string AYValueScreen
+        {
+            get { return fields.Get("AYValueScreen"); }
+            set { Type("AYValueScreen", value); }
+        }
 
-        public string BAngleScreen { get; set; }
+        /// <summary>
+        /// The inside angle at A in degrees.
+        /// </summary>
+        public string AAngleScreen
+        {
+            get { return fields.Get("AAngleScreen"); }
+            set { Type("AAngleScreen", value); }
+        }
 
-        public string CXValueScreen { get; set; }
+        /// <summary>
+        /// X of corner B.
+        /// </summary>
+        public string BXValueScreen
+        {
+            get { return fields.Get("BXValueScreen"); }
+            set { Type("BXValueScreen", value); }
+        }
 
-        public string CYValueScreen { get; set; }
+        /// <summary>
+        /// Y of corner B.
+        /// </summary>
+        public string BYValueScreen
+        {
+            get { return fields.Get("BYValueScreen"); }
+            set { Type("BYValueScreen", value); }
+        }
 
-        public string CAngleScreen { get; set; }
+        /// <summary>
+        /// The inside angle at B in degrees.
+        /// </summary>
+        public string BAngleScreen
+        {
+            get { return fields.Get("BAngleScreen"); }
+            set { Type("BAngleScreen", value); }
+        }
 
-        public string LengthABScreen { get; set; }
+        /// <summary>
+        /// X of corner C.
+        /// </summary>
+        public string CXValueScreen
+        {
+            get { return fields.Get("CXValueScreen"); }
+            set { Type("CXValueScreen", value); }
+        }
 
-        public string LengthBCScreen { get; set; }
+        /// <summary>
+        /// Y of corner C.
+        /// </summary>
+        public string CYValueScreen
+        {
+            get { return fields.Get("CYValueScreen"); }
+            set { Type("CYValueScreen", value); }
+        }
 
-        public string LengthCAScreen { get; set; }
+        /// <summary>
+        /// The inside angle at C in degrees.
+        /// </summary>
+        public string CAngleScreen
+        {
+            get { return fields.Get("CAngleScreen"); }
+            set { Type("CAngleScreen", value); }
+        }
+
+        /// <summary>
+        /// The length of side AB.
+        /// </summary>
+        public string LengthABScreen
+        {
+            get { return fields.Get("LengthABScreen"); }
+            set { Type("LengthABScreen", value); }
+        }
+
+        /// <summary>
+        /// The length of side BC.
+        /// </summary>
+        public string LengthBCScreen
+        {
+            get { return fields.Get("LengthBCScreen"); }
+            set { Type("LengthBCScreen", value); }
+        }
+
+        /// <summary>
+        /// The length of side CA.
+        /// </summary>
+        public string LengthCAScreen
+        {
+            get { return fields.Get("LengthCAScreen"); }
+            set { Type("LengthCAScreen", value); }
+        }
+
+        /// <summary>
+        /// Solves the triangle again from whatever is typed.
+        /// </summary>
+        private void Type(string name, string value)
+        {
+            fields.Type(name, value);
+            Dictionary<string, double> given = new Dictionary<string, double>();
+            foreach (string box in names)
+            {
+                if (fields.TryRead(box, out double number))
+                {
+                    given[box] = number;
+                }
+            }
+            solutions = TriangleSolver.Solve(given, null, false);
+            if (solution >= solutions.Count)
+            {
+                solution = 0;
+            }
+            Show();
+        }
+
+        private void Step(int by)
+        {
+            fields.ForgetEmptied();
+            if (solutions.Count > 0)
+            {
+                solution = (solution + by + solutions.Count) % solutions.Count;
+            }
+            Show();
+        }
+
+        /// <summary>
+        /// Every box not typed in shows the current solution's value, or UNKNOWN where it has none.
+        /// </summary>
+        private void Show()
+        {
+            if (!fields.AnyTyped)
+            {
+                fields.ShowBlank(names);
+                return;
+            }
+            foreach (string name in names)
+            {
+                if (solutions.Count > 0 && solutions[solution].TryGetValue(name, out double value))
+                {
+                    fields.Show(name, value);
+                }
+                else
+                {
+                    fields.ShowUnknown(name);
+                }
+            }
+        }
     }
 }
