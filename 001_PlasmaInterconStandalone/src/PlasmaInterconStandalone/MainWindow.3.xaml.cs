@@ -205,6 +205,13 @@ namespace PlasmaInterconStandalone
                     // opens and there is no graph or zoom.
                     FileMenu();
                 }
+
+                // A job that was loaded opens in the main menu, as after File → Load. A load that
+                // failed has opened the file menu instead.
+                if (currMenu == Menu.Main)
+                {
+                    MainMenuShow();
+                }
             }
 
             //check for skinning file

@@ -477,11 +477,28 @@ namespace PlasmaInterconStandalone
                 {
                     Context.DataSet.Add(returnedItem.Data[i]);
                 }
+                // The saved events keep the selection colours of their time and the set may be
+                // shorter now, so the selection starts again from the current event, kept in the
+                // list.
+                selectedData.Clear();
+                UpdateDataSetSettings();
+                currEvent = Math.Min(currEvent, Context.DataSet.Count - 1);
                 InstructionNumberRecount();
                 DisplayCommands();
+                // A menu still open was filled from the job before, whose events and indices are
+                // gone, so the window goes back to the main menu.
+                if (context.RightSelectedViewModel != null)
+                {
+                    modifyClicked = false;
+                    currMenu = Menu.Main;
+                    MainMenuShow();
+                }
             }
             else
             {
+                // The editor has put the saved events in place, shown unselected, so the indices
+                // selected before no longer stand for them.
+                selectedData.Clear();
                 // A UID of -1 means there is no event to reopen. The entry is still moved to the
                 // redo stack.
                 if (returnedItem.UID != -1)
@@ -541,11 +558,23 @@ namespace PlasmaInterconStandalone
                 {
                     Context.DataSet.Add(returnedItem.Data[i]);
                 }
+                // As in UndoFunction, the selection starts again from the current event.
+                selectedData.Clear();
+                UpdateDataSetSettings();
+                currEvent = Math.Min(currEvent, Context.DataSet.Count - 1);
                 InstructionNumberRecount();
                 DisplayCommands();
+                if (context.RightSelectedViewModel != null)
+                {
+                    modifyClicked = false;
+                    currMenu = Menu.Main;
+                    MainMenuShow();
+                }
             }
             else
             {
+                // As in UndoFunction, the indices selected before no longer stand for the events.
+                selectedData.Clear();
                 if (context.RightSelectedViewModel != null && Context.DataSet[currEvent].UID != returnedItem.UID)
                 {
                     EventAcceptFunction();

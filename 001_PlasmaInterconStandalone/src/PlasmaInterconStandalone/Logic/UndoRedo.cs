@@ -261,9 +261,10 @@ namespace PlasmaInterconStandalone
 
         /// <summary>
         /// Puts events in place of the window's job. The placeholder row of an insert stays at
-        /// its place, the events are shown unselected and numbered as the window numbers them, and
-        /// the current event stays the same event when it is still there, so that a menu open on
-        /// it still writes to it; the index is kept inside the list either way. The graph is
+        /// its place, before the same events, with the current event where the insert needs it;
+        /// the events are shown unselected and numbered as the window numbers them. Without an
+        /// insert the current event stays the same event when it is still there, so that a menu
+        /// open on it still writes to it; the index is kept inside the list either way. The graph is
         /// drawn again, as the window draws it.
         /// </summary>
         private static void Restore(List<Data> events)
@@ -271,9 +272,11 @@ namespace PlasmaInterconStandalone
             MainWindow window = MainWindow.mainWindow;
             ObservableCollection<Data> dataSet = window.Context.DataSet;
             Data placeholder = dataSet.FirstOrDefault(item => item.Type == Data.Shape.Placeholder);
-            int placeholderIndex = dataSet.IndexOf(placeholder);
+            // The events after the placeholder (the end of the program at least) are not those the
+            // insert changed, so it goes back before as many events as it had after it.
+            int afterPlaceholder = dataSet.Count - dataSet.IndexOf(placeholder) - 1;
             int currEvent = MainWindow.currEvent;
-            Data open = currEvent >= 0 && currEvent < dataSet.Count && dataSet[currEvent] != placeholder ? dataSet[currEvent] : null;
+            Data open = placeholder == null && currEvent >= 0 && currEvent < dataSet.Count ? dataSet[currEvent] : null;
 
             dataSet.Clear();
             foreach (Data item in events)
@@ -284,7 +287,11 @@ namespace PlasmaInterconStandalone
             }
             if (placeholder != null)
             {
-                dataSet.Insert(Math.Max(0, Math.Min(placeholderIndex, dataSet.Count - 1)), placeholder);
+                int placeholderIndex = Math.Max(0, Math.Min(dataSet.Count - afterPlaceholder, dataSet.Count - 1));
+                dataSet.Insert(placeholderIndex, placeholder);
+                // The next insert goes in the placeholder's place, or after the event before it when
+                // inserting from the header, as InsertMenu and StoreInDataSet have it.
+                MainWindow.currEvent = MainWindow.insertingFromHeader ? placeholderIndex - 1 : placeholderIndex;
             }
 
             Renumber(dataSet);
