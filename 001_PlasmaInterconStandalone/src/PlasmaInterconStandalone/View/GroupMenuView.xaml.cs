@@ -1,7 +1,4 @@
-using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
-using PlasmaInterconStandalone.Commands;
 
 namespace PlasmaInterconStandalone.View
 {
@@ -11,57 +8,10 @@ namespace PlasmaInterconStandalone.View
     /// </summary>
     public partial class GroupMenuView : UserControl
     {
-        /// <summary>
-        /// Listens for the focus message from the moment the view exists until it leaves the
-        /// window, as the message may come before the view has loaded.
-        /// </summary>
         public GroupMenuView()
         {
             InitializeComponent();
-            SimpleMessenger.Instance.MessageValueChanged += OnMessageValueChanged;
-            Loaded += OnLoaded;
-            Unloaded += OnUnloaded;
-        }
-
-        private void OnLoaded(object sender, RoutedEventArgs e)
-        {
-            // Removing first keeps a single subscription when the view comes back.
-            SimpleMessenger.Instance.MessageValueChanged -= OnMessageValueChanged;
-            SimpleMessenger.Instance.MessageValueChanged += OnMessageValueChanged;
-        }
-
-        private void OnUnloaded(object sender, RoutedEventArgs e)
-        {
-            SimpleMessenger.Instance.MessageValueChanged -= OnMessageValueChanged;
-        }
-
-        private void OnMessageValueChanged(object sender, string message)
-        {
-            if (message != "GroupFocus")
-            {
-                return;
-            }
-            if (IsLoaded)
-            {
-                FocusFirstBox();
-            }
-            else
-            {
-                Loaded += FocusFirstBoxOnLoaded;
-            }
-        }
-
-        private void FocusFirstBoxOnLoaded(object sender, RoutedEventArgs e)
-        {
-            Loaded -= FocusFirstBoxOnLoaded;
-            FocusFirstBox();
-        }
-
-        private void FocusFirstBox()
-        {
-            GroupNameScreen.Focus();
-            Keyboard.Focus(GroupNameScreen);
-            GroupNameScreen.SelectAll();
+            FocusMessage.Attach(this, "GroupFocus", GroupNameScreen);
         }
     }
 }

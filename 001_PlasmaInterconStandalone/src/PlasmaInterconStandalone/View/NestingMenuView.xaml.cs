@@ -1,7 +1,4 @@
-using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
-using PlasmaInterconStandalone.Commands;
 
 namespace PlasmaInterconStandalone.View
 {
@@ -12,36 +9,10 @@ namespace PlasmaInterconStandalone.View
     /// </summary>
     public partial class NestingMenuView : UserControl
     {
-        /// <summary>
-        /// Listens for the focus message while the view is shown.
-        /// </summary>
         public NestingMenuView()
         {
             InitializeComponent();
-            SimpleMessenger.Instance.MessageValueChanged += OnMessageValueChanged;
-            Loaded += OnLoaded;
-            Unloaded += OnUnloaded;
-        }
-
-        private void OnLoaded(object sender, RoutedEventArgs e)
-        {
-            // Removing first keeps a single subscription when the view is loaded again.
-            SimpleMessenger.Instance.MessageValueChanged -= OnMessageValueChanged;
-            SimpleMessenger.Instance.MessageValueChanged += OnMessageValueChanged;
-        }
-
-        private void OnUnloaded(object sender, RoutedEventArgs e)
-        {
-            SimpleMessenger.Instance.MessageValueChanged -= OnMessageValueChanged;
-        }
-
-        private void OnMessageValueChanged(object sender, string message)
-        {
-            if (message == "NestFocus")
-            {
-                SheetLengthScreen.Focus();
-                Keyboard.Focus(SheetLengthScreen);
-            }
+            FocusMessage.Attach(this, "NestFocus", SheetLengthScreen);
         }
     }
 }

@@ -1,7 +1,4 @@
-using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
-using PlasmaInterconStandalone.Commands;
 
 namespace PlasmaInterconStandalone.View
 {
@@ -12,66 +9,10 @@ namespace PlasmaInterconStandalone.View
     /// </summary>
     public partial class TriangleRightMenuView : UserControl
     {
-        /// <summary>
-        /// Listens for the focus message from the moment the view exists until it leaves the
-        /// window, as the message may come before the view has loaded.
-        /// </summary>
         public TriangleRightMenuView()
         {
             InitializeComponent();
-            SimpleMessenger.Instance.MessageValueChanged += OnMessageValueChanged;
-            Loaded += OnLoaded;
-            Unloaded += OnUnloaded;
-            AddHandler(Keyboard.GotKeyboardFocusEvent, new KeyboardFocusChangedEventHandler(OnGotKeyboardFocus));
-        }
-
-        private void OnLoaded(object sender, RoutedEventArgs e)
-        {
-            // Removing first keeps a single subscription when the view comes back.
-            SimpleMessenger.Instance.MessageValueChanged -= OnMessageValueChanged;
-            SimpleMessenger.Instance.MessageValueChanged += OnMessageValueChanged;
-        }
-
-        private void OnUnloaded(object sender, RoutedEventArgs e)
-        {
-            SimpleMessenger.Instance.MessageValueChanged -= OnMessageValueChanged;
-        }
-
-        private void OnGotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
-        {
-            if (e.OriginalSource is TextBox box)
-            {
-                box.SelectAll();
-            }
-        }
-
-        private void OnMessageValueChanged(object sender, string message)
-        {
-            if (message != "TriangleRightFocus")
-            {
-                return;
-            }
-            if (IsLoaded)
-            {
-                FocusFirstBox();
-            }
-            else
-            {
-                Loaded += FocusFirstBoxOnLoaded;
-            }
-        }
-
-        private void FocusFirstBoxOnLoaded(object sender, RoutedEventArgs e)
-        {
-            Loaded -= FocusFirstBoxOnLoaded;
-            FocusFirstBox();
-        }
-
-        private void FocusFirstBox()
-        {
-            AXValueScreen.Focus();
-            Keyboard.Focus(AXValueScreen);
-            AXValueScreen.SelectAll();
+            FocusMessage.Attach(this, "TriangleRightFocus", AXValueScreen, selectOnFocus: true);
         }
     }
 }
