@@ -9,7 +9,7 @@ namespace PlasmaInterconStandalone.ViewModel
     /// C2; circles that only touch give the same point twice, and circles that do not meet (or
     /// are the same circle) leave them UNKNOWN.
     /// </summary>
-    public class IntersectionArcArcMenuViewModel : MainViewModel
+    public class IntersectionArcArcMenuViewModel : MathHelpSolverViewModel
     {
         private static readonly string[] names =
         {
@@ -18,41 +18,12 @@ namespace PlasmaInterconStandalone.ViewModel
             "Intersection1XScreen", "Intersection1YScreen", "Intersection2XScreen", "Intersection2YScreen",
         };
 
-        private readonly MathHelpFields fields;
-
         /// <summary>
         /// Starts with every box empty; values are shown with the decimal accuracy of context.
         /// </summary>
         public IntersectionArcArcMenuViewModel(MainViewModel context)
+            : base(context, names)
         {
-            fields = new MathHelpFields(context, OnPropertyChanged);
-        }
-
-        /// <summary>
-        /// Steps to the next solution; both crossings are always shown together, so there is one.
-        /// </summary>
-        public void NextSolution()
-        {
-            fields.ForgetEmptied();
-            Solve();
-        }
-
-        /// <summary>
-        /// Steps to the previous solution; both crossings are always shown together, so there is
-        /// one.
-        /// </summary>
-        public void PrevSolution()
-        {
-            fields.ForgetEmptied();
-            Solve();
-        }
-
-        /// <summary>
-        /// Empties every box.
-        /// </summary>
-        public void ClearAll()
-        {
-            fields.Clear(names);
         }
 
         /// <summary>
@@ -141,20 +112,17 @@ namespace PlasmaInterconStandalone.ViewModel
             get { return fields.Get("Intersection2YScreen"); }
         }
 
-        private void Type(string name, string value)
-        {
-            fields.Type(name, value);
-            Solve();
-        }
-
-        private void Solve()
+        /// <summary>
+        /// Reads the boxes and shows both crossings found.
+        /// </summary>
+        protected override void Solve()
         {
             Point centre1;
             double radius1;
             Point centre2;
             double radius2;
-            bool haveCircle1 = fields.TryReadPoint("Circle1XScreen", "Circle1YScreen", out centre1) & fields.TryReadRadius("Circle1RadiusScreen", out radius1);
-            bool haveCircle2 = fields.TryReadPoint("Circle2XScreen", "Circle2YScreen", out centre2) & fields.TryReadRadius("Circle2RadiusScreen", out radius2);
+            bool haveCircle1 = fields.TryReadCircle("Circle1XScreen", "Circle1YScreen", "Circle1RadiusScreen", out centre1, out radius1);
+            bool haveCircle2 = fields.TryReadCircle("Circle2XScreen", "Circle2YScreen", "Circle2RadiusScreen", out centre2, out radius2);
 
             if (!fields.AnyTyped)
             {

@@ -10,7 +10,7 @@ namespace PlasmaInterconStandalone.ViewModel
     /// a line that only touches the circle gives the same point twice, and one that misses it
     /// leaves them UNKNOWN. From two points the angle box is filled in.
     /// </summary>
-    public class IntersectionLineArcMenuViewModel : MainViewModel
+    public class IntersectionLineArcMenuViewModel : MathHelpSolverViewModel
     {
         private static readonly string[] names =
         {
@@ -19,41 +19,12 @@ namespace PlasmaInterconStandalone.ViewModel
             "Intersection1XScreen", "Intersection1YScreen", "Intersection2XScreen", "Intersection2YScreen",
         };
 
-        private readonly MathHelpFields fields;
-
         /// <summary>
         /// Starts with every box empty; values are shown with the decimal accuracy of context.
         /// </summary>
         public IntersectionLineArcMenuViewModel(MainViewModel context)
+            : base(context, names)
         {
-            fields = new MathHelpFields(context, OnPropertyChanged);
-        }
-
-        /// <summary>
-        /// Steps to the next solution; both crossings are always shown together, so there is one.
-        /// </summary>
-        public void NextSolution()
-        {
-            fields.ForgetEmptied();
-            Solve();
-        }
-
-        /// <summary>
-        /// Steps to the previous solution; both crossings are always shown together, so there is
-        /// one.
-        /// </summary>
-        public void PrevSolution()
-        {
-            fields.ForgetEmptied();
-            Solve();
-        }
-
-        /// <summary>
-        /// Empties every box.
-        /// </summary>
-        public void ClearAll()
-        {
-            fields.Clear(names);
         }
 
         /// <summary>
@@ -161,20 +132,17 @@ namespace PlasmaInterconStandalone.ViewModel
             get { return fields.Get("Intersection2YScreen"); }
         }
 
-        private void Type(string name, string value)
-        {
-            fields.Type(name, value);
-            Solve();
-        }
-
-        private void Solve()
+        /// <summary>
+        /// Reads the boxes and shows both crossings found.
+        /// </summary>
+        protected override void Solve()
         {
             Point start;
             Vector direction;
             Point centre;
             double radius;
             bool haveLine = fields.TryReadLine("LineX1Screen", "LineY1Screen", "LineX2Screen", "LineY2Screen", "LineAngleScreen", out start, out direction);
-            bool haveCircle = fields.TryReadPoint("CircleXScreen", "CircleYScreen", out centre) & fields.TryReadRadius("CircleRadiusScreen", out radius);
+            bool haveCircle = fields.TryReadCircle("CircleXScreen", "CircleYScreen", "CircleRadiusScreen", out centre, out radius);
 
             if (!fields.AnyTyped)
             {

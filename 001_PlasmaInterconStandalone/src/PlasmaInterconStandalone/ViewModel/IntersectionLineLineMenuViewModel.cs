@@ -8,7 +8,7 @@ namespace PlasmaInterconStandalone.ViewModel
     /// in degrees; from two points the angle box is filled in. Parallel lines, or lines not yet
     /// given, leave the intersection UNKNOWN. There is one solution only.
     /// </summary>
-    public class IntersectionLineLineMenuViewModel : MainViewModel
+    public class IntersectionLineLineMenuViewModel : MathHelpSolverViewModel
     {
         private static readonly string[] names =
         {
@@ -17,40 +17,12 @@ namespace PlasmaInterconStandalone.ViewModel
             "IntersectionXScreen", "IntersectionYScreen",
         };
 
-        private readonly MathHelpFields fields;
-
         /// <summary>
         /// Starts with every box empty; values are shown with the decimal accuracy of context.
         /// </summary>
         public IntersectionLineLineMenuViewModel(MainViewModel context)
+            : base(context, names)
         {
-            fields = new MathHelpFields(context, OnPropertyChanged);
-        }
-
-        /// <summary>
-        /// Steps to the next solution; the line-line crossing has only one.
-        /// </summary>
-        public void NextSolution()
-        {
-            fields.ForgetEmptied();
-            Solve();
-        }
-
-        /// <summary>
-        /// Steps to the previous solution; the line-line crossing has only one.
-        /// </summary>
-        public void PrevSolution()
-        {
-            fields.ForgetEmptied();
-            Solve();
-        }
-
-        /// <summary>
-        /// Empties every box.
-        /// </summary>
-        public void ClearAll()
-        {
-            fields.Clear(names);
         }
 
         /// <summary>
@@ -159,13 +131,10 @@ namespace PlasmaInterconStandalone.ViewModel
             get { return fields.Get("IntersectionYScreen"); }
         }
 
-        private void Type(string name, string value)
-        {
-            fields.Type(name, value);
-            Solve();
-        }
-
-        private void Solve()
+        /// <summary>
+        /// Reads the boxes and shows the crossing found.
+        /// </summary>
+        protected override void Solve()
         {
             Point start1;
             Vector direction1;

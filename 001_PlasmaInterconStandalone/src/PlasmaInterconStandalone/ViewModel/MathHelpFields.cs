@@ -128,6 +128,15 @@ namespace PlasmaInterconStandalone.ViewModel
         }
 
         /// <summary>
+        /// The circle typed in the boxes xName and yName (its centre) and radiusName; false unless
+        /// the centre is a point and the radius a number above zero.
+        /// </summary>
+        public bool TryReadCircle(string xName, string yName, string radiusName, out Point centre, out double radius)
+        {
+            return TryReadPoint(xName, yName, out centre) & TryReadRadius(radiusName, out radius);
+        }
+
+        /// <summary>
         /// Reads a line given by its two points (x1/y1 and x2/y2), or, when those are not both
         /// known, by one of them and its angle in degrees counter-clockwise from +X. When both
         /// points are known they win over a typed angle, and the angle box, unless typed in, shows

@@ -55,7 +55,7 @@ namespace PlasmaInterconStandalone.ViewModel
             Vector left = new Vector(-along.Y, along.X);
             double toChord = ((distance * distance) + (radius1 * radius1) - (radius2 * radius2)) / (2 * distance);
             Point foot = centre1 + (toChord * along);
-            if (Math.Abs(distance - (radius1 + radius2)) <= tol || Math.Abs(distance - Math.Abs(radius1 - radius2)) <= tol)
+            if (CirclesTouch(distance, radius1, radius2, tol))
             {
                 points.Add(foot);
                 return points;
@@ -64,6 +64,15 @@ namespace PlasmaInterconStandalone.ViewModel
             points.Add(foot + (half * left));
             points.Add(foot - (half * left));
             return points;
+        }
+
+        /// <summary>
+        /// True when two circles whose centres are distance apart touch: from outside (distance
+        /// r1 + r2) or one inside the other (distance |r1 - r2|), within tol.
+        /// </summary>
+        public static bool CirclesTouch(double distance, double radius1, double radius2, double tol)
+        {
+            return Math.Abs(distance - (radius1 + radius2)) <= tol || Math.Abs(distance - Math.Abs(radius1 - radius2)) <= tol;
         }
 
         /// <summary>

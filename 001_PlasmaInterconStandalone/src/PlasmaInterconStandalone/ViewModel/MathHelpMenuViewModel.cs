@@ -20,10 +20,7 @@ namespace PlasmaInterconStandalone.ViewModel
             MainWindow.Menu.IntersectionLineLine, MainWindow.Menu.IntersectionLineArc, MainWindow.Menu.IntersectionArcArc
         };
 
-        private readonly MainViewModel[] solvers;
-        private readonly Action[] clearAll;
-        private readonly Action[] nextSolution;
-        private readonly Action[] prevSolution;
+        private readonly MathHelpSolverViewModel[] solvers;
         private int solverIndex = -1;
         private MainViewModel _selectedSolver;
 
@@ -33,30 +30,11 @@ namespace PlasmaInterconStandalone.ViewModel
         public MathHelpMenuViewModel(MainViewModel context)
         {
             MainWindow window = MainWindow.mainWindow;
-            solvers = new MainViewModel[]
+            solvers = new MathHelpSolverViewModel[]
             {
                 window.triRightMenu, window.triOtherMenu, window.tanLineArcMenu,
                 window.tanArcArcMenu, window.tanLineArcArcMenu, window.tanArcArcArcMenu,
                 window.intersectionLineLineMenu, window.intersectionLineArcMenu, window.intersectionArcArcMenu
-            };
-            // Each solver's Clear All, Next and Prev Solution, in the same order.
-            clearAll = new Action[]
-            {
-                window.triRightMenu.ClearAll, window.triOtherMenu.ClearAll, window.tanLineArcMenu.ClearAll,
-                window.tanArcArcMenu.ClearAll, window.tanLineArcArcMenu.ClearAll, window.tanArcArcArcMenu.ClearAll,
-                window.intersectionLineLineMenu.ClearAll, window.intersectionLineArcMenu.ClearAll, window.intersectionArcArcMenu.ClearAll
-            };
-            nextSolution = new Action[]
-            {
-                window.triRightMenu.NextSolution, window.triOtherMenu.NextSolution, window.tanLineArcMenu.NextSolution,
-                window.tanArcArcMenu.NextSolution, window.tanLineArcArcMenu.NextSolution, window.tanArcArcArcMenu.NextSolution,
-                window.intersectionLineLineMenu.NextSolution, window.intersectionLineArcMenu.NextSolution, window.intersectionArcArcMenu.NextSolution
-            };
-            prevSolution = new Action[]
-            {
-                window.triRightMenu.PrevSolution, window.triOtherMenu.PrevSolution, window.tanLineArcMenu.PrevSolution,
-                window.tanArcArcMenu.PrevSolution, window.tanLineArcArcMenu.PrevSolution, window.tanArcArcArcMenu.PrevSolution,
-                window.intersectionLineLineMenu.PrevSolution, window.intersectionLineArcMenu.PrevSolution, window.intersectionArcArcMenu.PrevSolution
             };
         }
 
@@ -102,7 +80,7 @@ namespace PlasmaInterconStandalone.ViewModel
         {
             if (solverIndex >= 0)
             {
-                clearAll[solverIndex]();
+                solvers[solverIndex].ClearAll();
                 FocusFirstBox();
             }
         }
@@ -114,7 +92,7 @@ namespace PlasmaInterconStandalone.ViewModel
         {
             if (solverIndex >= 0)
             {
-                nextSolution[solverIndex]();
+                solvers[solverIndex].NextSolution();
                 RestoreFocus();
             }
         }
@@ -126,7 +104,7 @@ namespace PlasmaInterconStandalone.ViewModel
         {
             if (solverIndex >= 0)
             {
-                prevSolution[solverIndex]();
+                solvers[solverIndex].PrevSolution();
                 RestoreFocus();
             }
         }

@@ -13,7 +13,7 @@ namespace PlasmaInterconStandalone.ViewModel
     /// Next/Previous Solution step through them. With circle 3 not given, or no circle 3 that
     /// fits, T1 and T2 are UNKNOWN.
     /// </summary>
-    public class TangentArcArcArcMenuViewModel : MainViewModel
+    public class TangentArcArcArcMenuViewModel : MathHelpSolutionsViewModel<(Point Centre, double Radius, Point Tan1, Point Tan2)>
     {
         private static readonly string[] names =
         {
@@ -23,44 +23,23 @@ namespace PlasmaInterconStandalone.ViewModel
             "Tan1XScreen", "Tan1YScreen", "Tan2XScreen", "Tan2YScreen",
         };
 
-        private readonly MathHelpFields fields;
-        private readonly List<(Point Centre, double Radius, Point Tan1, Point Tan2)> solutions = new List<(Point Centre, double Radius, Point Tan1, Point Tan2)>();
         private string unknownName;
-        private int solution;
 
         /// <summary>
         /// Starts with every box empty; values are shown with the decimal accuracy of context.
         /// </summary>
         public TangentArcArcArcMenuViewModel(MainViewModel context)
+            : base(context, names)
         {
-            fields = new MathHelpFields(context, OnPropertyChanged);
         }
 
         /// <summary>
-        /// Shows the next circle 3, after the last the first.
+        /// Empties every box and forgets the answers.
         /// </summary>
-        public void NextSolution()
+        public override void ClearAll()
         {
-            Step(1);
-        }
-
-        /// <summary>
-        /// Shows the previous circle 3, before the first the last.
-        /// </summary>
-        public void PrevSolution()
-        {
-            Step(-1);
-        }
-
-        /// <summary>
-        /// Empties every box.
-        /// </summary>
-        public void ClearAll()
-        {
-            fields.Clear(names);
-            solutions.Clear();
+            base.ClearAll();
             unknownName = null;
-            solution = 0;
         }
 
         /// <summary>
@@ -167,30 +146,12 @@ namespace PlasmaInterconStandalone.ViewModel
             get { return fields.Get("Tan2YScreen"); }
         }
 
-        private void Type(string name, string value)
-        {
-            fields.Type(name, value);
-            Solve();
-            Show();
-        }
-
-        private void Step(int by)
-        {
-            fields.ForgetEmptied();
-            if (solutions.Count > 0)
-            {
-                solution = (solution + by + solutions.Count) % solutions.Count;
-            }
-            Show();
-        }
-
         /// <summary>
         /// Circle 3 touches circle i when its centre is ri + r3 (from outside) or |ri - r3| (one
         /// inside the other) from Ci.
         /// </summary>
-        private void Solve()
+        protected override void FindSolutions()
         {
-            solutions.Clear();
             unknownName = null;
             Point centre1;
             double radius1;
@@ -198,8 +159,8 @@ namespace PlasmaInterconStandalone.ViewModel
             double radius2;
             double radius3;
             double y3;
-            bool haveCircles = fields.TryReadPoint("Circle1XScreen", "Circle1YScreen", out centre1) & fields.TryReadRadius("Circle1RadiusScreen", out radius1)
-                & fields.TryReadPoint("Circle2XScreen", "Circle2YScreen", out centre2) & fields.TryReadRadius("Circle2RadiusScreen", out radius2);
+            bool haveCircles = fields.TryReadCircle("Circle1XScreen", "Circle1YScreen", "Circle1RadiusScreen", out centre1, out radius1)
+                & fields.TryReadCircle("Circle2XScreen", "Circle2YScreen", "Circle2RadiusScreen", out centre2, out radius2);
             bool radiusTyped = fields.IsTyped("Circle3RadiusScreen");
             bool yTyped = fields.IsTyped("Circle3YScreen");
             bool haveRadius = fields.TryReadRadius("Circle3RadiusScreen", out radius3);
@@ -224,10 +185,6 @@ namespace PlasmaInterconStandalone.ViewModel
                 {
                     SolveRadius(centre1, radius1, centre2, radius2, y3, tol);
                 }
-            }
-            if (solution >= solutions.Count)
-            {
-                solution = 0;
             }
         }
 
@@ -318,17 +275,17 @@ namespace PlasmaInterconStandalone.ViewModel
         {
             Point tan1;
             Point tan2;
-            if (solutions.Exists(s => MathHelpGeometry.Same(s.Centre, centre3, tol) && Math.Abs(s.Radius - radius3) <= tol))
+            if (Solutions.Exists(s => MathHelpGeometry.Same(s.Centre, centre3, tol) && Math.Abs(s.Radius - radius3) <= tol))
             {
                 return;
             }
             if (MathHelpGeometry.TouchPoint(centre1, radius1, centre3, radius3, out tan1) && MathHelpGeometry.TouchPoint(centre2, radius2, centre3, radius3, out tan2))
             {
-                solutions.Add((centre3, radius3, tan1, tan2));
+                Solutions.Add((centre3, radius3, tan1, tan2));
             }
         }
 
-        private void Show()
+        protected override void Show()
         {
             if (!fields.AnyTyped)
             {
@@ -341,23 +298,23 @@ namespace PlasmaInterconStandalone.ViewModel
                 {
                     fields.ShowBlank(name);
                 }
-                else if (solutions.Count == 0)
+                else if (Solutions.Count == 0)
                 {
                     fields.ShowUnknown(name);
                 }
                 else
                 {
-                    fields.Show(name, name == "Circle3YScreen" ? solutions[solution].Centre.Y : solutions[solution].Radius);
+                    fields.Show(name, name == "Circle3YScreen" ? Current.Centre.Y : Current.Radius);
                 }
             }
-            if (solutions.Count == 0)
+            if (Solutions.Count == 0)
             {
                 fields.ShowUnknown("Tan1XScreen", "Tan1YScreen", "Tan2XScreen", "Tan2YScreen");
             }
             else
             {
-                fields.Show("Tan1XScreen", "Tan1YScreen", solutions[solution].Tan1);
-                fields.Show("Tan2XScreen", "Tan2YScreen", solutions[solution].Tan2);
+                fields.Show("Tan1XScreen", "Tan1YScreen", Current.Tan1);
+                fields.Show("Tan2XScreen", "Tan2YScreen", Current.Tan2);
             }
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Windows;
 
 namespace PlasmaInterconStandalone.ViewModel
@@ -13,7 +12,7 @@ namespace PlasmaInterconStandalone.ViewModel
     /// first; Next/Previous Solution step through them. With all six given, T1 is shown when the
     /// circles touch. Anything else leaves T1 (and the empty box) UNKNOWN.
     /// </summary>
-    public class TangentArcArcMenuViewModel : MainViewModel
+    public class TangentArcArcMenuViewModel : MathHelpSolutionsViewModel<(double Value, Point Tan)>
     {
         private static readonly string[] inputs =
         {
@@ -28,44 +27,23 @@ namespace PlasmaInterconStandalone.ViewModel
             "TanXScreen", "TanYScreen",
         };
 
-        private readonly MathHelpFields fields;
-        private readonly List<(double Value, Point Tan)> solutions = new List<(double Value, Point Tan)>();
         private string unknownName;
-        private int solution;
 
         /// <summary>
         /// Starts with every box empty; values are shown with the decimal accuracy of context.
         /// </summary>
         public TangentArcArcMenuViewModel(MainViewModel context)
+            : base(context, names)
         {
-            fields = new MathHelpFields(context, OnPropertyChanged);
         }
 
         /// <summary>
-        /// Shows the next answer, after the last the first.
+        /// Empties every box and forgets the answers.
         /// </summary>
-        public void NextSolution()
+        public override void ClearAll()
         {
-            Step(1);
-        }
-
-        /// <summary>
-        /// Shows the previous answer, before the first the last.
-        /// </summary>
-        public void PrevSolution()
-        {
-            Step(-1);
-        }
-
-        /// <summary>
-        /// Empties every box.
-        /// </summary>
-        public void ClearAll()
-        {
-            fields.Clear(names);
-            solutions.Clear();
+            base.ClearAll();
             unknownName = null;
-            solution = 0;
         }
 
         /// <summary>
@@ -138,30 +116,12 @@ namespace PlasmaInterconStandalone.ViewModel
             get { return fields.Get("TanYScreen"); }
         }
 
-        private void Type(string name, string value)
-        {
-            fields.Type(name, value);
-            Solve();
-            Show();
-        }
-
-        private void Step(int by)
-        {
-            fields.ForgetEmptied();
-            if (solutions.Count > 0)
-            {
-                solution = (solution + by + solutions.Count) % solutions.Count;
-            }
-            Show();
-        }
-
         /// <summary>
         /// Two circles touch when their centres are r1 + r2 apart (from outside) or |r1 - r2|
         /// apart (one inside the other); the one value not typed is found from that.
         /// </summary>
-        private void Solve()
+        protected override void FindSolutions()
         {
-            solutions.Clear();
             unknownName = null;
             double tol = fields.Tolerance;
             double[] values = new double[inputs.Length];
@@ -202,15 +162,11 @@ namespace PlasmaInterconStandalone.ViewModel
                 Point centre2 = new Point(values[3], values[4]);
                 double distance = (centre2 - centre1).Length;
                 Point tan;
-                bool touch = Math.Abs(distance - (values[2] + values[5])) <= tol || Math.Abs(distance - Math.Abs(values[2] - values[5])) <= tol;
+                bool touch = MathHelpGeometry.CirclesTouch(distance, values[2], values[5], tol);
                 if (touch && distance > tol && MathHelpGeometry.TouchPoint(centre1, values[2], centre2, values[5], out tan))
                 {
-                    solutions.Add((double.NaN, tan));
+                    Solutions.Add((double.NaN, tan));
                 }
-            }
-            if (solution >= solutions.Count)
-            {
-                solution = 0;
             }
         }
 
@@ -271,17 +227,17 @@ namespace PlasmaInterconStandalone.ViewModel
         private void Add(double[] values, double value, double tol)
         {
             Point tan;
-            if (solutions.Exists(s => Math.Abs(s.Value - value) <= tol))
+            if (Solutions.Exists(s => Math.Abs(s.Value - value) <= tol))
             {
                 return;
             }
             if (MathHelpGeometry.TouchPoint(new Point(values[0], values[1]), values[2], new Point(values[3], values[4]), values[5], out tan))
             {
-                solutions.Add((value, tan));
+                Solutions.Add((value, tan));
             }
         }
 
-        private void Show()
+        protected override void Show()
         {
             if (!fields.AnyTyped)
             {
@@ -294,22 +250,22 @@ namespace PlasmaInterconStandalone.ViewModel
                 {
                     fields.ShowBlank(name);
                 }
-                else if (solutions.Count == 0)
+                else if (Solutions.Count == 0)
                 {
                     fields.ShowUnknown(name);
                 }
                 else
                 {
-                    fields.Show(name, solutions[solution].Value);
+                    fields.Show(name, Current.Value);
                 }
             }
-            if (solutions.Count == 0)
+            if (Solutions.Count == 0)
             {
                 fields.ShowUnknown("TanXScreen", "TanYScreen");
             }
             else
             {
-                fields.Show("TanXScreen", "TanYScreen", solutions[solution].Tan);
+                fields.Show("TanXScreen", "TanYScreen", Current.Tan);
             }
         }
     }

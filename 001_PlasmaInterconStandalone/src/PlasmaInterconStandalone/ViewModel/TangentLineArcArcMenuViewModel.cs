@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Windows;
 
 namespace PlasmaInterconStandalone.ViewModel
@@ -11,7 +10,7 @@ namespace PlasmaInterconStandalone.ViewModel
     /// circles; Next/Previous Solution step through them. Circles with no common tangent (one
     /// inside the other) leave T1 and T2 UNKNOWN.
     /// </summary>
-    public class TangentLineArcArcMenuViewModel : MainViewModel
+    public class TangentLineArcArcMenuViewModel : MathHelpSolutionsViewModel<(Point Tan1, Point Tan2)>
     {
         private static readonly string[] names =
         {
@@ -20,42 +19,12 @@ namespace PlasmaInterconStandalone.ViewModel
             "Tan1XScreen", "Tan1YScreen", "Tan2XScreen", "Tan2YScreen",
         };
 
-        private readonly MathHelpFields fields;
-        private readonly List<(Point Tan1, Point Tan2)> solutions = new List<(Point Tan1, Point Tan2)>();
-        private int solution;
-
         /// <summary>
         /// Starts with every box empty; values are shown with the decimal accuracy of context.
         /// </summary>
         public TangentLineArcArcMenuViewModel(MainViewModel context)
+            : base(context, names)
         {
-            fields = new MathHelpFields(context, OnPropertyChanged);
-        }
-
-        /// <summary>
-        /// Shows the next tangent line, after the last the first.
-        /// </summary>
-        public void NextSolution()
-        {
-            Step(1);
-        }
-
-        /// <summary>
-        /// Shows the previous tangent line, before the first the last.
-        /// </summary>
-        public void PrevSolution()
-        {
-            Step(-1);
-        }
-
-        /// <summary>
-        /// Empties every box.
-        /// </summary>
-        public void ClearAll()
-        {
-            fields.Clear(names);
-            solutions.Clear();
-            solution = 0;
         }
 
         /// <summary>
@@ -144,38 +113,20 @@ namespace PlasmaInterconStandalone.ViewModel
             get { return fields.Get("Tan2YScreen"); }
         }
 
-        private void Type(string name, string value)
-        {
-            fields.Type(name, value);
-            Solve();
-            Show();
-        }
-
-        private void Step(int by)
-        {
-            fields.ForgetEmptied();
-            if (solutions.Count > 0)
-            {
-                solution = (solution + by + solutions.Count) % solutions.Count;
-            }
-            Show();
-        }
-
         /// <summary>
         /// The line n · p + c = 0 with unit normal n touches circle 1 when n · C1 + c = r1 and
         /// circle 2 when n · C2 + c = side · r2 (side 1: both circles on the same side of the line,
         /// -1: the line passes between them), so n · (C2 - C1) = side · r2 - r1; the touching
         /// points are C1 - r1 · n and C2 - side · r2 · n.
         /// </summary>
-        private void Solve()
+        protected override void FindSolutions()
         {
-            solutions.Clear();
             Point centre1;
             double radius1;
             Point centre2;
             double radius2;
-            bool haveCircle1 = fields.TryReadPoint("Circle1XScreen", "Circle1YScreen", out centre1) & fields.TryReadRadius("Circle1RadiusScreen", out radius1);
-            bool haveCircle2 = fields.TryReadPoint("Circle2XScreen", "Circle2YScreen", out centre2) & fields.TryReadRadius("Circle2RadiusScreen", out radius2);
+            bool haveCircle1 = fields.TryReadCircle("Circle1XScreen", "Circle1YScreen", "Circle1RadiusScreen", out centre1, out radius1);
+            bool haveCircle2 = fields.TryReadCircle("Circle2XScreen", "Circle2YScreen", "Circle2RadiusScreen", out centre2, out radius2);
             Vector between = centre2 - centre1;
             double distance = between.Length;
             double tol = fields.Tolerance;
@@ -197,33 +148,29 @@ namespace PlasmaInterconStandalone.ViewModel
                     {
                         Vector normal = (cos * along) + (turn * sin * left);
                         (Point Tan1, Point Tan2) line = (centre1 - (radius1 * normal), centre2 - (side * radius2 * normal));
-                        if (!solutions.Exists(s => MathHelpGeometry.Same(s.Tan1, line.Tan1, tol) && MathHelpGeometry.Same(s.Tan2, line.Tan2, tol)))
+                        if (!Solutions.Exists(s => MathHelpGeometry.Same(s.Tan1, line.Tan1, tol) && MathHelpGeometry.Same(s.Tan2, line.Tan2, tol)))
                         {
-                            solutions.Add(line);
+                            Solutions.Add(line);
                         }
                     }
                 }
             }
-            if (solution >= solutions.Count)
-            {
-                solution = 0;
-            }
         }
 
-        private void Show()
+        protected override void Show()
         {
             if (!fields.AnyTyped)
             {
                 fields.ShowBlank("Tan1XScreen", "Tan1YScreen", "Tan2XScreen", "Tan2YScreen");
             }
-            else if (solutions.Count == 0)
+            else if (Solutions.Count == 0)
             {
                 fields.ShowUnknown("Tan1XScreen", "Tan1YScreen", "Tan2XScreen", "Tan2YScreen");
             }
             else
             {
-                fields.Show("Tan1XScreen", "Tan1YScreen", solutions[solution].Tan1);
-                fields.Show("Tan2XScreen", "Tan2YScreen", solutions[solution].Tan2);
+                fields.Show("Tan1XScreen", "Tan1YScreen", Current.Tan1);
+                fields.Show("Tan2XScreen", "Tan2YScreen", Current.Tan2);
             }
         }
     }

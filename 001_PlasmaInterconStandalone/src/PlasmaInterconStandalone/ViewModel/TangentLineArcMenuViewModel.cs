@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Windows;
 
 namespace PlasmaInterconStandalone.ViewModel
@@ -11,7 +10,7 @@ namespace PlasmaInterconStandalone.ViewModel
     /// centre); Next/Previous Solution step through them. A point on the circle is its own
     /// tangent point, and a point inside the circle, or values not yet given, leave T1 UNKNOWN.
     /// </summary>
-    public class TangentLineArcMenuViewModel : MainViewModel
+    public class TangentLineArcMenuViewModel : MathHelpSolutionsViewModel<Point>
     {
         private static readonly string[] names =
         {
@@ -19,42 +18,12 @@ namespace PlasmaInterconStandalone.ViewModel
             "TanXScreen", "TanYScreen",
         };
 
-        private readonly MathHelpFields fields;
-        private readonly List<Point> solutions = new List<Point>();
-        private int solution;
-
         /// <summary>
         /// Starts with every box empty; values are shown with the decimal accuracy of context.
         /// </summary>
         public TangentLineArcMenuViewModel(MainViewModel context)
+            : base(context, names)
         {
-            fields = new MathHelpFields(context, OnPropertyChanged);
-        }
-
-        /// <summary>
-        /// Shows the other tangent point, after the last the first.
-        /// </summary>
-        public void NextSolution()
-        {
-            Step(1);
-        }
-
-        /// <summary>
-        /// Shows the other tangent point, before the first the last.
-        /// </summary>
-        public void PrevSolution()
-        {
-            Step(-1);
-        }
-
-        /// <summary>
-        /// Empties every box.
-        /// </summary>
-        public void ClearAll()
-        {
-            fields.Clear(names);
-            solutions.Clear();
-            solution = 0;
         }
 
         /// <summary>
@@ -118,66 +87,43 @@ namespace PlasmaInterconStandalone.ViewModel
             get { return fields.Get("TanYScreen"); }
         }
 
-        private void Type(string name, string value)
-        {
-            fields.Type(name, value);
-            Solve();
-            Show();
-        }
-
-        private void Step(int by)
-        {
-            fields.ForgetEmptied();
-            if (solutions.Count > 0)
-            {
-                solution = (solution + by + solutions.Count) % solutions.Count;
-            }
-            Show();
-        }
-
         /// <summary>
         /// The radius to a tangent point is square to the line from LP, so the point lies
         /// acos(r / d) either side of the direction from the centre to LP, d being their distance.
         /// </summary>
-        private void Solve()
+        protected override void FindSolutions()
         {
-            solutions.Clear();
             if (fields.TryReadPoint("LineXScreen", "LineYScreen", out Point line) &&
-                fields.TryReadPoint("CircleXScreen", "CircleYScreen", out Point centre) &&
-                fields.TryReadRadius("RadiusScreen", out double radius))
+                fields.TryReadCircle("CircleXScreen", "CircleYScreen", "RadiusScreen", out Point centre, out double radius))
             {
                 double distance = Geometry.LineLength(centre, line);
                 if (Geometry.RoundoffEqual(distance, radius, fields.Tolerance))
                 {
-                    solutions.Add(line);
+                    Solutions.Add(line);
                 }
                 else if (distance > radius)
                 {
                     double toLine = MathHelp.MHFindAngle(centre, line);
                     double spread = Geometry.Degrees(Math.Acos(radius / distance));
-                    solutions.Add(MathHelp.FindEndPoint(centre, radius, toLine - spread));
-                    solutions.Add(MathHelp.FindEndPoint(centre, radius, toLine + spread));
+                    Solutions.Add(MathHelp.FindEndPoint(centre, radius, toLine - spread));
+                    Solutions.Add(MathHelp.FindEndPoint(centre, radius, toLine + spread));
                 }
-            }
-            if (solution >= solutions.Count)
-            {
-                solution = 0;
             }
         }
 
-        private void Show()
+        protected override void Show()
         {
             if (!fields.AnyTyped)
             {
                 fields.ShowBlank(names);
             }
-            else if (solutions.Count == 0)
+            else if (Solutions.Count == 0)
             {
                 fields.ShowUnknown("TanXScreen", "TanYScreen");
             }
             else
             {
-                fields.Show("TanXScreen", "TanYScreen", solutions[solution]);
+                fields.Show("TanXScreen", "TanYScreen", Current);
             }
         }
     }

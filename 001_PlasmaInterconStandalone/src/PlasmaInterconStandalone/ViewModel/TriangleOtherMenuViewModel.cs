@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace PlasmaInterconStandalone.ViewModel
 {
     /// <summary>
@@ -9,7 +7,7 @@ namespace PlasmaInterconStandalone.ViewModel
     /// and two typed corners let the third lie on either side of them; Next/Previous Solution step
     /// through the answers, the first being the one of the drawing, with A, B, C clockwise.
     /// </summary>
-    public class TriangleOtherMenuViewModel : MainViewModel
+    public class TriangleOtherMenuViewModel : MathHelpTriangleViewModel
     {
         private static readonly string[] names =
         {
@@ -17,42 +15,12 @@ namespace PlasmaInterconStandalone.ViewModel
             "CXValueScreen", "CYValueScreen", "CAngleScreen", "LengthABScreen", "LengthBCScreen", "LengthCAScreen",
         };
 
-        private readonly MathHelpFields fields;
-        private List<Dictionary<string, double>> solutions = new List<Dictionary<string, double>>();
-        private int solution;
-
         /// <summary>
         /// Starts with every box empty; values are shown with the decimal accuracy of context.
         /// </summary>
         public TriangleOtherMenuViewModel(MainViewModel context)
+            : base(context, names, null, false)
         {
-            fields = new MathHelpFields(context, OnPropertyChanged);
-        }
-
-        /// <summary>
-        /// Shows the next solution, after the last the first.
-        /// </summary>
-        public void NextSolution()
-        {
-            Step(1);
-        }
-
-        /// <summary>
-        /// Shows the previous solution, before the first the last.
-        /// </summary>
-        public void PrevSolution()
-        {
-            Step(-1);
-        }
-
-        /// <summary>
-        /// Empties every box.
-        /// </summary>
-        public void ClearAll()
-        {
-            fields.Clear(names);
-            solutions.Clear();
-            solution = 0;
         }
 
         /// <summary>
@@ -161,61 +129,6 @@ namespace PlasmaInterconStandalone.ViewModel
         {
             get { return fields.Get("LengthCAScreen"); }
             set { Type("LengthCAScreen", value); }
-        }
-
-        /// <summary>
-        /// Solves the triangle again from whatever is typed.
-        /// </summary>
-        private void Type(string name, string value)
-        {
-            fields.Type(name, value);
-            Dictionary<string, double> given = new Dictionary<string, double>();
-            foreach (string box in names)
-            {
-                if (fields.TryRead(box, out double number))
-                {
-                    given[box] = number;
-                }
-            }
-            solutions = TriangleSolver.Solve(given, null, false);
-            if (solution >= solutions.Count)
-            {
-                solution = 0;
-            }
-            Show();
-        }
-
-        private void Step(int by)
-        {
-            fields.ForgetEmptied();
-            if (solutions.Count > 0)
-            {
-                solution = (solution + by + solutions.Count) % solutions.Count;
-            }
-            Show();
-        }
-
-        /// <summary>
-        /// Every box not typed in shows the current solution's value, or UNKNOWN where it has none.
-        /// </summary>
-        private void Show()
-        {
-            if (!fields.AnyTyped)
-            {
-                fields.ShowBlank(names);
-                return;
-            }
-            foreach (string name in names)
-            {
-                if (solutions.Count > 0 && solutions[solution].TryGetValue(name, out double value))
-                {
-                    fields.Show(name, value);
-                }
-                else
-                {
-                    fields.ShowUnknown(name);
-                }
-            }
         }
     }
 }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace PlasmaInterconStandalone.ViewModel
 {
     /// <summary>
@@ -9,7 +7,7 @@ namespace PlasmaInterconStandalone.ViewModel
     /// typed the third can lie on either side of them; Next/Previous Solution step through the
     /// answers, the first being the one of the drawing, with A, B, C counter-clockwise.
     /// </summary>
-    public class TriangleRightMenuViewModel : MainViewModel
+    public class TriangleRightMenuViewModel : MathHelpTriangleViewModel
     {
         private static readonly string[] names =
         {
@@ -17,42 +15,12 @@ namespace PlasmaInterconStandalone.ViewModel
             "CYValueScreen", "CAngleScreen", "LengthABScreen", "LengthBCScreen", "LengthCAScreen",
         };
 
-        private readonly MathHelpFields fields;
-        private List<Dictionary<string, double>> solutions = new List<Dictionary<string, double>>();
-        private int solution;
-
         /// <summary>
         /// Starts with every box empty; values are shown with the decimal accuracy of context.
         /// </summary>
         public TriangleRightMenuViewModel(MainViewModel context)
+            : base(context, names, 90, true)
         {
-            fields = new MathHelpFields(context, OnPropertyChanged);
-        }
-
-        /// <summary>
-        /// Shows the next solution, after the last the first.
-        /// </summary>
-        public void NextSolution()
-        {
-            Step(1);
-        }
-
-        /// <summary>
-        /// Shows the previous solution, before the first the last.
-        /// </summary>
-        public void PrevSolution()
-        {
-            Step(-1);
-        }
-
-        /// <summary>
-        /// Empties every box.
-        /// </summary>
-        public void ClearAll()
-        {
-            fields.Clear(names);
-            solutions.Clear();
-            solution = 0;
         }
 
         /// <summary>
@@ -152,61 +120,6 @@ namespace PlasmaInterconStandalone.ViewModel
         {
             get { return fields.Get("LengthCAScreen"); }
             set { Type("LengthCAScreen", value); }
-        }
-
-        /// <summary>
-        /// Solves the triangle again, with the angle at A fixed at 90 degrees.
-        /// </summary>
-        private void Type(string name, string value)
-        {
-            fields.Type(name, value);
-            Dictionary<string, double> given = new Dictionary<string, double>();
-            foreach (string box in names)
-            {
-                if (fields.TryRead(box, out double number))
-                {
-                    given[box] = number;
-                }
-            }
-            solutions = TriangleSolver.Solve(given, 90, true);
-            if (solution >= solutions.Count)
-            {
-                solution = 0;
-            }
-            Show();
-        }
-
-        private void Step(int by)
-        {
-            fields.ForgetEmptied();
-            if (solutions.Count > 0)
-            {
-                solution = (solution + by + solutions.Count) % solutions.Count;
-            }
-            Show();
-        }
-
-        /// <summary>
-        /// Every box not typed in shows the current solution's value, or UNKNOWN where it has none.
-        /// </summary>
-        private void Show()
-        {
-            if (!fields.AnyTyped)
-            {
-                fields.ShowBlank(names);
-                return;
-            }
-            foreach (string name in names)
-            {
-                if (solutions.Count > 0 && solutions[solution].TryGetValue(name, out double value))
-                {
-                    fields.Show(name, value);
-                }
-                else
-                {
-                    fields.ShowUnknown(name);
-                }
-            }
         }
     }
 }
