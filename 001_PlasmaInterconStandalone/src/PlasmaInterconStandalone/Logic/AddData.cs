@@ -20,22 +20,12 @@ namespace PlasmaInterconStandalone
             // kerf side, lead type and direction; a new one goes where StoreInDataSet inserts it.
             var menu = MainWindow.mainWindow.GetLineMenu();
             bool modify = MainWindow.modifyClicked;
-            int index = modify ? currEvent : (currEvent == 0 || MainWindow.insertingFromHeader ? currEvent + 1 : currEvent);
+            int index = ViewModel.EventStart.InsertIndex(currEvent, modify);
             Data line = modify ? data[currEvent].Clone() : new Data { KerfOff = HelperFunctions.GetLastKerfOffset(data, index), LeadInDir = Constants.Direction.CW };
             line.Type = Data.Shape.Line;
             line.Text = "Line";
             line.PostComment = "--- Line ---";
-            line.UID = modify && line.UID >= 0 ? line.UID : UndoRedo.ValidateUID(data, -1);
-
-            Point start = HelperFunctions.SetCurr(data, index);
-            Point end = new Point(menu.EndX, menu.EndY);
-            line.StartX = line.ShadowStartX = start.X;
-            line.StartY = line.ShadowStartY = start.Y;
-            line.EndX = line.ShadowEndX = end.X;
-            line.EndY = line.ShadowEndY = end.Y;
-            line.Angle = Geometry.Angle(1, start, end);
-            line.Length = Geometry.LineLength(start, end);
-            line.RotDecDegrees = menu.RotDecDegrees;
+            SetStraightMove(line, data, index, modify, menu);
             line.FeedrateOverridePercentage = menu.FeedrateOverridePercentage;
 
             line.ConnRad = menu.ConnectRadius;
@@ -60,7 +50,7 @@ namespace PlasmaInterconStandalone
                 return data[currEvent].Clone();
             }
 
-            Data arc = menu.Modify ? data[currEvent].Clone() : new Data { UID = UndoRedo.ValidateUID(data, -1) };
+            Data arc = ModifiedOrNew(data, currEvent, menu.Modify);
             arc.Type = Data.Shape.Arc;
             arc.PostComment = "--- Arc " + menu.ArcDir + " ---";
             arc.KerfOff = menu.KerfOff;
@@ -78,21 +68,15 @@ namespace PlasmaInterconStandalone
             arc.ArcDir = menu.ArcDir;
             arc.EventBezierPoints = ArcCalc.CalculateBezierPoints(menu.Center, menu.StartPoint, menu.EndPoint, menu.Radius, menu.Sweep, menu.ArcDir == "CW");
             arc.ConnRad = menu.ConnRad;
-            arc.LeadInLengthOrRadius = menu.LeadInLengthOrRadius;
-            arc.LeadOutLengthOrRadius = menu.LeadOutLengthOrRadius;
-            // A lead entered on an arc whose leads were taken away (as grouping does) gets an arc
-            // lead.
-            arc.LeadInType = menu.LeadInType == Constants.LeadType.None && (arc.LeadInLengthOrRadius > 0 || arc.LeadOutLengthOrRadius > 0) ? Constants.LeadType.Arc : menu.LeadInType;
             arc.LeadInDir = menu.LeadInDir;
-            arc.FeedrateOverridePercentage = menu.FeedrateOverridePercent;
-            return LeadInOut.CalculateLeadInOut(arc);
+            return SetLeads(arc, menu);
         }
 
         public static Data AddCircData(List<Data> data, int currEvent)
         {
             // The circle is cut from its top point round to it again, like an imported circle.
             var menu = MainWindow.mainWindow.GetCircMenu();
-            Data circle = menu.Modify ? data[currEvent].Clone() : new Data { UID = UndoRedo.ValidateUID(data, -1) };
+            Data circle = ModifiedOrNew(data, currEvent, menu.Modify);
             Point center = menu.Center;
             double radius = menu.CircFrameDia / 2.0;
             Point start = new Point(center.X, center.Y + radius);
@@ -113,11 +97,7 @@ namespace PlasmaInterconStandalone
             (Constants.Direction leadInDir, string kerfOff) = HelperFunctions.CheckLeadInDirAndKerfOffsetForFrame(circle.FrameType, circle.CutDir);
             circle.KerfOff = circle.FrameType == Constants.FrameTypes.Center ? menu.KerfOff : kerfOff;
             circle.LeadInDir = circle.FrameType == Constants.FrameTypes.Center ? menu.LeadInDir : leadInDir;
-            circle.LeadInLengthOrRadius = menu.LeadInLengthOrRadius;
-            circle.LeadOutLengthOrRadius = menu.LeadOutLengthOrRadius;
-            circle.LeadInType = menu.LeadInType == Constants.LeadType.None && (circle.LeadInLengthOrRadius > 0 || circle.LeadOutLengthOrRadius > 0) ? Constants.LeadType.Arc : menu.LeadInType;
-            circle.FeedrateOverridePercentage = menu.FeedrateOverridePercent;
-            return LeadInOut.CalculateLeadInOut(circle);
+            return SetLeads(circle, menu);
         }
 
         public static Data AddRectData(List<Data> data, int currEvent)
@@ -126,7 +106,7 @@ namespace PlasmaInterconStandalone
             // are 0 lower left, 1 upper left, 2 upper right and 3 lower right; a CW cut passes
             // them as 2, 3, 0, 1.
             var menu = MainWindow.mainWindow.GetRecMenu();
-            Data rect = menu.Modify ? data[currEvent].Clone() : new Data { UID = UndoRedo.ValidateUID(data, -1) };
+            Data rect = ModifiedOrNew(data, currEvent, menu.Modify);
             Point position = menu.Position;
             double length = Math.Abs(menu.RecFrameLength);
             double width = Math.Abs(menu.RecFrameWidth);
@@ -175,11 +155,7 @@ namespace PlasmaInterconStandalone
             (Constants.Direction leadInDir, string kerfOff) = HelperFunctions.CheckLeadInDirAndKerfOffsetForFrame(rect.FrameType, rect.CutDir);
             rect.KerfOff = rect.FrameType == Constants.FrameTypes.Center ? menu.KerfOff : kerfOff;
             rect.LeadInDir = rect.FrameType == Constants.FrameTypes.Center ? menu.LeadInDir : leadInDir;
-            rect.LeadInLengthOrRadius = menu.LeadInLengthOrRadius;
-            rect.LeadOutLengthOrRadius = menu.LeadOutLengthOrRadius;
-            rect.LeadInType = menu.LeadInType == Constants.LeadType.None && (rect.LeadInLengthOrRadius > 0 || rect.LeadOutLengthOrRadius > 0) ? Constants.LeadType.Arc : menu.LeadInType;
-            rect.FeedrateOverridePercentage = menu.FeedrateOverridePercent;
-            return LeadInOut.CalculateLeadInOut(rect);
+            return SetLeads(rect, menu);
         }
 
         public static Data AddRapidData(List<Data> data, int currEvent, object unknown)
@@ -189,22 +165,12 @@ namespace PlasmaInterconStandalone
             // StoreInDataSet inserts it.
             var menu = MainWindow.mainWindow.GetRapidMenu();
             bool modify = MainWindow.modifyClicked;
-            int index = modify ? currEvent : (currEvent == 0 || MainWindow.insertingFromHeader ? currEvent + 1 : currEvent);
+            int index = ViewModel.EventStart.InsertIndex(currEvent, modify);
             Data rapid = modify ? data[currEvent].Clone() : new Data();
             rapid.Type = Data.Shape.Rapid;
             rapid.Text = "Rapid";
             rapid.PostComment = "--- Rapid ---";
-            rapid.UID = modify && rapid.UID >= 0 ? rapid.UID : UndoRedo.ValidateUID(data, -1);
-
-            Point start = HelperFunctions.SetCurr(data, index);
-            Point end = new Point(menu.EndX, menu.EndY);
-            rapid.StartX = rapid.ShadowStartX = start.X;
-            rapid.StartY = rapid.ShadowStartY = start.Y;
-            rapid.EndX = rapid.ShadowEndX = end.X;
-            rapid.EndY = rapid.ShadowEndY = end.Y;
-            rapid.Angle = Geometry.Angle(1, start, end);
-            rapid.Length = Geometry.LineLength(start, end);
-            rapid.RotDecDegrees = menu.RotDecDegrees;
+            SetStraightMove(rapid, data, index, modify, menu);
             return rapid;
         }
 
@@ -233,23 +199,14 @@ namespace PlasmaInterconStandalone
 
         public static Data AddRepeatData(List<Data> data, int currEvent)
         {
-            // The copies are made again from the events in the range each time, so a repeat
-            // follows changes to them. A modified repeat keeps its UID; the increments are kept in
-            // RectFrameLength, RectFrameWidth and Angle, the count in NumCopiesList.
+            // The increments are kept in RectFrameLength, RectFrameWidth and Angle, the count in
+            // NumCopiesList.
             var menu = MainWindow.mainWindow.GetRepeatMenu();
-            Data repeat = menu.Modify ? data[currEvent].Clone() : new Data { UID = UndoRedo.ValidateUID(data, -1) };
-            repeat.Type = Data.Shape.Repeat;
-            repeat.PostComment = "--- Repeat ---";
-            repeat.StartEvent = menu.StartEvent;
-            repeat.EndEvent = menu.EndEvent;
-            repeat.StartUID = SubProgramCopies.UIDOf(data, menu.StartEvent);
-            repeat.EndUID = SubProgramCopies.UIDOf(data, menu.EndEvent);
+            Data repeat = NewCopyEvent(data, currEvent, menu, Data.Shape.Repeat, "--- Repeat ---");
             repeat.RectFrameLength = menu.IncrementX;
             repeat.RectFrameWidth = menu.IncrementY;
             repeat.Angle = menu.RotIncrement;
             repeat.NumCopiesList = new List<int> { menu.NumCopies };
-            repeat.SubEvents = menu.CreateCopies(data, menu.Modify ? data[currEvent].EventNumber : -1);
-            SetSubProgramStartAndEnd(repeat);
             return repeat;
         }
 
@@ -259,21 +216,13 @@ namespace PlasmaInterconStandalone
             // and ArcCentY; the start angle is kept in Angle, the increment in ArcAngle and the
             // end angle in Length.
             var menu = MainWindow.mainWindow.GetRotateMenu();
-            Data rotate = menu.Modify ? data[currEvent].Clone() : new Data { UID = UndoRedo.ValidateUID(data, -1) };
+            Data rotate = NewCopyEvent(data, currEvent, menu, Data.Shape.Rotate, "--- Rotate ---");
             Point center = menu.Center;
-            rotate.Type = Data.Shape.Rotate;
-            rotate.PostComment = "--- Rotate ---";
-            rotate.StartEvent = menu.StartEvent;
-            rotate.EndEvent = menu.EndEvent;
-            rotate.StartUID = SubProgramCopies.UIDOf(data, menu.StartEvent);
-            rotate.EndUID = SubProgramCopies.UIDOf(data, menu.EndEvent);
             rotate.ArcCentX = center.X;
             rotate.ArcCentY = center.Y;
             rotate.Angle = menu.StartAngle;
             rotate.ArcAngle = menu.AngleIncrement;
             rotate.Length = menu.EndAngle;
-            rotate.SubEvents = menu.CreateCopies(data, menu.Modify ? data[currEvent].EventNumber : -1);
-            SetSubProgramStartAndEnd(rotate);
             return rotate;
         }
 
@@ -282,20 +231,74 @@ namespace PlasmaInterconStandalone
             // As a repeat, but the one copy is mirrored about the line through the point kept in
             // ArcCentX and ArcCentY at the angle kept in Angle.
             var menu = MainWindow.mainWindow.GetMirrorMenu();
-            Data mirror = menu.Modify ? data[currEvent].Clone() : new Data { UID = UndoRedo.ValidateUID(data, -1) };
+            Data mirror = NewCopyEvent(data, currEvent, menu, Data.Shape.Mirror, "--- Mirror ---");
             Point linePoint = menu.LinePoint;
-            mirror.Type = Data.Shape.Mirror;
-            mirror.PostComment = "--- Mirror ---";
-            mirror.StartEvent = menu.StartEvent;
-            mirror.EndEvent = menu.EndEvent;
-            mirror.StartUID = SubProgramCopies.UIDOf(data, menu.StartEvent);
-            mirror.EndUID = SubProgramCopies.UIDOf(data, menu.EndEvent);
             mirror.ArcCentX = linePoint.X;
             mirror.ArcCentY = linePoint.Y;
             mirror.Angle = menu.LineAngle;
-            mirror.SubEvents = menu.CreateCopies(data, menu.Modify ? data[currEvent].EventNumber : -1);
-            SetSubProgramStartAndEnd(mirror);
             return mirror;
+        }
+
+        /// <summary>
+        /// A copy of data[currEvent] to modify, or a new event with a UID of its own.
+        /// </summary>
+        private static Data ModifiedOrNew(List<Data> data, int currEvent, bool modify)
+        {
+            return modify ? data[currEvent].Clone() : new Data { UID = UndoRedo.ValidateUID(data, -1) };
+        }
+
+        /// <summary>
+        /// Gives a rapid or line its UID (a modified one keeps its own) and the move from the end
+        /// of the event before index to the end point the menu resolved, at the menu's rotary
+        /// position.
+        /// </summary>
+        private static void SetStraightMove(Data move, List<Data> data, int index, bool modify, ViewModel.StraightMoveMenuViewModel menu)
+        {
+            move.UID = modify && move.UID >= 0 ? move.UID : UndoRedo.ValidateUID(data, -1);
+
+            Point start = HelperFunctions.SetCurr(data, index);
+            Point end = new Point(menu.EndX, menu.EndY);
+            move.StartX = move.ShadowStartX = start.X;
+            move.StartY = move.ShadowStartY = start.Y;
+            move.EndX = move.ShadowEndX = end.X;
+            move.EndY = move.ShadowEndY = end.Y;
+            move.Angle = Geometry.Angle(1, start, end);
+            move.Length = Geometry.LineLength(start, end);
+            move.RotDecDegrees = menu.RotDecDegrees;
+        }
+
+        /// <summary>
+        /// Gives an arc or frame the lead lengths and feedrate override of its menu, and the
+        /// menu's lead type, or an arc lead when a lead is entered but the menu has no lead type
+        /// (as after grouping took the leads away); then works out its leads.
+        /// </summary>
+        private static Data SetLeads(Data cut, ViewModel.CutMenuViewModel menu)
+        {
+            cut.LeadInLengthOrRadius = menu.LeadInLengthOrRadius;
+            cut.LeadOutLengthOrRadius = menu.LeadOutLengthOrRadius;
+            cut.LeadInType = menu.LeadInType == Constants.LeadType.None && (cut.LeadInLengthOrRadius > 0 || cut.LeadOutLengthOrRadius > 0) ? Constants.LeadType.Arc : menu.LeadInType;
+            cut.FeedrateOverridePercentage = menu.FeedrateOverridePercent;
+            return LeadInOut.CalculateLeadInOut(cut);
+        }
+
+        /// <summary>
+        /// The repeat, rotate or mirror event (of type, with postComment) its menu makes, with
+        /// the range of events it copies and the copies as its sub-events. The copies are made
+        /// again from the events in the range each time, so the event follows changes to them. A
+        /// modified event keeps its UID.
+        /// </summary>
+        private static Data NewCopyEvent(List<Data> data, int currEvent, ViewModel.CopyMenuViewModel menu, Data.Shape type, string postComment)
+        {
+            Data copy = ModifiedOrNew(data, currEvent, menu.Modify);
+            copy.Type = type;
+            copy.PostComment = postComment;
+            copy.StartEvent = menu.StartEvent;
+            copy.EndEvent = menu.EndEvent;
+            copy.StartUID = SubProgramCopies.UIDOf(data, menu.StartEvent);
+            copy.EndUID = SubProgramCopies.UIDOf(data, menu.EndEvent);
+            copy.SubEvents = menu.CreateCopies(data, menu.Modify ? data[currEvent].EventNumber : -1);
+            SetSubProgramStartAndEnd(copy);
+            return copy;
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Windows;
 
 namespace PlasmaInterconStandalone.ViewModel
@@ -22,9 +21,8 @@ namespace PlasmaInterconStandalone.ViewModel
     /// A modified arc shows all its values and keeps its kerf, lead type and lead side. AddData.AddArcData
     /// builds the event from the solved arc (Center, EndPoint, MidPoint, Radius, Sweep, ArcDir).
     /// </summary>
-    public class ArcMenuViewModel : MainViewModel
+    public class ArcMenuViewModel : CutMenuViewModel
     {
-        private readonly ScreenValues screenValues;
         private string _arcMidXScreen = "";
         private string _arcMidYScreen = "";
         private string _arcEndXScreen = "";
@@ -34,34 +32,17 @@ namespace PlasmaInterconStandalone.ViewModel
         private string _arcAngleScreen = "";
         private string _arcRadScreen = "";
         private string _arcConnRadScreen = "";
-        private string _leadInLengthOrRadiusScreen = "";
-        private string _leadOutLengthOrRadiusScreen = "";
-        private string _feedrateOverridePercentScreen = "";
-        private bool _incremental;
 
         /// <summary>
         /// Opens the menu for the arc at currEvent of data when modify is set, otherwise for a new
-        /// arc at the placeholder.
+        /// arc at the placeholder, which takes the kerf side of the line or arc before it.
         /// </summary>
         public ArcMenuViewModel(MainViewModel context, List<Data> data, int currEvent, bool modify)
+            : base(context, data, currEvent, modify)
         {
-            centroidBlueColor = context.centroidBlueColor;
-            centroidWhiteColor = context.centroidWhiteColor;
-            centroidYellowColor = context.centroidYellowColor;
-            fontFam = context.fontFam;
-            FontSizeLarge = context.FontSizeLarge;
-            DecimalAccuracy = context.DecimalAccuracy;
-            screenValues = new ScreenValues(context.DecimalAccuracy);
-
-            Modify = modify;
-            StartPoint = EventStart.StartPoint(data, currEvent, modify);
-
             if (modify)
             {
                 Data arc = data[currEvent];
-                KerfOff = arc.KerfOff;
-                LeadInType = arc.LeadInType;
-                LeadInDir = arc.LeadInDir;
                 double sign = arc.ArcDir == "CW" ? -1 : 1;
                 ArcMidXScreen = screenValues.Show("ArcMidXScreen", arc.ArcMidX);
                 ArcMidYScreen = screenValues.Show("ArcMidYScreen", arc.ArcMidY);
@@ -72,17 +53,11 @@ namespace PlasmaInterconStandalone.ViewModel
                 ArcAngleScreen = screenValues.Show("ArcAngleScreen", sign * arc.ArcAngle);
                 ArcRadScreen = screenValues.Show("ArcRadScreen", sign * arc.ArcRad);
                 ArcConnRadScreen = screenValues.Show("ArcConnRadScreen", arc.ConnRad);
-                LeadInLengthOrRadiusScreen = screenValues.Show("LeadInLengthOrRadiusScreen", arc.LeadInLengthOrRadius);
-                LeadOutLengthOrRadiusScreen = screenValues.Show("LeadOutLengthOrRadiusScreen", arc.LeadOutLengthOrRadius);
-                FeedrateOverridePercentScreen = arc.FeedrateOverridePercentage.ToString(CultureInfo.InvariantCulture);
             }
             else
             {
                 KerfOff = HelperFunctions.GetLastKerfOffset(data, EventStart.EventIndex(data, currEvent, modify));
                 ArcConnRadScreen = screenValues.Show("ArcConnRadScreen", 0);
-                LeadInLengthOrRadiusScreen = screenValues.Show("LeadInLengthOrRadiusScreen", 0);
-                LeadOutLengthOrRadiusScreen = screenValues.Show("LeadOutLengthOrRadiusScreen", 0);
-                FeedrateOverridePercentScreen = HelperFunctions.GetLastFeedrateOverridePercentage(data, EventStart.EventIndex(data, currEvent, modify));
             }
         }
 
@@ -153,31 +128,6 @@ namespace PlasmaInterconStandalone.ViewModel
         }
 
         /// <summary>
-        /// True when the menu edits an existing event rather than adding one.
-        /// </summary>
-        public bool Modify { get; }
-
-        /// <summary>
-        /// Where the arc starts: the end of the event before it.
-        /// </summary>
-        public Point StartPoint { get; }
-
-        /// <summary>
-        /// The kerf side; a new arc takes that of the line or arc before it.
-        /// </summary>
-        public string KerfOff { get; set; } = "Center";
-
-        /// <summary>
-        /// The shape of the leads; a new arc with a lead gets an arc lead.
-        /// </summary>
-        public Constants.LeadType LeadInType { get; set; } = Constants.LeadType.Arc;
-
-        /// <summary>
-        /// The side of the leads.
-        /// </summary>
-        public Constants.Direction LeadInDir { get; set; } = Constants.Direction.CW;
-
-        /// <summary>
         /// True once AllValuesAcceptable or RecalculateParams has solved the arc; the values below
         /// are then those of the solution.
         /// </summary>
@@ -219,52 +169,6 @@ namespace PlasmaInterconStandalone.ViewModel
         public double ConnRad
         {
             get { return screenValues.Read("ArcConnRadScreen", ArcConnRadScreen, 0); }
-        }
-
-        /// <summary>
-        /// The lead-in length or radius, 0 when empty.
-        /// </summary>
-        public double LeadInLengthOrRadius
-        {
-            get { return screenValues.Read("LeadInLengthOrRadiusScreen", LeadInLengthOrRadiusScreen, 0); }
-        }
-
-        /// <summary>
-        /// The lead-out length or radius, 0 when empty.
-        /// </summary>
-        public double LeadOutLengthOrRadius
-        {
-            get { return screenValues.Read("LeadOutLengthOrRadiusScreen", LeadOutLengthOrRadiusScreen, 0); }
-        }
-
-        /// <summary>
-        /// The feedrate override in percent, 100 when empty.
-        /// </summary>
-        public double FeedrateOverridePercent
-        {
-            get { return screenValues.Read("FeedrateOverridePercentScreen", FeedrateOverridePercentScreen, 100); }
-        }
-
-        /// <summary>
-        /// Whether the point boxes are relative to StartPoint.
-        /// </summary>
-        public bool Incremental
-        {
-            get { return _incremental; }
-            private set
-            {
-                _incremental = value;
-                OnPropertyChanged("Incremental");
-                OnPropertyChanged("AbsIncText");
-            }
-        }
-
-        /// <summary>
-        /// "Absolute" or "Incremental", shown above the boxes.
-        /// </summary>
-        public string AbsIncText
-        {
-            get { return Incremental ? "Incremental" : "Absolute"; }
         }
 
         /// <summary>
@@ -501,45 +405,6 @@ namespace PlasmaInterconStandalone.ViewModel
         }
 
         /// <summary>
-        /// The lead-in length, or radius for an arc lead.
-        /// </summary>
-        public string LeadInLengthOrRadiusScreen
-        {
-            get { return _leadInLengthOrRadiusScreen; }
-            set
-            {
-                _leadInLengthOrRadiusScreen = value;
-                OnPropertyChanged("LeadInLengthOrRadiusScreen");
-            }
-        }
-
-        /// <summary>
-        /// The lead-out length, or radius for an arc lead.
-        /// </summary>
-        public string LeadOutLengthOrRadiusScreen
-        {
-            get { return _leadOutLengthOrRadiusScreen; }
-            set
-            {
-                _leadOutLengthOrRadiusScreen = value;
-                OnPropertyChanged("LeadOutLengthOrRadiusScreen");
-            }
-        }
-
-        /// <summary>
-        /// The feedrate override in percent.
-        /// </summary>
-        public string FeedrateOverridePercentScreen
-        {
-            get { return _feedrateOverridePercentScreen; }
-            set
-            {
-                _feedrateOverridePercentScreen = value;
-                OnPropertyChanged("FeedrateOverridePercentScreen");
-            }
-        }
-
-        /// <summary>
         /// The largest distance at which two lengths or points still count as the same: ten units
         /// of the last decimal shown, plus a millionth of the radius.
         /// </summary>
@@ -756,10 +621,7 @@ namespace PlasmaInterconStandalone.ViewModel
         /// </summary>
         private void ShowPoint(string nameX, string nameY, Point point)
         {
-            double offsetX = Incremental ? StartPoint.X : 0;
-            double offsetY = Incremental ? StartPoint.Y : 0;
-            string x = screenValues.Show(nameX, point.X - offsetX);
-            string y = screenValues.Show(nameY, point.Y - offsetY);
+            (string x, string y) = ShowPosition(nameX, nameY, point);
 
             switch (nameX)
             {
@@ -808,9 +670,8 @@ namespace PlasmaInterconStandalone.ViewModel
                 return null;
             }
 
-            double offsetX = Incremental ? StartPoint.X : 0;
-            double offsetY = Incremental ? StartPoint.Y : 0;
-            return new Point(x.Value + offsetX, y.Value + offsetY);
+            Vector offset = PointOffset;
+            return new Point(x.Value + offset.X, y.Value + offset.Y);
         }
 
         /// <summary>

@@ -25,6 +25,17 @@ namespace PlasmaInterconStandalone.ViewModel
         }
 
         /// <summary>
+        /// The index the rapid and line menus (and AddData.AddRapidData and AddLineData) take for
+        /// the event, the position StoreInDataSet inserts a new one at: a modified event is at
+        /// currEvent; a new one goes after the current event at the top of the list or when
+        /// inserting from the header, otherwise in its place.
+        /// </summary>
+        public static int InsertIndex(int currEvent, bool modify)
+        {
+            return modify ? currEvent : (currEvent == 0 || MainWindow.insertingFromHeader ? currEvent + 1 : currEvent);
+        }
+
+        /// <summary>
         /// The point the event starts from: the end of the position event before it (its
         /// lead-out's end when it has one).
         /// </summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Windows;
 
@@ -12,11 +11,8 @@ namespace PlasmaInterconStandalone.ViewModel
     /// an angle of 0 about the horizontal line at the Y offset. A modified mirror shows its own
     /// values. AddData.AddMirrorData builds the event from this menu.
     /// </summary>
-    public class MirrorMenuViewModel : MainViewModel
+    public class MirrorMenuViewModel : CopyMenuViewModel
     {
-        private readonly ScreenValues screenValues;
-        private string _startEventScreen = "";
-        private string _endEventScreen = "";
         private string _xOffsetScreen = "";
         private string _yOffsetScreen = "";
         private string _angleScreen = "";
@@ -27,23 +23,11 @@ namespace PlasmaInterconStandalone.ViewModel
         /// ArcCentY and the line's angle in Angle.
         /// </summary>
         public MirrorMenuViewModel(MainViewModel context, List<Data> data, int currEvent, bool modify)
+            : base(context, data, currEvent, modify)
         {
-            centroidBlueColor = context.centroidBlueColor;
-            centroidWhiteColor = context.centroidWhiteColor;
-            centroidYellowColor = context.centroidYellowColor;
-            fontFam = context.fontFam;
-            FontSizeLarge = context.FontSizeLarge;
-            DecimalAccuracy = context.DecimalAccuracy;
-            screenValues = new ScreenValues(context.DecimalAccuracy);
-
-            Modify = modify;
-            StartPoint = EventStart.StartPoint(data, currEvent, modify);
-
             if (modify)
             {
                 Data mirror = data[currEvent];
-                StartEventScreen = mirror.StartEvent.ToString(CultureInfo.InvariantCulture);
-                EndEventScreen = mirror.EndEvent.ToString(CultureInfo.InvariantCulture);
                 XOffsetScreen = screenValues.Show("XOffsetScreen", mirror.ArcCentX);
                 YOffsetScreen = screenValues.Show("YOffsetScreen", mirror.ArcCentY);
                 AngleScreen = screenValues.Show("AngleScreen", mirror.Angle);
@@ -55,27 +39,6 @@ namespace PlasmaInterconStandalone.ViewModel
                 AngleScreen = screenValues.Show("AngleScreen", 90);
             }
         }
-
-        /// <summary>
-        /// True when the menu edits an existing event rather than adding one.
-        /// </summary>
-        public bool Modify { get; }
-
-        /// <summary>
-        /// Where the mirror begins: the end of the event before it. The copy is reached by a rapid
-        /// from here.
-        /// </summary>
-        public Point StartPoint { get; }
-
-        /// <summary>
-        /// The number of the first event to copy; 0 when the box is empty or holds no number.
-        /// </summary>
-        public int StartEvent { get; set; }
-
-        /// <summary>
-        /// The number of the last event to copy; 0 when the box is empty or holds no number.
-        /// </summary>
-        public int EndEvent { get; set; }
 
         /// <summary>
         /// The point the mirror line passes through; an empty box counts as 0.
@@ -97,48 +60,14 @@ namespace PlasmaInterconStandalone.ViewModel
         }
 
         /// <summary>
-        /// The mirrored copy of the events StartEvent to EndEvent of data, reached by a rapid from
-        /// StartPoint. The mirror itself, at ownEventNumber, is never copied.
+        /// The one copy of source, mirrored about the line through LinePoint at LineAngle.
         /// </summary>
-        public List<Data> CreateCopies(List<Data> data, int ownEventNumber)
+        protected override List<List<Data>> MakeCopies(List<Data> source)
         {
-            List<Data> source = SubProgramCopies.SourceEvents(data, StartEvent, EndEvent, ownEventNumber);
-            if (source.Count == 0)
-            {
-                return new List<Data>();
-            }
             Point linePoint = LinePoint;
             double lineAngle = LineAngle;
             List<Data> copy = source.Select(item => EventTransform.Mirror(item.Clone(), linePoint, lineAngle)).ToList();
-            return SubProgramCopies.Join(new List<List<Data>> { copy }, StartPoint);
-        }
-
-        /// <summary>
-        /// The first event to copy; setting it sets StartEvent.
-        /// </summary>
-        public string StartEventScreen
-        {
-            get { return _startEventScreen; }
-            set
-            {
-                _startEventScreen = value;
-                StartEvent = RepeatMenuViewModel.ReadEventNumber(value);
-                OnPropertyChanged("StartEventScreen");
-            }
-        }
-
-        /// <summary>
-        /// The last event to copy; setting it sets EndEvent.
-        /// </summary>
-        public string EndEventScreen
-        {
-            get { return _endEventScreen; }
-            set
-            {
-                _endEventScreen = value;
-                EndEvent = RepeatMenuViewModel.ReadEventNumber(value);
-                OnPropertyChanged("EndEventScreen");
-            }
+            return new List<List<Data>> { copy };
         }
 
         /// <summary>

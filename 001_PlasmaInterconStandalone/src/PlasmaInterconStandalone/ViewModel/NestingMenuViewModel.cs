@@ -10,14 +10,13 @@ namespace PlasmaInterconStandalone.ViewModel
     /// the number of its copies. A modified nest shows its own values. MainWindow's
     /// NestAcceptFunction nests the groups with Nest and builds the event from this menu.
     /// </summary>
-    public class NestingMenuViewModel : MainViewModel
+    public class NestingMenuViewModel : ScreenMenuViewModel
     {
         /// <summary>
         /// The rows the menu shows; unused rows keep a start event of 0.
         /// </summary>
         public const int RowCount = 5;
 
-        private readonly ScreenValues screenValues;
         private string _sheetLengthScreen = "";
         private string _sheetWidthScreen = "";
         private string _nestSpacingScreen = "";
@@ -27,15 +26,8 @@ namespace PlasmaInterconStandalone.ViewModel
         /// nest with empty rows and no spacing.
         /// </summary>
         public NestingMenuViewModel(MainViewModel context, List<Data> data, int currEvent, bool modify)
+            : base(context)
         {
-            centroidBlueColor = context.centroidBlueColor;
-            centroidWhiteColor = context.centroidWhiteColor;
-            centroidYellowColor = context.centroidYellowColor;
-            fontFam = context.fontFam;
-            FontSizeLarge = context.FontSizeLarge;
-            DecimalAccuracy = context.DecimalAccuracy;
-            screenValues = new ScreenValues(context.DecimalAccuracy);
-
             NestingItems = new ObservableCollection<NestingItem>();
             if (modify)
             {

@@ -13,11 +13,8 @@ namespace PlasmaInterconStandalone.ViewModel
     /// builds the event from this menu. The static Translate helpers move one event by an
     /// increment; HelperFunctions.TranslateEvents uses them for every event it moves.
     /// </summary>
-    public class RepeatMenuViewModel : MainViewModel
+    public class RepeatMenuViewModel : CopyMenuViewModel
     {
-        private readonly ScreenValues screenValues;
-        private string _startEventScreen = "";
-        private string _endEventScreen = "";
         private string _numCopiesScreen = "";
         private string _incrementXScreen = "";
         private string _incrementYScreen = "";
@@ -30,23 +27,11 @@ namespace PlasmaInterconStandalone.ViewModel
         /// NumCopiesList.
         /// </summary>
         public RepeatMenuViewModel(MainViewModel context, List<Data> data, int currEvent, bool modify)
+            : base(context, data, currEvent, modify)
         {
-            centroidBlueColor = context.centroidBlueColor;
-            centroidWhiteColor = context.centroidWhiteColor;
-            centroidYellowColor = context.centroidYellowColor;
-            fontFam = context.fontFam;
-            FontSizeLarge = context.FontSizeLarge;
-            DecimalAccuracy = context.DecimalAccuracy;
-            screenValues = new ScreenValues(context.DecimalAccuracy);
-
-            Modify = modify;
-            StartPoint = EventStart.StartPoint(data, currEvent, modify);
-
             if (modify)
             {
                 Data repeat = data[currEvent];
-                StartEventScreen = repeat.StartEvent.ToString(CultureInfo.InvariantCulture);
-                EndEventScreen = repeat.EndEvent.ToString(CultureInfo.InvariantCulture);
                 NumCopiesScreen = (repeat.NumCopiesList.Count > 0 ? repeat.NumCopiesList[0] : 1).ToString(CultureInfo.InvariantCulture);
                 IncrementXScreen = screenValues.Show("IncrementXScreen", repeat.RectFrameLength);
                 IncrementYScreen = screenValues.Show("IncrementYScreen", repeat.RectFrameWidth);
@@ -60,27 +45,6 @@ namespace PlasmaInterconStandalone.ViewModel
                 RotIncrementScreen = screenValues.Show("RotIncrementScreen", 0);
             }
         }
-
-        /// <summary>
-        /// True when the menu edits an existing event rather than adding one.
-        /// </summary>
-        public bool Modify { get; }
-
-        /// <summary>
-        /// Where the repeat begins: the end of the event before it. The first copy is reached by a
-        /// rapid from here.
-        /// </summary>
-        public Point StartPoint { get; }
-
-        /// <summary>
-        /// The number of the first event to copy; 0 when the box is empty or holds no number.
-        /// </summary>
-        public int StartEvent { get; set; }
-
-        /// <summary>
-        /// The number of the last event to copy; 0 when the box is empty or holds no number.
-        /// </summary>
-        public int EndEvent { get; set; }
 
         /// <summary>
         /// The number of copies, from 1 up to SubProgramCopies.MaxCopies; an empty box makes one.
@@ -120,34 +84,6 @@ namespace PlasmaInterconStandalone.ViewModel
         public double RotIncrement
         {
             get { return screenValues.Read("RotIncrementScreen", RotIncrementScreen, 0); }
-        }
-
-        /// <summary>
-        /// The first event to copy; setting it sets StartEvent.
-        /// </summary>
-        public string StartEventScreen
-        {
-            get { return _startEventScreen; }
-            set
-            {
-                _startEventScreen = value;
-                StartEvent = ReadEventNumber(value);
-                OnPropertyChanged("StartEventScreen");
-            }
-        }
-
-        /// <summary>
-        /// The last event to copy; setting it sets EndEvent.
-        /// </summary>
-        public string EndEventScreen
-        {
-            get { return _endEventScreen; }
-            set
-            {
-                _endEventScreen = value;
-                EndEvent = ReadEventNumber(value);
-                OnPropertyChanged("EndEventScreen");
-            }
         }
 
         /// <summary>
@@ -203,18 +139,11 @@ namespace PlasmaInterconStandalone.ViewModel
         }
 
         /// <summary>
-        /// The copies of the events StartEvent to EndEvent of data: copy k (from 1) moved by k
-        /// times the X and Y increments, its rapids and lines turned k times the rotary increment
-        /// further. The copies follow each other, joined by rapids, starting from StartPoint. The
-        /// repeat itself, at ownEventNumber, is never copied.
+        /// The copies of source: copy k (from 1) moved by k times the X and Y increments, its
+        /// rapids and lines turned k times the rotary increment further.
         /// </summary>
-        public List<Data> CreateCopies(List<Data> data, int ownEventNumber)
+        protected override List<List<Data>> MakeCopies(List<Data> source)
         {
-            List<Data> source = SubProgramCopies.SourceEvents(data, StartEvent, EndEvent, ownEventNumber);
-            if (source.Count == 0)
-            {
-                return new List<Data>();
-            }
             List<List<Data>> copies = new List<List<Data>>();
             for (int k = 1; k <= NumCopies; k++)
             {
@@ -225,7 +154,7 @@ namespace PlasmaInterconStandalone.ViewModel
                 }
                 copies.Add(copy);
             }
-            return SubProgramCopies.Join(copies, StartPoint);
+            return copies;
         }
 
         /// <summary>
@@ -349,14 +278,6 @@ namespace PlasmaInterconStandalone.ViewModel
         private static Point[] Shift(Point[] points, double incrementX, double incrementY)
         {
             return points?.Select(p => new Point(p.X + incrementX, p.Y + incrementY)).ToArray();
-        }
-
-        /// <summary>
-        /// An event number typed in a box: 0 when it is empty or no whole number.
-        /// </summary>
-        internal static int ReadEventNumber(string text)
-        {
-            return int.TryParse((text ?? "").Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out int number) ? number : 0;
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Windows;
 
@@ -13,17 +12,13 @@ namespace PlasmaInterconStandalone.ViewModel
     /// absolute, or after Abs Inc relative to where the rotate's event begins. A modified rotate
     /// shows its own values. AddData.AddRotateData builds the event from this menu.
     /// </summary>
-    public class RotateMenuViewModel : MainViewModel
+    public class RotateMenuViewModel : CopyMenuViewModel
     {
-        private readonly ScreenValues screenValues;
-        private string _startEventScreen = "";
-        private string _endEventScreen = "";
         private string _centerXScreen = "";
         private string _centerYScreen = "";
         private string _startAngleScreen = "";
         private string _angleIncrementScreen = "";
         private string _endAngleScreen = "";
-        private bool _incremental;
 
         /// <summary>
         /// Opens the menu for the rotate at currEvent of data when modify is set, otherwise for a
@@ -32,23 +27,11 @@ namespace PlasmaInterconStandalone.ViewModel
         /// in Angle, its angle increment in ArcAngle and its end angle in Length.
         /// </summary>
         public RotateMenuViewModel(MainViewModel context, List<Data> data, int currEvent, bool modify)
+            : base(context, data, currEvent, modify)
         {
-            centroidBlueColor = context.centroidBlueColor;
-            centroidWhiteColor = context.centroidWhiteColor;
-            centroidYellowColor = context.centroidYellowColor;
-            fontFam = context.fontFam;
-            FontSizeLarge = context.FontSizeLarge;
-            DecimalAccuracy = context.DecimalAccuracy;
-            screenValues = new ScreenValues(context.DecimalAccuracy);
-
-            Modify = modify;
-            StartPoint = EventStart.StartPoint(data, currEvent, modify);
-
             if (modify)
             {
                 Data rotate = data[currEvent];
-                StartEventScreen = rotate.StartEvent.ToString(CultureInfo.InvariantCulture);
-                EndEventScreen = rotate.EndEvent.ToString(CultureInfo.InvariantCulture);
                 CenterXScreen = screenValues.Show("CenterXScreen", rotate.ArcCentX);
                 CenterYScreen = screenValues.Show("CenterYScreen", rotate.ArcCentY);
                 StartAngleScreen = screenValues.Show("StartAngleScreen", rotate.Angle);
@@ -66,62 +49,12 @@ namespace PlasmaInterconStandalone.ViewModel
         }
 
         /// <summary>
-        /// True when the menu edits an existing event rather than adding one.
-        /// </summary>
-        public bool Modify { get; }
-
-        /// <summary>
-        /// Where the rotate begins: the end of the event before it. Incremental centres are
-        /// measured from here, and the first copy is reached by a rapid from here.
-        /// </summary>
-        public Point StartPoint { get; }
-
-        /// <summary>
-        /// The number of the first event to copy; 0 when the box is empty or holds no number.
-        /// </summary>
-        public int StartEvent { get; set; }
-
-        /// <summary>
-        /// The number of the last event to copy; 0 when the box is empty or holds no number.
-        /// </summary>
-        public int EndEvent { get; set; }
-
-        /// <summary>
-        /// Whether the centre boxes are relative to StartPoint.
-        /// </summary>
-        public bool Incremental
-        {
-            get { return _incremental; }
-            private set
-            {
-                _incremental = value;
-                OnPropertyChanged("Incremental");
-                OnPropertyChanged("AbsIncText");
-            }
-        }
-
-        /// <summary>
-        /// "Absolute" or "Incremental", shown above the boxes.
-        /// </summary>
-        public string AbsIncText
-        {
-            get { return Incremental ? "Incremental" : "Absolute"; }
-        }
-
-        /// <summary>
         /// The centre in absolute coordinates; an empty box counts as the start point's
         /// coordinate.
         /// </summary>
         public Point Center
         {
-            get
-            {
-                double offsetX = Incremental ? StartPoint.X : 0;
-                double offsetY = Incremental ? StartPoint.Y : 0;
-                return new Point(
-                    screenValues.Read("CenterXScreen", CenterXScreen, Incremental ? 0 : StartPoint.X) + offsetX,
-                    screenValues.Read("CenterYScreen", CenterYScreen, Incremental ? 0 : StartPoint.Y) + offsetY);
-            }
+            get { return ReadPosition("CenterXScreen", CenterXScreen, "CenterYScreen", CenterYScreen); }
         }
 
         /// <summary>
@@ -178,22 +111,14 @@ namespace PlasmaInterconStandalone.ViewModel
         }
 
         /// <summary>
-        /// The copies of the events StartEvent to EndEvent of data, one turned about Center by
-        /// each of CopyAngles, following each other joined by rapids from StartPoint. The rotate
-        /// itself, at ownEventNumber, is never copied.
+        /// The copies of source, one turned about Center by each of CopyAngles.
         /// </summary>
-        public List<Data> CreateCopies(List<Data> data, int ownEventNumber)
+        protected override List<List<Data>> MakeCopies(List<Data> source)
         {
-            List<Data> source = SubProgramCopies.SourceEvents(data, StartEvent, EndEvent, ownEventNumber);
-            if (source.Count == 0)
-            {
-                return new List<Data>();
-            }
             Point center = Center;
-            List<List<Data>> copies = CopyAngles()
+            return CopyAngles()
                 .Select(angle => source.Select(item => EventTransform.Rotate(item.Clone(), center, angle)).ToList())
                 .ToList();
-            return SubProgramCopies.Join(copies, StartPoint);
         }
 
         /// <summary>
@@ -203,38 +128,7 @@ namespace PlasmaInterconStandalone.ViewModel
         {
             Point center = Center;
             Incremental = !Incremental;
-            double offsetX = Incremental ? StartPoint.X : 0;
-            double offsetY = Incremental ? StartPoint.Y : 0;
-            CenterXScreen = screenValues.Show("CenterXScreen", center.X - offsetX);
-            CenterYScreen = screenValues.Show("CenterYScreen", center.Y - offsetY);
-        }
-
-        /// <summary>
-        /// The first event to copy; setting it sets StartEvent.
-        /// </summary>
-        public string StartEventScreen
-        {
-            get { return _startEventScreen; }
-            set
-            {
-                _startEventScreen = value;
-                StartEvent = RepeatMenuViewModel.ReadEventNumber(value);
-                OnPropertyChanged("StartEventScreen");
-            }
-        }
-
-        /// <summary>
-        /// The last event to copy; setting it sets EndEvent.
-        /// </summary>
-        public string EndEventScreen
-        {
-            get { return _endEventScreen; }
-            set
-            {
-                _endEventScreen = value;
-                EndEvent = RepeatMenuViewModel.ReadEventNumber(value);
-                OnPropertyChanged("EndEventScreen");
-            }
+            (CenterXScreen, CenterYScreen) = ShowPosition("CenterXScreen", "CenterYScreen", center);
         }
 
         /// <summary>

@@ -52,7 +52,7 @@ namespace PlasmaInterconStandalone.ViewModel
                 return true;
             }
 
-            if (!double.TryParse(text.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out value) || double.IsInfinity(value))
+            if (!ScreenValue.TryParse(text, out value))
             {
                 value = double.NaN;
             }
