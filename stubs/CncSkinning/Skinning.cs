@@ -18,6 +18,12 @@ namespace CncSkinning
         public Job job;
 
         /// <summary>
+        /// The stand-in machine's machine position: X, Y, Z and A. It starts at zero, and
+        /// nothing moves it, as no machine is attached.
+        /// </summary>
+        private readonly double[] machinePosition = new double[4];
+
+        /// <summary>
         /// Creates the connection, with its <see cref="system"/> and <see cref="job"/> parts.
         /// </summary>
         public Skinning()
@@ -34,6 +40,15 @@ namespace CncSkinning
         public bool IsConstructed()
         {
             return true;
+        }
+
+        /// <summary>
+        /// Reads the machine position of the X, Y, Z and A axes, in that order.
+        /// </summary>
+        /// <returns>A new array of the four positions.</returns>
+        public double[] GetMachinePosition()
+        {
+            return (double[])machinePosition.Clone();
         }
     }
 }

@@ -1,11 +1,12 @@
 using System.ComponentModel;
+using CncSkinning;
 using PlasmaInterconStandalone.ViewModel;
 
 namespace PlasmaInterconStandalone.TeachWindow
 {
     /// <summary>
-    /// The machine position shown in the teach window. The X, Y, Z and A keys copy these values
-    /// into the field of the open menu.
+    /// The machine position shown in the teach window, read from the control. The X, Y, Z and A
+    /// keys copy these values into the field of the open menu.
     /// </summary>
     public class TeachModeViewModel : INotifyPropertyChanged
     {
@@ -64,6 +65,20 @@ namespace PlasmaInterconStandalone.TeachWindow
                 _aValueScreen = value;
                 OnPropertyChanged("AValueScreen");
             }
+        }
+
+        /// <summary>
+        /// Reads the machine position from the control and shows it with the job's number of
+        /// decimal places.
+        /// </summary>
+        /// <param name="skin">The connection to the control.</param>
+        public void ReadPosition(Skinning skin)
+        {
+            double[] position = skin.GetMachinePosition();
+            XValueScreen = ScreenValue.Format(position[0], Context.DecimalAccuracy);
+            YValueScreen = ScreenValue.Format(position[1], Context.DecimalAccuracy);
+            ZValueScreen = ScreenValue.Format(position[2], Context.DecimalAccuracy);
+            AValueScreen = ScreenValue.Format(position[3], Context.DecimalAccuracy);
         }
 
         private void OnPropertyChanged(string propertyName)
