@@ -825,8 +825,9 @@ namespace PlasmaInterconStandalone
         {
             try
             {
-                // Any failure to start the browser is reported and is not rethrown.
-                Process.Start(URL);
+                // Any failure to start the browser is reported and is not rethrown. The shell
+                // opens the link: .NET starts a program directly unless told to use the shell.
+                Process.Start(new ProcessStartInfo(URL) { UseShellExecute = true });
             }
             catch
             {

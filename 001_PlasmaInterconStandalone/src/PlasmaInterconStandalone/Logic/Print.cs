@@ -9,12 +9,13 @@ using System.Windows.Media;
 namespace PlasmaInterconStandalone
 {
     /// <summary>
-    /// Builds the printout of a job as a FlowDocument: a title, then the event list in the simple
-    /// form (one line for each event) or the detailed form (each event with its values), and the
-    /// graph as an image on a page of its own. Numbers are written with the decimal accuracy
-    /// given, and rapids and lines show their rotary position when the machine has a rotary
-    /// axis; the sub-events of collapsed groups, repeats and other holders are listed indented
-    /// under them. The placeholder row of an insert in progress is not printed.
+    /// Builds the printout of a job as a FlowDocument: a title, then the event list as a table with
+    /// one row for each event, in the simple form (number, event, X and Y) or the detailed form
+    /// (with a column of the event's other values), and the graph as an image on a page of its
+    /// own. Numbers are written with the decimal accuracy given, and a rotary column holds the
+    /// rotary position of rapids and lines when the machine has a rotary axis; the sub-events of
+    /// collapsed groups, repeats and other holders are listed indented under them. The
+    /// placeholder row of an insert in progress is not printed.
     /// </summary>
     public class Print
     {
@@ -22,7 +23,7 @@ namespace PlasmaInterconStandalone
         private readonly bool rotaryAxis;
         private readonly int decimalAccuracy;
         private readonly FlowDocument document;
-        private readonly List<string> simpleLines = new List<string>();
+        private readonly List<string[]> simpleRows = new List<string[]>();
 
         /// <summary>
         /// Takes the events to print, whether the machine has a rotary axis, and the number of
@@ -63,39 +64,37 @@ namespace PlasmaInterconStandalone
         }
 
         /// <summary>
-        /// Adds the title and every event with its values straight to the document.
+        /// Adds the title and the table of every event with its values straight to the document.
         /// </summary>
         public void ParseDataDetailed()
         {
             AddTitle();
-            AddDetailed(data, 0);
+            Table table = NewTable(true);
+            AddDetailed(table.RowGroups[1], data, 0);
+            document.Blocks.Add(table);
         }
 
         /// <summary>
-        /// Makes one line for each event; AddDataToFlowDocument then puts them in the document.
+        /// Makes one row for each event; AddDataToFlowDocument then puts them in the document.
         /// </summary>
         public void ParseDataSimple()
         {
-            simpleLines.Clear();
+            simpleRows.Clear();
             AddSimple(data, 0);
         }
 
         /// <summary>
-        /// Adds the title and the lines made by ParseDataSimple to the document.
+        /// Adds the title and the table of the rows made by ParseDataSimple to the document.
         /// </summary>
         public void AddDataToFlowDocument()
         {
             AddTitle();
-            Paragraph paragraph = new Paragraph();
-            for (int i = 0; i < simpleLines.Count; i++)
+            Table table = NewTable(false);
+            foreach (string[] cells in simpleRows)
             {
-                if (i > 0)
-                {
-                    paragraph.Inlines.Add(new LineBreak());
-                }
-                paragraph.Inlines.Add(new Run(simpleLines[i]));
+                table.RowGroups[1].Rows.Add(NewRow(cells, false));
             }
-            document.Blocks.Add(paragraph);
+            document.Blocks.Add(table);
         }
 
         /// <summary>
@@ -145,6 +144,62 @@ namespace PlasmaInterconStandalone
             document.Blocks.Add(title);
         }
 
+        /// <summary>
+        /// A table with the columns No., Event, X, Y, Rotary when the machine has a rotary axis
+        /// and, in the detailed form, Details; its first row group holds the column headings and
+        /// its second the events.
+        /// </summary>
+        private Table NewTable(bool detailed)
+        {
+            Table table = new Table { CellSpacing = 0 };
+            List<string> headings = new List<string> { "No.", "Event", "X", "Y" };
+            List<double> widths = new List<double> { 60, 220, 90, 90 };
+            if (rotaryAxis)
+            {
+                headings.Add("Rotary");
+                widths.Add(80);
+            }
+            foreach (double width in widths)
+            {
+                table.Columns.Add(new TableColumn { Width = new GridLength(width) });
+            }
+            if (detailed)
+            {
+                headings.Add("Details");
+                table.Columns.Add(new TableColumn { Width = new GridLength(1, GridUnitType.Star) });
+            }
+            table.RowGroups.Add(new TableRowGroup());
+            table.RowGroups.Add(new TableRowGroup());
+            TableRow headingRow = NewRow(headings.ToArray(), false);
+            headingRow.FontWeight = FontWeights.Bold;
+            table.RowGroups[0].Rows.Add(headingRow);
+            return table;
+        }
+
+        /// <summary>
+        /// A table row of the cells given; in the detailed form the last cell holds lines that
+        /// are separated by line breaks.
+        /// </summary>
+        private static TableRow NewRow(string[] cells, bool linesInLastCell)
+        {
+            TableRow row = new TableRow();
+            for (int i = 0; i < cells.Length; i++)
+            {
+                Paragraph paragraph = new Paragraph { Margin = new Thickness(0, 0, 6, 2) };
+                string[] lines = linesInLastCell && i == cells.Length - 1 ? cells[i].Split('\n') : new[] { cells[i] };
+                for (int j = 0; j < lines.Length; j++)
+                {
+                    if (j > 0)
+                    {
+                        paragraph.Inlines.Add(new LineBreak());
+                    }
+                    paragraph.Inlines.Add(new Run(lines[j]));
+                }
+                row.Cells.Add(new TableCell(paragraph));
+            }
+            return row;
+        }
+
         private void AddSimple(List<Data> events, int level)
         {
             if (events == null)
@@ -157,12 +212,12 @@ namespace PlasmaInterconStandalone
                 {
                     continue;
                 }
-                simpleLines.Add(new string(' ', level * 4) + item.EventNumber.ToString(CultureInfo.InvariantCulture).PadLeft(4) + "  " + Describe(item));
+                simpleRows.Add(Cells(item, level).ToArray());
                 AddSimple(item.SubEvents, level + 1);
             }
         }
 
-        private void AddDetailed(List<Data> events, int level)
+        private void AddDetailed(TableRowGroup rows, List<Data> events, int level)
         {
             if (events == null)
             {
@@ -174,36 +229,23 @@ namespace PlasmaInterconStandalone
                 {
                     continue;
                 }
-                Paragraph heading = new Paragraph(new Run(item.EventNumber.ToString(CultureInfo.InvariantCulture) + "  " + Describe(item)))
-                {
-                    FontWeight = FontWeights.Bold,
-                    Margin = new Thickness(level * 24, 8, 0, 0)
-                };
-                document.Blocks.Add(heading);
-
-                List<string> details = Details(item);
-                if (details.Count > 0)
-                {
-                    Paragraph paragraph = new Paragraph { Margin = new Thickness(level * 24 + 24, 0, 0, 0) };
-                    for (int i = 0; i < details.Count; i++)
-                    {
-                        if (i > 0)
-                        {
-                            paragraph.Inlines.Add(new LineBreak());
-                        }
-                        paragraph.Inlines.Add(new Run(details[i]));
-                    }
-                    document.Blocks.Add(paragraph);
-                }
-                AddDetailed(item.SubEvents, level + 1);
+                List<string> cells = Cells(item, level);
+                cells.Add(string.Join("\n", Details(item)));
+                rows.Rows.Add(NewRow(cells.ToArray(), true));
+                AddDetailed(rows, item.SubEvents, level + 1);
             }
         }
 
         /// <summary>
-        /// The one-line description of an event: its kind and its main values.
+        /// The cells of an event's row: its number (indented by its depth among sub-events), its
+        /// kind with its main values, the X and Y of its end point or centre, and its rotary
+        /// position when the machine has a rotary axis.
         /// </summary>
-        private string Describe(Data item)
+        private List<string> Cells(Data item, int level)
         {
+            string x = "";
+            string y = "";
+            string rotary = "";
             string text;
             switch (item.Type)
             {
@@ -211,22 +253,31 @@ namespace PlasmaInterconStandalone
                     text = "Program Head  " + item.JobName;
                     break;
                 case Data.Shape.Rapid:
-                    text = "Rapid  " + XY(item.EndX, item.EndY) + Rotary(item);
-                    break;
                 case Data.Shape.Line:
-                    text = "Line  " + XY(item.EndX, item.EndY) + Rotary(item);
+                    text = item.Type == Data.Shape.Rapid ? "Rapid" : "Line";
+                    x = Number(item.EndX);
+                    y = Number(item.EndY);
+                    rotary = Number(item.RotDecDegrees);
                     break;
                 case Data.Shape.Arc:
-                    text = "Arc " + item.ArcDir + "  " + XY(item.EndX, item.EndY) + "  Center " + XY(item.ArcCentX, item.ArcCentY) + "  R" + Number(item.ArcRad);
+                    text = "Arc " + item.ArcDir + "  Center " + XY(item.ArcCentX, item.ArcCentY) + "  R" + Number(item.ArcRad);
+                    x = Number(item.EndX);
+                    y = Number(item.EndY);
                     break;
                 case Data.Shape.Circ:
-                    text = "Circle Frame  Center " + XY(item.CircFrameCentX, item.CircFrameCentY) + "  Dia " + Number(item.CircFrameDia);
+                    text = "Circle Frame  Dia " + Number(item.CircFrameDia);
+                    x = Number(item.CircFrameCentX);
+                    y = Number(item.CircFrameCentY);
                     break;
                 case Data.Shape.Rect:
-                    text = "Rectangle Frame  Center " + XY(item.RectFrameCentX, item.RectFrameCentY) + "  " + Number(item.RectFrameLength) + " x " + Number(item.RectFrameWidth);
+                    text = "Rectangle Frame  " + Number(item.RectFrameLength) + " x " + Number(item.RectFrameWidth);
+                    x = Number(item.RectFrameCentX);
+                    y = Number(item.RectFrameCentY);
                     break;
                 case Data.Shape.Bezier:
-                    text = "Bezier  " + XY(item.EndX, item.EndY);
+                    text = "Bezier";
+                    x = Number(item.EndX);
+                    y = Number(item.EndY);
                     break;
                 case Data.Shape.Group:
                     text = "Group  " + item.GroupName;
@@ -234,20 +285,8 @@ namespace PlasmaInterconStandalone
                 case Data.Shape.GroupEnd:
                     text = "Group End";
                     break;
-                case Data.Shape.Repeat:
-                    text = "Repeat";
-                    break;
-                case Data.Shape.Rotate:
-                    text = "Rotate";
-                    break;
-                case Data.Shape.Mirror:
-                    text = "Mirror";
-                    break;
                 case Data.Shape.Nest:
                     text = "Nest  Sheet " + Number(item.SheetLength) + " x " + Number(item.SheetWidth);
-                    break;
-                case Data.Shape.Unmodifiable:
-                    text = "Unmodifiable";
                     break;
                 case Data.Shape.EndProg:
                     text = "End of Program";
@@ -260,7 +299,12 @@ namespace PlasmaInterconStandalone
             {
                 text += "  (skipped)";
             }
-            return text.TrimEnd();
+            List<string> cells = new List<string> { new string(' ', level * 2) + item.EventNumber.ToString(CultureInfo.InvariantCulture), text.TrimEnd(), x, y };
+            if (rotaryAxis)
+            {
+                cells.Add(rotary);
+            }
+            return cells;
         }
 
         /// <summary>
@@ -336,15 +380,6 @@ namespace PlasmaInterconStandalone
                 details.Add("Lead out: " + item.LeadOutDir + "  " + Number(item.LeadOutLengthOrRadius));
             }
             details.Add("Kerf: " + item.KerfOff + "  Feedrate override: " + Number(item.FeedrateOverridePercentage) + "%");
-        }
-
-        /// <summary>
-        /// The rotary axis position of a rapid or a line, printed only on a machine with a rotary
-        /// axis.
-        /// </summary>
-        private string Rotary(Data item)
-        {
-            return rotaryAxis ? "  Rotary " + Number(item.RotDecDegrees) + " deg" : "";
         }
 
         private string XY(double x, double y)

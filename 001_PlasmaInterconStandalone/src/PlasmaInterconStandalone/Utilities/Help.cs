@@ -86,6 +86,24 @@ namespace PlasmaInterconStandalone
         {
             switch (menu)
             {
+                case MainWindow.Menu.None:
+                    return "Help\n\nChoose a menu with the function keys; while help is on, each menu shows its help here. Help again hides it.";
+                case MainWindow.Menu.Main:
+                    return "Main Menu\n\nThe event list is the cutting job, one event a row. File (F1) opens, saves and exports jobs; Modify (F2) edits the selected event; Insert (F3) adds an event after it; Cut (F4), Paste (F5) and Copy (F6) move events; Group (F7) groups events; Graph (F8) shows the drawing; Setup (F9) changes the colours and preferences; POST (F10) writes the G-code program.";
+                case MainWindow.Menu.Insert:
+                    return "Insert\n\nChoose the event to add: Rapid (F1), Line (F2), Arc (F3), Circle (F4), Rectangle (F5), Repeat (F6), Mirror (F7), Rotate (F8) or Nest (F9); or import a DXF (F10) or SVG (F11) drawing. POST (F12) writes the G-code program.\n\nBack (Esc) returns to the main menu.";
+                case MainWindow.Menu.File:
+                    return "File\n\nNew (F1) starts a job, Load (F2) opens a saved job (.icp), Save (F3) and Save As (F4) store the job, and Export DXF (F5) writes the drawing as a DXF file.\n\nBack (Esc) returns to the main menu.";
+                case MainWindow.Menu.Setup:
+                    return "Setup\n\nChange the colours, the preferences or the DXF/SVG preferences. Restore Defaults (F1) puts back the settings the program starts with; Load Preset (F2, F3) and Save Preset (F4, F5) read and store two sets of settings.\n\nAccept (F10) applies the changes; Back (Esc) leaves without them.";
+                case MainWindow.Menu.New:
+                    return "New File\n\nEnter the file name of the new job.\n\nAccept (F10) starts it; Back (Esc) leaves without it.";
+                case MainWindow.Menu.Header:
+                    return "Program Header\n\nThe first event of every job: the file name and the job name written at the top of the program.\n\nAccept (F10) stores them; Back (Esc) leaves without them.";
+                case MainWindow.Menu.Footer:
+                    return "End of Program\n\nThe last event of every job: the program ends here.\n\nAccept (F10) returns to the main menu.";
+                case MainWindow.Menu.Rapid:
+                    return "Rapid\n\nMoves to a point with the torch off, at rapid speed. Enter the end point as X and Y, or as an angle and a length. Abs Inc (F1) switches between absolute and incremental. The rotary position may be given in degrees, minutes and seconds or in decimal degrees.\n\nAccept (F10) adds the rapid; Back (Esc) leaves without it.";
                 case MainWindow.Menu.Line:
                     return "Line\n\nCuts a straight line from the end of the event before it. Enter the end point as X and Y, or as an angle (degrees, counter-clockwise from +X) and a length; the form typed last is used. Abs Inc (F1) switches X and Y between absolute and incremental from the start point. The connecting radius, the lead-in and lead-out lengths, the rotary position (degrees, minutes and seconds, or decimal degrees) and the feedrate override (percent) may be left as they are.\n\nAccept (F10) adds the line; Back (Esc) leaves without it.";
                 case MainWindow.Menu.Arc:
@@ -94,6 +112,10 @@ namespace PlasmaInterconStandalone
                     return "Circular Frame\n\nCuts a full circle given by its centre and diameter.\n\nAccept (F10) adds the frame; Back (Esc) leaves without it.";
                 case MainWindow.Menu.RecFrame:
                     return "Rectangular Frame\n\nCuts a rectangle given by its position, length, width and corner radius.\n\nAccept (F10) adds the frame; Back (Esc) leaves without it.";
+                case MainWindow.Menu.Group:
+                    return "Group\n\nThe events up to the end of the group are cut with the settings given here: kerf offset, cut direction, feedrate override and the lead-in and lead-out. Apply To chooses which groups they reach; Apply Presets (F7) sets the group to take the DXF/SVG preferences.\n\nAccept (F10) stores the group; Back (Esc) leaves without it.";
+                case MainWindow.Menu.GroupEnd:
+                    return "End of Group\n\nThe events of the group end here.\n\nAccept (F10) returns to the main menu.";
                 case MainWindow.Menu.Repeat:
                     return "Repeat\n\nRepeats a range of events, from the start event to the end event.\n\nAccept (F10) adds the repeat; Back (Esc) leaves without it.";
                 case MainWindow.Menu.Rotate:
@@ -102,6 +124,30 @@ namespace PlasmaInterconStandalone
                     return "Mirror\n\nRepeats a range of events, from the start event to the end event, mirrored.\n\nAccept (F10) adds the mirror; Back (Esc) leaves without it.";
                 case MainWindow.Menu.Nest:
                     return "Nest\n\nPlaces copies of groups on a sheet of the given length and width.\n\nAccept (F10) nests the parts; Back (Esc) leaves without nesting.";
+                case MainWindow.Menu.Unmodifiable:
+                    return "Imported Shape\n\nA shape imported from a DXF or SVG drawing, cut as one piece. Its points cannot be edited; Move Start Back (F2) and Move Start Forward (F3) choose where the cut starts.\n\nAccept (F10) stores it; Back (Esc) leaves without it.";
+                case MainWindow.Menu.LeadInOut:
+                    return "Lead In and Lead Out\n\nThe lead-in runs from the pierce point onto the cut, the lead-out off it again: none, an arc, a tangential line or a perpendicular line, of the given length or radius and direction.";
+                case MainWindow.Menu.MathHelp:
+                    return "Math Help\n\nSolves a point the event menu needs. Prev Solver (F4) and Next Solver (F5) choose the solver; fill in its values, step through the answers with Prev Soln (F1) and Next Soln (F2), and copy one into the menu's fields with Copy << (F7) or Copy >> (F8). Clear All (F3) empties the solver; Hide Math (F6) closes it.";
+                case MainWindow.Menu.TriangleRight:
+                    return "Right Triangle\n\nThe right angle is at corner A. Type the sides and angles you know; the others are worked out, UNKNOWN where the values typed do not fix them.";
+                case MainWindow.Menu.TriangleOther:
+                    return "Triangle\n\nType three sides, two sides and an angle, or two angles and a side; the others are worked out, UNKNOWN where the values typed do not fix them.";
+                case MainWindow.Menu.TangentLineArc:
+                    return "Tangent Line and Arc\n\nFinds T1, where a line through the point LP touches the circle.";
+                case MainWindow.Menu.TangentArcArc:
+                    return "Tangent Arc and Arc\n\nLeave one of the two circles' six values empty, and it is filled in so that the circles touch; T1 is where they touch.";
+                case MainWindow.Menu.TangentLineArcArc:
+                    return "Tangent Line, Arc and Arc\n\nFinds the lines that touch both circles, at T1 on circle 1 and T2 on circle 2.";
+                case MainWindow.Menu.TangentArcArcArc:
+                    return "Tangent Arc, Arc and Arc\n\nFinds circle 3, which touches circle 1 and circle 2: give its radius and the Y of its centre is filled in, or give that Y and its radius is filled in.";
+                case MainWindow.Menu.IntersectionLineLine:
+                    return "Intersection of Two Lines\n\nFinds the point where two lines cross.";
+                case MainWindow.Menu.IntersectionLineArc:
+                    return "Intersection of a Line and an Arc\n\nFinds the points where a line crosses a circle.";
+                case MainWindow.Menu.IntersectionArcArc:
+                    return "Intersection of Two Arcs\n\nFinds the points where two circles cross.";
                 default:
                     return "No help is available for this screen.";
             }
