@@ -1,5 +1,5 @@
+using System.Globalization;
 using System.Windows;
-using PlasmaInterconStandalone.ViewModel;
 
 namespace PlasmaInterconStandalone.MoveOriginWindow
 {
@@ -24,8 +24,9 @@ namespace PlasmaInterconStandalone.MoveOriginWindow
         /// </summary>
         public void Accept_F10()
         {
-            if (!ScreenValue.TryParse(model.OriginPointXScreen, out double originX) ||
-                !ScreenValue.TryParse(model.OriginPointYScreen, out double originY))
+            // MouseSetOrigin writes the point in the PC's number format, so it is read back in it.
+            if (!double.TryParse(model.OriginPointXScreen, NumberStyles.Float, CultureInfo.CurrentCulture, out double originX) ||
+                !double.TryParse(model.OriginPointYScreen, NumberStyles.Float, CultureInfo.CurrentCulture, out double originY))
             {
                 return;
             }
