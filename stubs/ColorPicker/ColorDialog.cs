@@ -216,7 +216,7 @@ namespace ColorPicker
         /// </summary>
         private void ChannelSlider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            if (_syncing || _channelSliders[2] == null)
+            if (_syncing)
             {
                 return;
             }

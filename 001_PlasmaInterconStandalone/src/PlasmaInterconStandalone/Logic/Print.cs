@@ -70,7 +70,12 @@ namespace PlasmaInterconStandalone
         {
             AddTitle();
             Table table = NewTable(true);
-            AddDetailed(table.RowGroups[1], data, 0);
+            foreach ((Data item, int level) in Walk(data, 0))
+            {
+                List<string> cells = Cells(item, level);
+                cells.Add(string.Join("\n", Details(item)));
+                table.RowGroups[1].Rows.Add(NewRow(cells.ToArray()));
+            }
             document.Blocks.Add(table);
         }
 
@@ -80,7 +85,10 @@ namespace PlasmaInterconStandalone
         public void ParseDataSimple()
         {
             simpleRows.Clear();
-            AddSimple(data, 0);
+            foreach ((Data item, int level) in Walk(data, 0))
+            {
+                simpleRows.Add(Cells(item, level).ToArray());
+            }
         }
 
         /// <summary>
@@ -92,7 +100,7 @@ namespace PlasmaInterconStandalone
             Table table = NewTable(false);
             foreach (string[] cells in simpleRows)
             {
-                table.RowGroups[1].Rows.Add(NewRow(cells, false));
+                table.RowGroups[1].Rows.Add(NewRow(cells));
             }
             document.Blocks.Add(table);
         }
@@ -170,23 +178,23 @@ namespace PlasmaInterconStandalone
             }
             table.RowGroups.Add(new TableRowGroup());
             table.RowGroups.Add(new TableRowGroup());
-            TableRow headingRow = NewRow(headings.ToArray(), false);
+            TableRow headingRow = NewRow(headings.ToArray());
             headingRow.FontWeight = FontWeights.Bold;
             table.RowGroups[0].Rows.Add(headingRow);
             return table;
         }
 
         /// <summary>
-        /// A table row of the cells given; in the detailed form the last cell holds lines that
-        /// are separated by line breaks.
+        /// A table row of the cells given; a cell of several lines (the details) has them
+        /// separated by line breaks.
         /// </summary>
-        private static TableRow NewRow(string[] cells, bool linesInLastCell)
+        private static TableRow NewRow(string[] cells)
         {
             TableRow row = new TableRow();
             for (int i = 0; i < cells.Length; i++)
             {
                 Paragraph paragraph = new Paragraph { Margin = new Thickness(0, 0, 6, 2) };
-                string[] lines = linesInLastCell && i == cells.Length - 1 ? cells[i].Split('\n') : new[] { cells[i] };
+                string[] lines = cells[i].Split('\n');
                 for (int j = 0; j < lines.Length; j++)
                 {
                     if (j > 0)
@@ -200,11 +208,15 @@ namespace PlasmaInterconStandalone
             return row;
         }
 
-        private void AddSimple(List<Data> events, int level)
+        /// <summary>
+        /// The events to print, each with its depth among sub-events: every event in list order,
+        /// followed by its own sub-events; the placeholder row is left out.
+        /// </summary>
+        private static IEnumerable<(Data Item, int Level)> Walk(List<Data> events, int level)
         {
             if (events == null)
             {
-                return;
+                yield break;
             }
             foreach (Data item in events)
             {
@@ -212,27 +224,11 @@ namespace PlasmaInterconStandalone
                 {
                     continue;
                 }
-                simpleRows.Add(Cells(item, level).ToArray());
-                AddSimple(item.SubEvents, level + 1);
-            }
-        }
-
-        private void AddDetailed(TableRowGroup rows, List<Data> events, int level)
-        {
-            if (events == null)
-            {
-                return;
-            }
-            foreach (Data item in events)
-            {
-                if (item.Type == Data.Shape.Placeholder)
+                yield return (item, level);
+                foreach ((Data Item, int Level) sub in Walk(item.SubEvents, level + 1))
                 {
-                    continue;
+                    yield return sub;
                 }
-                List<string> cells = Cells(item, level);
-                cells.Add(string.Join("\n", Details(item)));
-                rows.Rows.Add(NewRow(cells.ToArray(), true));
-                AddDetailed(rows, item.SubEvents, level + 1);
             }
         }
 

@@ -11,8 +11,6 @@ namespace PlasmaInterconStandalone.TeachWindow
     /// </summary>
     public partial class TeachMode : Window
     {
-        private readonly DispatcherTimer positionTimer;
-
         public TeachMode(Skinning skin, TeachModeViewModel context)
         {
             InitializeComponent();
@@ -22,7 +20,7 @@ namespace PlasmaInterconStandalone.TeachWindow
             // The machine can be jogged while the window is open, so the position is read again
             // a few times a second until the window closes.
             Context.ReadPosition(skin);
-            positionTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(250) };
+            DispatcherTimer positionTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(250) };
             positionTimer.Tick += (sender, e) => Context.ReadPosition(skin);
             positionTimer.Start();
             Closed += (sender, e) => positionTimer.Stop();
