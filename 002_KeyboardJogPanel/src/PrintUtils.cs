@@ -25,6 +25,8 @@ namespace KeyboardJogPanel
                 // Print a bitmap snapshot of the grid so the grid itself is never re-parented or
                 // re-laid out by the print job.
                 printableImage.Source = ConvertToBitmapSource(MainWindow.mainWindow.ButtonGrid);
+                printableImage.Measure(new Size(printableImage.Source.Width, printableImage.Source.Height));
+                printableImage.Arrange(new Rect(printableImage.DesiredSize));
                 printDialog.PrintVisual(printableImage, "Keyboard Jogging Legend");
             }
         }
