@@ -532,6 +532,7 @@ namespace PlasmaInterconStandalone
         {
             checking = true;
             failed = false;
+            checkFailed = false;
             var failedEvent = 0;
             var previousMenu = currMenu;
             var previousInsertingFromHeader = insertingFromHeader;

@@ -19,6 +19,7 @@ namespace PlasmaInterconStandalone
         private bool _collapsed;
         private bool _skipEvent;
         private string _text = "";
+        private string _groupName = "";
         private SolidColorBrush _fontColor;
         private SolidColorBrush _backgroundColor;
 
@@ -44,7 +45,15 @@ namespace PlasmaInterconStandalone
 
         public int MaxGroupNumber { get; set; }
 
-        public string GroupName { get; set; } = "";
+        public string GroupName
+        {
+            get { return _groupName; }
+            set
+            {
+                _groupName = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("GroupName"));
+            }
+        }
 
         public Constants.GroupApplications GroupApplication { get; set; }
 

@@ -54,6 +54,25 @@ namespace PlasmaInterconStandalone
                 return data;
             }
 
+            // A circle frame no wider than the Lead In/Out From Center Diameter setting is entered
+            // from its centre and left back to it, in straight leads whatever the lead type (their
+            // Bezier points lie on the line, so they are drawn and posted straight).
+            if (data.Type == Data.Shape.Circ && data.CircFrameDia <= MainWindow.mainWindow.Context.LeadInOutFromCenterDia)
+            {
+                Point center = new Point(data.CircFrameCentX, data.CircFrameCentY);
+                if (data.LeadInLengthOrRadius > 0)
+                {
+                    data.LeadInStart = center;
+                    data.LeadInArcBezierPoints = new List<Point> { center, start, start };
+                }
+                if (data.LeadOutLengthOrRadius > 0)
+                {
+                    data.LeadOutEnd = center;
+                    data.LeadOutArcBezierPoints = new List<Point> { end, center, center };
+                }
+                return data;
+            }
+
             if (data.LeadInLengthOrRadius > 0)
             {
                 double length = data.LeadInLengthOrRadius;

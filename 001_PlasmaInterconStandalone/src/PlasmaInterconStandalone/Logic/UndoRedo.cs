@@ -265,7 +265,7 @@ namespace PlasmaInterconStandalone
         /// the events are shown unselected and numbered as the window numbers them. Without an
         /// insert the current event stays the same event when it is still there, so that a menu
         /// open on it still writes to it; the index is kept inside the list either way. The graph is
-        /// drawn again, as the window draws it.
+        /// drawn again from the events numbered without the placeholder.
         /// </summary>
         private static void Restore(List<Data> events)
         {
@@ -285,6 +285,11 @@ namespace PlasmaInterconStandalone
                 item.BackgroundColor = window.Context.centroidBlueColor;
                 dataSet.Add(item);
             }
+            // As the list numbers them once the insert closes, so that a shape opens its own event.
+            Renumber(dataSet);
+            window.GraphGrid.Children.Clear();
+            window.grapher = new Grapher(ref window.context, dataSet.ToList());
+            window.grapher.UpdateGraph(ref window.scaleFactor, ref window.scaleLeftRight, ref window.scaleUpDown);
             if (placeholder != null)
             {
                 int placeholderIndex = Math.Max(0, Math.Min(dataSet.Count - afterPlaceholder, dataSet.Count - 1));
@@ -307,10 +312,6 @@ namespace PlasmaInterconStandalone
             {
                 MainWindow.currEvent = dataSet.Count - 1;
             }
-
-            window.GraphGrid.Children.Clear();
-            window.grapher = new Grapher(ref window.context, dataSet.ToList());
-            window.grapher.UpdateGraph(ref window.scaleFactor, ref window.scaleLeftRight, ref window.scaleUpDown);
         }
 
         /// <summary>

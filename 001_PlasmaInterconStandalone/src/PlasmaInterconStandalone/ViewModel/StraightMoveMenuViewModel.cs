@@ -138,16 +138,7 @@ namespace PlasmaInterconStandalone.ViewModel
             }
             else
             {
-                if (Typed(endXName, endXScreen))
-                {
-                    double x = ScreenValue.Parse(endXScreen, 0);
-                    EndX = incremental ? start.X + x : x;
-                }
-                if (Typed(endYName, endYScreen))
-                {
-                    double y = ScreenValue.Parse(endYScreen, 0);
-                    EndY = incremental ? start.Y + y : y;
-                }
+                ReadEndPoint();
                 Point end = new Point(EndX, EndY);
                 angle = Geometry.Angle(1, start, end);
                 length = Geometry.LineLength(start, end);
@@ -170,23 +161,33 @@ namespace PlasmaInterconStandalone.ViewModel
         }
 
         /// <summary>
-        /// Switches the end X and Y boxes between absolute and incremental, converting what they
-        /// hold so that they still show the same point.
+        /// Switches the end X and Y boxes between absolute and incremental, keeping the end point
+        /// they hold, typed or shown.
         /// </summary>
         public void AbsInc()
         {
-            bool haveX = ScreenValue.TryParse(endXScreen, out double x);
-            bool haveY = ScreenValue.TryParse(endYScreen, out double y);
+            ReadEndPoint();
             incremental = !incremental;
-            if (haveX)
-            {
-                SetScreen(ref endXScreen, ScreenValue.Format(incremental ? x - start.X : x + start.X, decimals), endXName);
-            }
-            if (haveY)
-            {
-                SetScreen(ref endYScreen, ScreenValue.Format(incremental ? y - start.Y : y + start.Y, decimals), endYName);
-            }
+            SetScreen(ref endXScreen, ScreenValue.Format(incremental ? EndX - start.X : EndX, decimals), endXName);
+            SetScreen(ref endYScreen, ScreenValue.Format(incremental ? EndY - start.Y : EndY, decimals), endYName);
             OnPropertyChanged("AbsIncText");
+        }
+
+        /// <summary>
+        /// Takes what was typed into the end X and Y boxes into EndX and EndY.
+        /// </summary>
+        private void ReadEndPoint()
+        {
+            if (Typed(endXName, endXScreen))
+            {
+                double x = ScreenValue.Parse(endXScreen, 0);
+                EndX = incremental ? start.X + x : x;
+            }
+            if (Typed(endYName, endYScreen))
+            {
+                double y = ScreenValue.Parse(endYScreen, 0);
+                EndY = incremental ? start.Y + y : y;
+            }
         }
 
         /// <summary>
