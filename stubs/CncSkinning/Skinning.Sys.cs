@@ -9,18 +9,19 @@ namespace CncSkinning
         public class Sys
         {
             /// <summary>
-            /// The licence tiers the control can have.
+            /// The licence tiers the control can have. They start at 1, so a value left at default
+            /// is none of them.
             /// </summary>
             public enum UnlockVersions
             {
                 /// <summary>The free tier.</summary>
-                Free,
+                Free = 1,
 
                 /// <summary>The pro tier.</summary>
-                Pro,
+                Pro = 2,
 
                 /// <summary>The ultimate tier.</summary>
-                Ultimate
+                Ultimate = 3
             }
 
             /// <summary>

@@ -522,7 +522,6 @@ public partial class MainWindow : Window
         // path after the final backslash.
         if (content.Equals("Save As") || newClicked)
         {
-            newClicked = false;
             SaveFileDialog fileDialog = new SaveFileDialog
             {
                 FileName = context.FileName,
@@ -532,6 +531,7 @@ public partial class MainWindow : Window
             bool? result = fileDialog.ShowDialog();
             if (result != DialogResult.Equals("Cancel"))
             {
+                newClicked = false;
                 // The name is stored both in the window context and on the program's head event.
                 Context.DataSet[0].FileName = context.FileName = fileDialog.FileName.Split('\\')[fileDialog.FileName.Split('\\').Length - 1];
                 SaveICP(fileDialog.FileName);

@@ -139,7 +139,13 @@ namespace PlasmaInterconStandalone.ViewModel
                 }
                 for (int i = 0; i < 3; i++)
                 {
-                    angles[i] = AngleFromSides(sides[i].Value, sides[(i + 1) % 3].Value, sides[(i + 2) % 3].Value);
+                    double fromSides = AngleFromSides(sides[i].Value, sides[(i + 1) % 3].Value, sides[(i + 2) % 3].Value);
+                    // An angle already known (typed, or fixed at A) must be the one the sides make.
+                    if (angles[i].HasValue && Math.Abs(angles[i].Value - fromSides) > 1e-3)
+                    {
+                        return shapes;
+                    }
+                    angles[i] = fromSides;
                 }
             }
             else if (knownSides.Count == 2)
