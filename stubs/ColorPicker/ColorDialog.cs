@@ -1,4 +1,4 @@
-// Stand-in for the colour-picker library's dialog: a modal window where the user enters a colour as a hex code or with red, green and blue sliders.
+// Stand-in for the colour-picker library's dialog: a modal window where the user enters a colour as a hex code.
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -8,8 +8,7 @@ using System.Windows.Media;
 namespace ColorPicker
 {
     /// <summary>
-    /// A modal dialog that asks for a colour as a hex code such as "FF0000" or "#80FF0000", or
-    /// with red, green and blue sliders; the two follow each other and a swatch shows the colour.
+    /// A modal dialog that asks for a colour as a hex code such as "FF0000" or "#80FF0000".
     /// OK stores the colour in <see cref="colorPicker"/> and sets <see cref="Window.DialogResult"/>
     /// to true; Cancel or Escape sets it to false.
     /// </summary>
@@ -22,21 +21,6 @@ namespace ColorPicker
         public ColorPickerControl colorPicker;
 
         private readonly TextBox _hexBox;
-
-        private readonly Slider[] _channelSliders = new Slider[3];
-
-        private readonly Border _swatch;
-
-        /// <summary>
-        /// The alpha of the colour in the hex box, which the sliders keep.
-        /// </summary>
-        private byte _alpha = 255;
-
-        /// <summary>
-        /// Set while the hex box and the sliders are being brought in line, so that neither
-        /// change handler answers the other.
-        /// </summary>
-        private bool _syncing;
 
         /// <summary>
         /// Creates the dialog with the hex box filled with <paramref name="startingHex"/>.
@@ -58,48 +42,6 @@ namespace ColorPicker
             _hexBox = new TextBox();
             _hexBox.Width = 200;
             _hexBox.Margin = new Thickness(5);
-            _hexBox.TextChanged += HexBox_TextChanged;
-
-            _swatch = new Border();
-            _swatch.Height = 30;
-            _swatch.Margin = new Thickness(5);
-            _swatch.BorderBrush = Brushes.Gray;
-            _swatch.BorderThickness = new Thickness(1);
-
-            Grid channels = new Grid();
-            channels.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-            channels.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(160) });
-            channels.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(40) });
-            string[] channelNames = { "Red", "Green", "Blue" };
-            for (int i = 0; i < 3; i++)
-            {
-                channels.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-
-                Label name = new Label();
-                name.Content = channelNames[i];
-                Grid.SetRow(name, i);
-                channels.Children.Add(name);
-
-                Slider slider = new Slider();
-                slider.Minimum = 0;
-                slider.Maximum = 255;
-                slider.TickFrequency = 1;
-                slider.IsSnapToTickEnabled = true;
-                slider.VerticalAlignment = VerticalAlignment.Center;
-                slider.ValueChanged += ChannelSlider_ValueChanged;
-                Grid.SetRow(slider, i);
-                Grid.SetColumn(slider, 1);
-                channels.Children.Add(slider);
-                _channelSliders[i] = slider;
-
-                TextBlock value = new TextBlock();
-                value.VerticalAlignment = VerticalAlignment.Center;
-                value.Margin = new Thickness(5, 0, 0, 0);
-                value.SetBinding(TextBlock.TextProperty, new System.Windows.Data.Binding("Value") { Source = slider });
-                Grid.SetRow(value, i);
-                Grid.SetColumn(value, 2);
-                channels.Children.Add(value);
-            }
 
             Button okButton = new Button();
             okButton.Content = "OK";
@@ -124,8 +66,6 @@ namespace ColorPicker
             panel.Margin = new Thickness(10);
             panel.Children.Add(prompt);
             panel.Children.Add(_hexBox);
-            panel.Children.Add(channels);
-            panel.Children.Add(_swatch);
             panel.Children.Add(buttons);
             Content = panel;
 
@@ -189,43 +129,6 @@ namespace ColorPicker
             {
                 return false;
             }
-        }
-
-        /// <summary>
-        /// A valid hex code moves the sliders and the swatch to its colour.
-        /// </summary>
-        private void HexBox_TextChanged(object sender, TextChangedEventArgs e)
-        {
-            Color color;
-            if (_syncing || !TryParseHex(_hexBox.Text, out color))
-            {
-                return;
-            }
-            _syncing = true;
-            _alpha = color.A;
-            _channelSliders[0].Value = color.R;
-            _channelSliders[1].Value = color.G;
-            _channelSliders[2].Value = color.B;
-            _swatch.Background = new SolidColorBrush(color);
-            _syncing = false;
-        }
-
-        /// <summary>
-        /// A moved slider writes the colour into the hex box, as RRGGBB when it is opaque and as
-        /// AARRGGBB otherwise, and shows it in the swatch.
-        /// </summary>
-        private void ChannelSlider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
-        {
-            if (_syncing)
-            {
-                return;
-            }
-            Color color = Color.FromArgb(_alpha, (byte)_channelSliders[0].Value, (byte)_channelSliders[1].Value, (byte)_channelSliders[2].Value);
-            string hex = string.Format("{0:X2}{1:X2}{2:X2}", color.R, color.G, color.B);
-            _syncing = true;
-            _hexBox.Text = _alpha == 255 ? hex : _alpha.ToString("X2") + hex;
-            _swatch.Background = new SolidColorBrush(color);
-            _syncing = false;
         }
 
         /// <summary>
