@@ -239,9 +239,7 @@ namespace reader_dxf
 
         /// <summary>
         /// Adds a SPLINE: degree (71), flags (70, 1 = closed), knots (40) and control points
-        /// (10/20). Weights are not read. A spline with fewer than two control points is left out. A
-        /// degree the control points cannot carry is lowered, and a knot vector of the wrong length
-        /// is replaced by a clamped uniform one.
+        /// (10/20). Weights are not read. A spline with fewer than two control points is left out.
         /// </summary>
         private static void AddSpline(XElement root, DxfEntity entity)
         {
@@ -262,12 +260,8 @@ namespace reader_dxf
                 return;
             }
 
-            int degree = Math.Clamp(entity.GetInt(71, 3), 1, controlPoints.Count - 1);
+            int degree = entity.GetInt(71, 3);
             List<double> knots = entity.GetDoubles(40);
-            if (knots.Count != controlPoints.Count + degree + 1)
-            {
-                knots = ClampedUniformKnots(controlPoints.Count, degree);
-            }
 
             XElement spline = new XElement("spline",
                 new XElement("degree", degree),
@@ -283,29 +277,6 @@ namespace reader_dxf
             }
             spline.Add(new XElement("knot", string.Join(",", knotTexts)));
             root.Add(spline);
-        }
-
-        /// <summary>
-        /// Gets the clamped uniform knot vector from 0 to 1 for the given number of control points and
-        /// degree: degree + 1 zeros, evenly spaced inner knots, degree + 1 ones.
-        /// </summary>
-        private static List<double> ClampedUniformKnots(int controlPointCount, int degree)
-        {
-            List<double> knots = new List<double>();
-            int spans = controlPointCount - degree;
-            for (int i = 0; i <= degree; i++)
-            {
-                knots.Add(0);
-            }
-            for (int i = 1; i < spans; i++)
-            {
-                knots.Add((double)i / spans);
-            }
-            for (int i = 0; i <= degree; i++)
-            {
-                knots.Add(1);
-            }
-            return knots;
         }
 
         /// <summary>

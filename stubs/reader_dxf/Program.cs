@@ -17,8 +17,7 @@ namespace reader_dxf
     {
         /// <summary>
         /// Reads the DXF file named by the only argument and writes its XML file. When the DXF file
-        /// cannot be read, the XML file holds only an "error" element with the reason, so the waiting
-        /// program finds no entities at once.
+        /// cannot be read, no XML file is written.
         /// </summary>
         /// <param name="args">The path of the DXF file, relative to the working folder or absolute.</param>
         /// <returns>0 when the entities were written, 1 when the DXF file could not be read, 2 on wrong usage.</returns>
@@ -33,25 +32,22 @@ namespace reader_dxf
             string dxfFileName = args[0];
             string xmlFileName = Path.ChangeExtension(dxfFileName, ".xml");
             XDocument document;
-            int exitCode;
             try
             {
                 List<DxfEntity> entities = DxfReader.ReadEntities(dxfFileName);
                 document = EntityXml.Build(entities);
                 Console.WriteLine(dxfFileName + ": " + document.Root.Elements().Count() + " entities written to " + xmlFileName);
-                exitCode = 0;
             }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is InvalidDataException)
             {
                 Console.Error.WriteLine(e.Message);
-                document = new XDocument(new XElement("error", e.Message));
-                exitCode = 1;
+                return 1;
             }
 
             string temporaryName = xmlFileName + ".tmp";
             document.Save(temporaryName);
             File.Move(temporaryName, xmlFileName, true);
-            return exitCode;
+            return 0;
         }
     }
 }

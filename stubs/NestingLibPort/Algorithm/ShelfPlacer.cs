@@ -10,10 +10,9 @@ namespace NestingLibPort.Algorithm
     /// Puts copies of parts on a rectangular sheet from (0, 0) to (sheet length, sheet width),
     /// each copy whole inside it and, by the boxes that bound their outlines, at least the spacing
     /// away from every other copy. The copies go in rows (shelves) from the bottom up, each row
-    /// filled from the left, the tallest parts first. A part may be turned by any of the given
-    /// rotations: in a row it takes the turn that grows the row least and then the narrowest; a new
-    /// row takes the flattest turn. The placer also tries every rotation alone for all parts and
-    /// keeps whichever try fits the most copies (on a tie, the one using the least sheet width).
+    /// filled from the left, the parts in the order they are given. A part may be turned by any of
+    /// the given rotations: in a row it takes the turn that grows the row least and then the
+    /// narrowest; a new row takes the flattest turn.
     /// </summary>
     public class ShelfPlacer
     {
@@ -34,18 +33,7 @@ namespace NestingLibPort.Algorithm
             this.sheetWidth = sheetWidth;
             this.spacing = Math.Max(0, spacing);
             tolerance = 1e-9 * Math.Max(1, Math.Max(Math.Abs(sheetLength), Math.Abs(sheetWidth)));
-            foreach (double rotation in rotations ?? Enumerable.Empty<double>())
-            {
-                if (double.IsNaN(rotation) || double.IsInfinity(rotation))
-                {
-                    continue;
-                }
-                double normal = ((rotation % 360) + 360) % 360;
-                if (!this.rotations.Any(r => Math.Abs(r - normal) < 1e-9))
-                {
-                    this.rotations.Add(normal);
-                }
-            }
+            this.rotations.AddRange(rotations ?? Enumerable.Empty<double>());
             if (this.rotations.Count == 0)
             {
                 this.rotations.Add(0);
@@ -74,46 +62,10 @@ namespace NestingLibPort.Algorithm
                     items.Add(i);
                 }
             }
-
-            List<int[]> tries = new List<int[]>();
-            if (rotations.Count > 1)
-            {
-                tries.Add(Enumerable.Range(0, rotations.Count).ToArray());
-            }
-            for (int k = 0; k < rotations.Count; k++)
-            {
-                tries.Add(new[] { k });
-            }
-
-            Attempt best = null;
-            foreach (int[] allowed in tries)
-            {
-                Attempt attempt = Run(items, table, allowed);
-                if (best == null || attempt.Placements.Count > best.Placements.Count ||
-                    (attempt.Placements.Count == best.Placements.Count && attempt.UsedWidth < best.UsedWidth - tolerance))
-                {
-                    best = attempt;
-                }
-            }
-            UnplacedCount = items.Count - best.Placements.Count;
-            return best.Placements;
-        }
-
-        /// <summary>
-        /// One shelf placement of the items (part indices), the parts turned only by the rotations
-        /// whose indices are allowed.
-        /// </summary>
-        private Attempt Run(List<int> items, List<Orientation[]> table, int[] allowed)
-        {
-            // OrderBy is stable, so equal parts keep the order they were given in.
-            List<int> order = items
-                .OrderByDescending(part => allowed.Min(k => table[part][k].Height))
-                .ThenByDescending(part => allowed.Min(k => table[part][k].Width))
-                .ToList();
             List<Shelf> shelves = new List<Shelf>();
             List<(int Shelf, double X, Placement Placement)> placed = new List<(int, double, Placement)>();
 
-            foreach (int part in order)
+            foreach (int part in items)
             {
                 Orientation[] turns = table[part];
                 bool done = false;
@@ -124,7 +76,7 @@ namespace NestingLibPort.Algorithm
                     bool top = s == shelves.Count - 1;
                     int chosen = -1;
                     double chosenGrowth = 0;
-                    foreach (int k in allowed)
+                    for (int k = 0; k < turns.Length; k++)
                     {
                         Orientation turn = turns[k];
                         if (shelf.X + turn.Width > sheetLength + tolerance)
@@ -158,7 +110,7 @@ namespace NestingLibPort.Algorithm
 
                 double y = shelves.Count == 0 ? 0 : shelves[shelves.Count - 1].Y + shelves[shelves.Count - 1].Height + spacing;
                 int flattest = -1;
-                foreach (int k in allowed)
+                for (int k = 0; k < turns.Length; k++)
                 {
                     Orientation turn = turns[k];
                     if (turn.Width > sheetLength + tolerance || y + turn.Height > sheetWidth + tolerance)
@@ -178,11 +130,8 @@ namespace NestingLibPort.Algorithm
                 }
             }
 
-            return new Attempt
-            {
-                Placements = placed.OrderBy(p => p.Shelf).ThenBy(p => p.X).Select(p => p.Placement).ToList(),
-                UsedWidth = shelves.Count == 0 ? 0 : shelves[shelves.Count - 1].Y + shelves[shelves.Count - 1].Height
-            };
+            UnplacedCount = items.Count - placed.Count;
+            return placed.OrderBy(p => p.Shelf).ThenBy(p => p.X).Select(p => p.Placement).ToList();
         }
 
         /// <summary>
@@ -254,17 +203,6 @@ namespace NestingLibPort.Algorithm
             public double Height { get; set; }
 
             public double X { get; set; }
-        }
-
-        /// <summary>
-        /// The outcome of one try: the placements in cutting order and the sheet width the rows
-        /// use.
-        /// </summary>
-        private class Attempt
-        {
-            public List<Placement> Placements { get; set; }
-
-            public double UsedWidth { get; set; }
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Windows;
 
@@ -46,9 +45,7 @@ namespace PlasmaInterconStandalone
         /// (from the knot at the degree to the knot at the control point count), one per knot span of
         /// non-zero length. Each span's Bézier points come from the spline's blossom. Degrees 1 and 2
         /// are raised to 3 exactly; a higher degree is matched by cubics with the same ends and end
-        /// tangents over four pieces of each span. A knot vector of the wrong length or order is
-        /// replaced by a clamped uniform one first, and a degree above what the control points carry
-        /// is lowered. With fewer than two control points nothing changes.
+        /// tangents over four pieces of each span. With fewer than two control points nothing changes.
         /// </summary>
         public void ConvertToBezierFriendlySpline()
         {
@@ -56,13 +53,6 @@ namespace PlasmaInterconStandalone
             if (count < 2)
             {
                 return;
-            }
-            degree = Math.Clamp(degree, 1, count - 1);
-            if (!IsValidKnotVector())
-            {
-                List<double> uniform = ClampedUniformKnots(count, degree);
-                Knots.Clear();
-                Knots.AddRange(uniform);
             }
 
             List<Point> bezierPoints = new List<Point>();
@@ -104,27 +94,6 @@ namespace PlasmaInterconStandalone
             ControlPoints = bezierPoints;
             Knots.Clear();
             Knots.AddRange(bezierKnots);
-        }
-
-        /// <summary>
-        /// Whether the knot vector fits the control points and degree: the right length, never
-        /// decreasing, and a parameter range of non-zero length.
-        /// </summary>
-        private bool IsValidKnotVector()
-        {
-            int count = ControlPoints.Count;
-            if (Knots.Count != count + degree + 1)
-            {
-                return false;
-            }
-            for (int i = 1; i < Knots.Count; i++)
-            {
-                if (Knots[i] < Knots[i - 1] || double.IsNaN(Knots[i]))
-                {
-                    return false;
-                }
-            }
-            return Knots[count] > Knots[degree];
         }
 
         /// <summary>
@@ -194,29 +163,6 @@ namespace PlasmaInterconStandalone
                 new Point(last.X + scale * (points[degree - 1].X - last.X), last.Y + scale * (points[degree - 1].Y - last.Y)),
                 last
             };
-        }
-
-        /// <summary>
-        /// Gets the clamped uniform knot vector from 0 to 1 for the given number of control points and
-        /// degree: degree + 1 zeros, evenly spaced inner knots, degree + 1 ones.
-        /// </summary>
-        private static List<double> ClampedUniformKnots(int controlPointCount, int degree)
-        {
-            List<double> knots = new List<double>();
-            int spans = controlPointCount - degree;
-            for (int i = 0; i <= degree; i++)
-            {
-                knots.Add(0);
-            }
-            for (int i = 1; i < spans; i++)
-            {
-                knots.Add((double)i / spans);
-            }
-            for (int i = 0; i <= degree; i++)
-            {
-                knots.Add(1);
-            }
-            return knots;
         }
     }
 }

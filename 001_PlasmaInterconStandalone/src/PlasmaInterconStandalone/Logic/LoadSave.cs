@@ -9,9 +9,9 @@ namespace PlasmaInterconStandalone
 {
     /// <summary>
     /// Writes a job to the program's own binary .icp file and reads it back. The file starts with
-    /// a signature and a format version, then the number of top-level events, then each event with
-    /// every value of Data in a fixed order; an event's sub-events follow it in the same way, so
-    /// groups, repeats, nests and frames keep everything they hold. Strings, lists, arrays and
+    /// a signature, then the number of top-level events, then each event with every value of Data
+    /// in a fixed order; an event's sub-events follow it in the same way, so groups, repeats, nests
+    /// and frames keep everything they hold. Strings, lists, arrays and
     /// brushes carry a marker for null, so a value comes back exactly as it was written. Only the
     /// placeholder row of an insert in progress is not written.
     /// </summary>
@@ -23,18 +23,12 @@ namespace PlasmaInterconStandalone
         private const string Signature = "PlasmaInterconICP";
 
         /// <summary>
-        /// The layout of the events that follow; a file of another version is refused.
-        /// </summary>
-        private const int FormatVersion = 1;
-
-        /// <summary>
         /// Writes the job's events, with everything they hold, through the writer. The writer is
         /// flushed but left open: the caller owns the stream it writes to.
         /// </summary>
         public static void BuildICP(BinaryWriter writer, List<Data> data)
         {
             writer.Write(Signature);
-            writer.Write(FormatVersion);
             WriteDataList(writer, data);
             writer.Flush();
         }
@@ -67,17 +61,7 @@ namespace PlasmaInterconStandalone
                 {
                     throw new InvalidDataException("The file is not a Plasma Intercon job.");
                 }
-                int version = reader.ReadInt32();
-                if (version != FormatVersion)
-                {
-                    throw new InvalidDataException("The job was written in an unknown format version (" + version + ").");
-                }
                 data = ReadDataList(reader);
-            }
-
-            if (data == null || data.Count == 0)
-            {
-                throw new InvalidDataException("The job holds no events.");
             }
 
             MainViewModel context = MainWindow.mainWindow?.context;

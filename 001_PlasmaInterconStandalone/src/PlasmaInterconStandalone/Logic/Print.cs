@@ -31,7 +31,7 @@ namespace PlasmaInterconStandalone
         /// </summary>
         public Print(List<Data> data, bool rotaryAxis, int decimalAccuracy)
         {
-            this.data = data ?? new List<Data>();
+            this.data = data;
             this.rotaryAxis = rotaryAxis;
             this.decimalAccuracy = Math.Max(0, decimalAccuracy);
             document = new FlowDocument
@@ -46,10 +46,7 @@ namespace PlasmaInterconStandalone
         /// </summary>
         public void SetFontFamily(FontFamily fontFamily)
         {
-            if (fontFamily != null)
-            {
-                document.FontFamily = fontFamily;
-            }
+            document.FontFamily = fontFamily;
         }
 
         /// <summary>
@@ -111,10 +108,6 @@ namespace PlasmaInterconStandalone
         /// </summary>
         public void AddImageToFlowDocument(Image image)
         {
-            if (image == null)
-            {
-                return;
-            }
             image.Stretch = Stretch.Uniform;
             image.MaxWidth = 700;
             image.MaxHeight = 950;
@@ -214,10 +207,6 @@ namespace PlasmaInterconStandalone
         /// </summary>
         private static IEnumerable<(Data Item, int Level)> Walk(List<Data> events, int level)
         {
-            if (events == null)
-            {
-                yield break;
-            }
             foreach (Data item in events)
             {
                 if (item.Type == Data.Shape.Placeholder)

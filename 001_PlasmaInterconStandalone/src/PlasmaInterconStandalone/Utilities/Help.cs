@@ -16,10 +16,6 @@ namespace PlasmaInterconStandalone
         public static void HelpFunction()
         {
             MainWindow window = MainWindow.mainWindow;
-            if (window == null || window.GraphImageGrid == null)
-            {
-                return;
-            }
             MainViewModel context = window.Context;
 
             RemoveChildrenFromHelp();
@@ -47,19 +43,9 @@ namespace PlasmaInterconStandalone
         public static void CloseHelp()
         {
             MainWindow window = MainWindow.mainWindow;
-            if (window == null || window.GraphImageGrid == null)
-            {
-                return;
-            }
             RemoveChildrenFromHelp();
-            if (window.GraphImage != null)
-            {
-                window.GraphImage.Source = null;
-            }
-            if (window.Context != null)
-            {
-                window.Context.GraphImageVis = Visibility.Collapsed;
-            }
+            window.GraphImage.Source = null;
+            window.Context.GraphImageVis = Visibility.Collapsed;
         }
 
         /// <summary>
@@ -68,10 +54,6 @@ namespace PlasmaInterconStandalone
         public static void RemoveChildrenFromHelp()
         {
             MainWindow window = MainWindow.mainWindow;
-            if (window == null || window.GraphImageGrid == null)
-            {
-                return;
-            }
             UIElementCollection children = window.GraphImageGrid.Children;
             for (int i = children.Count - 1; i >= 0; i--)
             {
