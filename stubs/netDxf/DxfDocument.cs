@@ -16,14 +16,6 @@ namespace netDxf
         private readonly List<EntityObject> entities = new List<EntityObject>();
 
         /// <summary>
-        /// The entities of the drawing, in the order they were added.
-        /// </summary>
-        public IReadOnlyList<EntityObject> Entities
-        {
-            get { return entities; }
-        }
-
-        /// <summary>
         /// Adds an entity to the end of the drawing.
         /// </summary>
         /// <param name="entity">The entity.</param>

@@ -8,13 +8,6 @@ namespace NestingLibPort.Data
     public class Segment
     {
         /// <summary>
-        /// Creates a vertex at the origin.
-        /// </summary>
-        public Segment()
-        {
-        }
-
-        /// <summary>
         /// Creates a vertex at (<paramref name="x"/>, <paramref name="y"/>).
         /// </summary>
         /// <param name="x">The X coordinate.</param>

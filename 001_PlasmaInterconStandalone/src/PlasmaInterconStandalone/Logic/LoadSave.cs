@@ -10,10 +10,10 @@ namespace PlasmaInterconStandalone
     /// <summary>
     /// Writes a job to the program's own binary .icp file and reads it back. The file starts with
     /// a signature, then the number of top-level events, then each event with every value of Data
-    /// in a fixed order; an event's sub-events follow it in the same way, so groups, repeats, nests
-    /// and frames keep everything they hold. Strings, lists, arrays and
-    /// brushes carry a marker for null, so a value comes back exactly as it was written. Only the
-    /// placeholder row of an insert in progress is not written.
+    /// in a fixed order; an event's sub-events follow it in the same way, so groups, repeats,
+    /// nests and frames keep everything they hold. Strings, lists and arrays carry a marker for
+    /// null, so a value comes back exactly as it was written. The list colours of the events and
+    /// the placeholder row of an insert in progress are not written.
     /// </summary>
     public static class LoadSave
     {
@@ -192,8 +192,6 @@ namespace PlasmaInterconStandalone
             WriteString(writer, d.FileName);
             WriteString(writer, d.JobName);
             WriteString(writer, d.Text);
-            WriteBrush(writer, d.FontColor);
-            WriteBrush(writer, d.BackgroundColor);
             writer.Write(d.DecAcc);
         }
 
@@ -251,19 +249,6 @@ namespace PlasmaInterconStandalone
             foreach (int value in values)
             {
                 writer.Write(value);
-            }
-        }
-
-        private static void WriteBrush(BinaryWriter writer, SolidColorBrush brush)
-        {
-            writer.Write(brush != null);
-            if (brush != null)
-            {
-                Color color = brush.Color;
-                writer.Write(color.A);
-                writer.Write(color.R);
-                writer.Write(color.G);
-                writer.Write(color.B);
             }
         }
 
@@ -383,8 +368,6 @@ namespace PlasmaInterconStandalone
             d.FileName = ReadString(reader);
             d.JobName = ReadString(reader);
             d.Text = ReadString(reader);
-            d.FontColor = ReadBrush(reader);
-            d.BackgroundColor = ReadBrush(reader);
             d.DecAcc = reader.ReadInt32();
             return d;
         }
@@ -460,19 +443,6 @@ namespace PlasmaInterconStandalone
                 values.Add(reader.ReadInt32());
             }
             return values;
-        }
-
-        private static SolidColorBrush ReadBrush(BinaryReader reader)
-        {
-            if (!reader.ReadBoolean())
-            {
-                return null;
-            }
-            byte a = reader.ReadByte();
-            byte r = reader.ReadByte();
-            byte g = reader.ReadByte();
-            byte b = reader.ReadByte();
-            return new SolidColorBrush(Color.FromArgb(a, r, g, b));
         }
 
         #endregion

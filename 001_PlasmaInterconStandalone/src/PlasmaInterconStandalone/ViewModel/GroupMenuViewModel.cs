@@ -15,7 +15,6 @@ namespace PlasmaInterconStandalone.ViewModel
     /// </summary>
     public class GroupMenuViewModel : MainViewModel
     {
-        private readonly MainViewModel context;
         private string _groupNameScreen = "";
         private string _kerfOffScreen = "";
         private string _cutDirScreen = "";
@@ -35,7 +34,6 @@ namespace PlasmaInterconStandalone.ViewModel
         /// </summary>
         public GroupMenuViewModel(MainViewModel context, List<Data> data, int currEvent)
         {
-            this.context = context;
             Data group = data[currEvent];
             GroupNumber = group.GroupNumber;
             UID = group.UID;
