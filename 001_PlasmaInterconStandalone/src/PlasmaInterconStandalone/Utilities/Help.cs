@@ -110,26 +110,6 @@ namespace PlasmaInterconStandalone
                     return "Imported Shape\n\nA shape imported from a DXF or SVG drawing, cut as one piece. Its points cannot be edited; Move Start Back (F2) and Move Start Forward (F3) choose where the cut starts.\n\nAccept (F10) stores it; Back (Esc) leaves without it.";
                 case MainWindow.Menu.LeadInOut:
                     return "Lead In and Lead Out\n\nThe lead-in runs from the pierce point onto the cut, the lead-out off it again: none, an arc, a tangential line or a perpendicular line, of the given length or radius and direction.";
-                case MainWindow.Menu.MathHelp:
-                    return "Math Help\n\nSolves a point the event menu needs. Prev Solver (F4) and Next Solver (F5) choose the solver; fill in its values, step through the answers with Prev Soln (F1) and Next Soln (F2), and copy one into the menu's fields with Copy << (F7) or Copy >> (F8). Clear All (F3) empties the solver; Hide Math (F6) closes it.";
-                case MainWindow.Menu.TriangleRight:
-                    return "Right Triangle\n\nThe right angle is at corner A. Type the sides and angles you know; the others are worked out, UNKNOWN where the values typed do not fix them.";
-                case MainWindow.Menu.TriangleOther:
-                    return "Triangle\n\nType three sides, two sides and an angle, or two angles and a side; the others are worked out, UNKNOWN where the values typed do not fix them.";
-                case MainWindow.Menu.TangentLineArc:
-                    return "Tangent Line and Arc\n\nFinds T1, where a line through the point LP touches the circle.";
-                case MainWindow.Menu.TangentArcArc:
-                    return "Tangent Arc and Arc\n\nLeave one of the two circles' six values empty, and it is filled in so that the circles touch; T1 is where they touch.";
-                case MainWindow.Menu.TangentLineArcArc:
-                    return "Tangent Line, Arc and Arc\n\nFinds the lines that touch both circles, at T1 on circle 1 and T2 on circle 2.";
-                case MainWindow.Menu.TangentArcArcArc:
-                    return "Tangent Arc, Arc and Arc\n\nFinds circle 3, which touches circle 1 and circle 2: give its radius and the Y of its centre is filled in, or give that Y and its radius is filled in.";
-                case MainWindow.Menu.IntersectionLineLine:
-                    return "Intersection of Two Lines\n\nFinds the point where two lines cross.";
-                case MainWindow.Menu.IntersectionLineArc:
-                    return "Intersection of a Line and an Arc\n\nFinds the points where a line crosses a circle.";
-                case MainWindow.Menu.IntersectionArcArc:
-                    return "Intersection of Two Arcs\n\nFinds the points where two circles cross.";
                 default:
                     return "No help is available for this screen.";
             }
