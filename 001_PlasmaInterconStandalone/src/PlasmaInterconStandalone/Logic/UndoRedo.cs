@@ -297,9 +297,9 @@ namespace PlasmaInterconStandalone
                 // The next insert goes in the placeholder's place, or after the event before it when
                 // inserting from the header, as InsertMenu and StoreInDataSet have it.
                 MainWindow.currEvent = MainWindow.insertingFromHeader ? placeholderIndex - 1 : placeholderIndex;
+                Renumber(dataSet);
             }
 
-            Renumber(dataSet);
             if (open != null)
             {
                 int index = events.FindIndex(item => item.UID == open.UID);

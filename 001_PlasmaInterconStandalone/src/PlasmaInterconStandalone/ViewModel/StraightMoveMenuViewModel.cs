@@ -168,8 +168,7 @@ namespace PlasmaInterconStandalone.ViewModel
         {
             ReadEndPoint();
             incremental = !incremental;
-            SetScreen(ref endXScreen, ScreenValue.Format(incremental ? EndX - start.X : EndX, decimals), endXName);
-            SetScreen(ref endYScreen, ScreenValue.Format(incremental ? EndY - start.Y : EndY, decimals), endYName);
+            ShowEndXY();
             OnPropertyChanged("AbsIncText");
         }
 
@@ -277,10 +276,18 @@ namespace PlasmaInterconStandalone.ViewModel
         {
             shownAngle = angle;
             shownLength = length;
-            SetScreen(ref endXScreen, ScreenValue.Format(incremental ? EndX - start.X : EndX, decimals), endXName);
-            SetScreen(ref endYScreen, ScreenValue.Format(incremental ? EndY - start.Y : EndY, decimals), endYName);
+            ShowEndXY();
             SetScreen(ref angleScreen, ScreenValue.Format(angle, decimals), angleName);
             SetScreen(ref lengthScreen, ScreenValue.Format(length, decimals), lengthName);
+        }
+
+        /// <summary>
+        /// Writes the end point, in the current mode, into the end X and Y boxes.
+        /// </summary>
+        private void ShowEndXY()
+        {
+            SetScreen(ref endXScreen, ScreenValue.Format(incremental ? EndX - start.X : EndX, decimals), endXName);
+            SetScreen(ref endYScreen, ScreenValue.Format(incremental ? EndY - start.Y : EndY, decimals), endYName);
         }
 
         /// <summary>
