@@ -541,11 +541,11 @@ namespace PlasmaInterconStandalone
                     case Data.Shape.Group:
                     // A collapsed group or group end is flattened like a repeat, through the goto
                     // below. An expanded one is kept, and its comment is prefixed onto the next
-                    // event's comment.
+                    // event's comment. A comment saved for this event by an expanded group before
+                    // it is kept, so that it is put back at the end of this pass.
                     case Data.Shape.GroupEnd:
                         if (data[i].Collapsed)
                         {
-                            oldGroupEndComment = "";
                             goto case Data.Shape.Repeat;
                         }
                         // At the last index, data[i + 1] throws. The catch then only clears the
@@ -585,12 +585,14 @@ namespace PlasmaInterconStandalone
                         }
                         finally
                         {
-                            // For Mirror, the lead directions of circle sub-events are flipped in
-                            // place on the originals, before they are cloned. A LeadInDir of None
-                            // becomes CCW, so flipping twice does not return None.
+                            // For Mirror, the lead directions of circle sub-events are flipped on
+                            // clones, so the originals keep theirs. A LeadInDir of None becomes
+                            // CCW, so flipping twice does not return None.
+                            List<Data> subEvents = data[i].SubEvents;
                             if (data[i].Type == Data.Shape.Mirror)
                             {
-                                foreach (Data subEvent in data[i].SubEvents)
+                                subEvents = subEvents.ConvertAll(subEvent => subEvent.Clone());
+                                foreach (Data subEvent in subEvents)
                                 {
                                     if (subEvent.Type == Data.Shape.Circ)
                                     {
@@ -601,6 +603,10 @@ namespace PlasmaInterconStandalone
                                         else if (subEvent.LeadInDir == Constants.Direction.CCW)
                                         {
                                             subEvent.LeadInDir = Constants.Direction.CW;
+                                        }
+                                        else if (subEvent.LeadInDir == Constants.Direction.CW)
+                                        {
+                                            subEvent.LeadInDir = Constants.Direction.CCW;
                                         }
 
                                         if (subEvent.LeadOutDir == "CW")
@@ -616,19 +622,19 @@ namespace PlasmaInterconStandalone
                             }
 
 
-                            ret.AddRange(InlineSubEventsWithComments(data[i].SubEvents));
+                            ret.AddRange(InlineSubEventsWithComments(subEvents));
                             data[i].SubEvents[0].PostComment = tempComment;
                         }
                         break;
                 }
                 // At i == 0, data[i - 1] throws and the empty catch ignores it. This block puts
                 // back the comment that was changed while handling a preceding expanded group or
-                // group end.
+                // group end, an empty one included. A collapsed one changed no comment.
                 try
                 {
                     if (data[i - 1].Type == Data.Shape.Group || data[i - 1].Type == Data.Shape.GroupEnd)
                     {
-                        if (!string.IsNullOrEmpty(oldGroupEndComment))
+                        if (!data[i - 1].Collapsed)
                         {
                             data[i].PostComment = oldGroupEndComment;
                         }
@@ -781,14 +787,15 @@ namespace PlasmaInterconStandalone
         }
         /// <summary>
         /// Steps back while the preceding positional event is listed in the last element's skip
-        /// list. It then returns the position as seen from the first unskipped predecessor.
+        /// list. It then returns the position as seen from the first unskipped predecessor. When
+        /// every predecessor is skipped, it stops at index 0 and returns where the first event starts.
         /// </summary>
         public static Point SetCurrIgnoringSkippedEvents(List<Data> data, int currEvent)
         { 
             
             Data previousEvent = GetLastPositionEvent(data, currEvent);
             int controlIndex = currEvent;
-            while (data[data.Count - 1].SkipEventList.Contains(previousEvent.UID))
+            while (controlIndex > 0 && data[data.Count - 1].SkipEventList.Contains(previousEvent.UID))
             {
                 controlIndex--;
                 previousEvent = GetLastPositionEvent(data, controlIndex);
@@ -1221,11 +1228,11 @@ namespace PlasmaInterconStandalone
                 }
 
                 ret.Add(newData);
-                // The rapids are fixed again after each append, starting from the start of the
-                // element just added. So each rapid is joined to its neighbours once the following
-                // element is present.
-                FixRapids(ret, new Point(ret[ret.Count - 1].ShadowStartX, ret[ret.Count - 1].ShadowStartY));
             }
+            // The rapids are fixed once every element is present, so each rapid is joined to its
+            // neighbours. A rapid in first position keeps its own translated start.
+            if (ret.Count > 0)
+                FixRapids(ret, new Point(ret[0].ShadowStartX, ret[0].ShadowStartY));
             
             return ret;
         }
