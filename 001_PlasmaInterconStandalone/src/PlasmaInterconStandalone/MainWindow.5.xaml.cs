@@ -263,6 +263,14 @@ namespace PlasmaInterconStandalone
 
                 currMenu = Menu.Main;
                 MainMenuShow();
+                // A failure in cutter compensation or the post leaves the placeholder post, so
+                // nothing is written or loaded.
+                if (e.Error != null)
+                {
+                    RYOMessageBox message2 = new RYOMessageBox("ERROR\nCould not post", 0);
+                    message2.ShowDialog();
+                    return;
+                }
                 post.WriteToFile();
                 SaveAsFunction(null, "Save");
                 if (m_skin.IsConstructed())
@@ -600,10 +608,11 @@ namespace PlasmaInterconStandalone
             messageBox.Show();
 
             // The existence check comes after Show, so the box is closed here when no file was
-            // chosen or it is missing.
+            // chosen or it is missing, and the working directory is put back.
             if (!File.Exists(dxf.GetDXFName()))
             {
                 messageBox.Close();
+                Directory.SetCurrentDirectory(CurrentDirectory);
                 return;
             }
 
