@@ -227,8 +227,15 @@ public partial class MainWindow : Window
         b.RunWorkerCompleted += (object o, RunWorkerCompletedEventArgs e) =>
         {
             message.Close();
+            // A failure in the background work is reported, and the nest it may have half built
+            // is not stored.
+            if (e.Error != null)
+            {
+                simpleMessenger.RaiseMessageValueChanged("NestFocus");
+                new RYOMessageBox("ERROR\nCould not nest", Type.Notification).ShowDialog();
+            }
             // A nonzero nest.Error is reported to the user as insufficient material.
-            if (nest.Error == 0)
+            else if (nest.Error == 0)
             {
                 // Raw data structure
                 currData.Type = Data.Shape.Nest;
@@ -244,7 +251,12 @@ public partial class MainWindow : Window
 
                 // Update the data frame to include the nest
                 if (!syncModify)
+                {
+                    // The selection may have moved while nesting, so the nest goes where the
+                    // event current at the accept stands.
+                    currEvent = HelperFunctions.GetIndexFromEventNumber(Context.DataSet.ToList<Data>(), syncEventNum);
                     StoreInDataSet(currData); // Stores it at currEvent rather than appending
+                }
                 else
                     Context.DataSet[HelperFunctions.GetIndexFromEventNumber(Context.DataSet.ToList<Data>(), syncEventNum)] = currData;
                 HelperFunctions.UpdateSubEventEventNumber(currData);
