@@ -35,8 +35,9 @@ namespace PlasmaInterconStandalone
             if (File.Exists(dxfFileName))
             {
                 ParseDXF(dxfFileName, vectorMinimum);
-                // ParseDXF sets the error only if an XML file turns up and loads or fails to load.
-                // If none appears within the polling window, the error keeps its default.
+                // ParseDXF sets the error only if an XML file turns up: it loads, fails to load, or
+                // its reading throws. If none appears within the polling window, the error keeps
+                // its default.
                 if (error != Constants.Errors.NoError)
                 {
                     return;
@@ -93,8 +94,8 @@ namespace PlasmaInterconStandalone
             LaunchCommandLineApp(dxfFileName);
 
             string tempDirectory = Directory.GetCurrentDirectory();
-            // The current directory changes for the whole process. It is put back only after a
-            // successful read.
+            // The current directory changes for the whole process. It is put back once the polling
+            // ends, whether the read succeeded or not.
             Directory.SetCurrentDirectory("C:\\Plasma Intercon");
 
             // This assumes a three-letter extension. With "part.dxf", the range drops "dxf" and
@@ -109,16 +110,19 @@ namespace PlasmaInterconStandalone
                 if (File.Exists(XMLFileName))
                 {
                     // A read or delete that throws, for example while the reader still holds the
-                    // file, is retried on the next pass.
+                    // file, is retried on the next pass. The entities the failed pass read are
+                    // dropped first, so the retry does not add them twice, and the error stays set
+                    // unless a later read succeeds.
                     try
                     {
                         ReadXMLAndPassValues(XMLFileName, vectorMinimum);
                         File.Delete(dxfFileName);
                         File.Delete(XMLFileName);
-                        Directory.SetCurrentDirectory(tempDirectory);
                     }
                     catch
                     {
+                        dxfEvents.Clear();
+                        error = Constants.Errors.DXFBadXML;
                         // continue skips the sleep, so a retry after an exception follows at once
                         // and still uses up one of the 50 tries.
                         continue;
@@ -127,11 +131,13 @@ namespace PlasmaInterconStandalone
                 }
                 System.Threading.Thread.Sleep(400);
             }
+            Directory.SetCurrentDirectory(tempDirectory);
         }
         
         static void LaunchCommandLineApp(string name)
         {
-            var proc1 = new Process();
+            // Disposing the Process object releases its handle; the reader goes on running.
+            using var proc1 = new Process();
             var procStartInfo = new ProcessStartInfo()
             {
                 WindowStyle = ProcessWindowStyle.Hidden,
@@ -446,9 +452,9 @@ namespace PlasmaInterconStandalone
                     catch { }
                     if (bSpline.ControlPoints[i] == bSpline.ControlPoints[i + 1])
                     {
-                        // Remove deletes the first point equal to this value, which may come
-                        // before index i. The extra increment then steps past the following point.
-                        bSpline.ControlPoints.Remove(bSpline.ControlPoints[i]);
+                        // The point at i goes, even when an equal point comes earlier in the list.
+                        // The extra increment then steps past the following point.
+                        bSpline.ControlPoints.RemoveAt(i);
                         i++;
                     }
                     else
