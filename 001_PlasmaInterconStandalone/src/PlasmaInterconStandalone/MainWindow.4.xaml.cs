@@ -600,8 +600,9 @@ namespace PlasmaInterconStandalone
 
                 switch (Context.DataSet[currEvent].Type)
                 {
-                    // Placeholder and Bezier rows open no menu.
+                    // Placeholder and Bezier rows open no menu, so the flag is cleared again.
                     case Data.Shape.Placeholder:
+                        modifyClicked = false;
                         break;
                     case Data.Shape.Line:
                         LineMenu();
@@ -646,6 +647,7 @@ namespace PlasmaInterconStandalone
                         UnmodifiableMenu();
                         break;
                     case Data.Shape.Bezier:
+                        modifyClicked = false;
                         break;
                 }
 
