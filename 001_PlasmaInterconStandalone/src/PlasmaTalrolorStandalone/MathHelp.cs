@@ -24,14 +24,16 @@ namespace PlasmaInterconStandalone
 		public static double CalculateInternalAngle(Point focal, Point end1, Point end2)
 		{
 			double a = Geometry.Angle(1, focal, end1);	//angle to end 1
-			// The raw difference of the two direction angles can exceed 180 when the rays straddle
-			// the wrap point. For example, directions of 10 and 350 give 340, which is folded to
-			// 20 below.
+			// The raw difference of the two direction angles can pass 180 either way when the rays
+			// straddle the wrap point. For example, directions of 10 and 350 give 340, and 350 and
+			// 10 give -340; both are folded to 20 below.
 			double b = Geometry.Angle(1, focal, end2) - a;    //angle to end 2 substract end to end angle
-			// Folding anything above 180 keeps the result the smaller of the two angles between
-			// the rays, the one a triangle corner uses.
+			// Folding anything beyond 180 either way keeps the result the smaller of the two angles
+			// between the rays, the one a triangle corner uses.
 			if (b > 180)									//angle fix
 				b = 360 - b;
+			else if (b < -180)
+				b = 360 + b;
 			return Math.Abs(b);
 		}
 		/// <summary>
@@ -170,7 +172,7 @@ namespace PlasmaInterconStandalone
 		{
 			// The resource name is the default namespace, then the img folder, then the file name.
 			// It must match exactly, or no stream is found for SvgReader to load.
-			Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHRightTriangle.svg");
+			using Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHRightTriangle.svg");
 			MainWindow.mainWindow.GraphImage.Source = SvgReader.Load(stream);
 			// With top and left alignment, the left and top margins act as absolute pixel
 			// positions of the label within GraphImageGrid. These positions are tuned to corners
@@ -188,7 +190,7 @@ namespace PlasmaInterconStandalone
 		/// </summary>
 		private static void LoadTriangleOtherGraphics(Assembly exe)
 		{
-			Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHOtherTriangle.svg");
+			using Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHOtherTriangle.svg");
 			MainWindow.mainWindow.GraphImage.Source = SvgReader.Load(stream);
 			Label label1 = new Label() { Content = "A", Margin = new Thickness(179, 735, 0, 0), FontSize = MainWindow.mainWindow.Context.FontSizeLarge, FontWeight = MainWindow.mainWindow.Context.fontWeight, FontFamily = MainWindow.mainWindow.Context.fontFam, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Left };
 			Label label2 = new Label() { Content = "B", Margin = new Thickness(552, 55, 0, 0), FontSize = MainWindow.mainWindow.Context.FontSizeLarge, FontWeight = MainWindow.mainWindow.Context.fontWeight, FontFamily = MainWindow.mainWindow.Context.fontFam, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Left };
@@ -202,7 +204,7 @@ namespace PlasmaInterconStandalone
 		/// </summary>
 		private static void LoadTangentLineArcGraphics(Assembly exe)
 		{
-			Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHTanLineArc.svg");
+			using Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHTanLineArc.svg");
 			MainWindow.mainWindow.GraphImage.Source = SvgReader.Load(stream);
 			Label label1 = new Label() { Content = "C1", Margin = new Thickness(442, 620, 0, 0), FontSize = MainWindow.mainWindow.Context.FontSizeLarge, FontWeight = MainWindow.mainWindow.Context.fontWeight, FontFamily = MainWindow.mainWindow.Context.fontFam, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Left };
 			Label label2 = new Label() { Content = "r", Margin = new Thickness(467, 520, 0, 0), FontSize = MainWindow.mainWindow.Context.FontSizeLarge, FontWeight = MainWindow.mainWindow.Context.fontWeight, FontFamily = MainWindow.mainWindow.Context.fontFam, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Left };
@@ -218,7 +220,7 @@ namespace PlasmaInterconStandalone
 		/// </summary>
 		private static void LoadTangentArcArcGraphics(Assembly exe)
 		{
-			Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHTanArcArc.svg");
+			using Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHTanArcArc.svg");
 			MainWindow.mainWindow.GraphImage.Source = SvgReader.Load(stream);
 			Label label1 = new Label() { Content = "C1", Margin = new Thickness(295, 440, 0, 0), FontSize = MainWindow.mainWindow.Context.FontSizeLarge, FontWeight = MainWindow.mainWindow.Context.fontWeight, FontFamily = MainWindow.mainWindow.Context.fontFam, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Left };
 			Label label2 = new Label() { Content = "C2", Margin = new Thickness(682, 325, 0, 0), FontSize = MainWindow.mainWindow.Context.FontSizeLarge, FontWeight = MainWindow.mainWindow.Context.fontWeight, FontFamily = MainWindow.mainWindow.Context.fontFam, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Left };
@@ -237,7 +239,7 @@ namespace PlasmaInterconStandalone
 		/// </summary>
 		private static void LoadTangentLineArcArcGraphics(Assembly exe)
 		{
-			Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHTanLineArcArc.svg");
+			using Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHTanLineArcArc.svg");
 			MainWindow.mainWindow.GraphImage.Source = SvgReader.Load(stream);
 			Label label1 = new Label() { Content = "C1", Margin = new Thickness(295, 290, 0, 0), FontSize = MainWindow.mainWindow.Context.FontSizeLarge, FontWeight = MainWindow.mainWindow.Context.fontWeight, FontFamily = MainWindow.mainWindow.Context.fontFam, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Left };
 			Label label2 = new Label() { Content = "C2", Margin = new Thickness(697, 685, 0, 0), FontSize = MainWindow.mainWindow.Context.FontSizeLarge, FontWeight = MainWindow.mainWindow.Context.fontWeight, FontFamily = MainWindow.mainWindow.Context.fontFam, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Left };
@@ -254,7 +256,7 @@ namespace PlasmaInterconStandalone
 		}
 		private static void LoadTangentArcArcArcGraphics(Assembly exe)
 		{
-			Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHTanArcArcArc.svg");
+			using Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHTanArcArcArc.svg");
 			MainWindow.mainWindow.GraphImage.Source = SvgReader.Load(stream);
 			Label label1 = new Label() { Content = "C1", Margin = new Thickness(212, 475, 0, 0), FontSize = MainWindow.mainWindow.Context.FontSizeLarge, FontWeight = MainWindow.mainWindow.Context.fontWeight, FontFamily = MainWindow.mainWindow.Context.fontFam, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Left };
 			Label label2 = new Label() { Content = "C2", Margin = new Thickness(727, 445, 0, 0), FontSize = MainWindow.mainWindow.Context.FontSizeLarge, FontWeight = MainWindow.mainWindow.Context.fontWeight, FontFamily = MainWindow.mainWindow.Context.fontFam, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Left };
@@ -275,7 +277,7 @@ namespace PlasmaInterconStandalone
 		/// </summary>
 		private static void LoadIntersectionLineLineGraphics(Assembly exe)
 		{
-			Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHIntLineLine.svg");
+			using Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHIntLineLine.svg");
 			MainWindow.mainWindow.GraphImage.Source = SvgReader.Load(stream);
 			Label label1 = new Label() { Content = "L1P1", Margin = new Thickness(77, 125, 0, 0), FontSize = MainWindow.mainWindow.Context.FontSizeLarge, FontWeight = MainWindow.mainWindow.Context.fontWeight, FontFamily = MainWindow.mainWindow.Context.fontFam, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Left };
 			Label label2 = new Label() { Content = "L1P2", Margin = new Thickness(777, 720, 0, 0), FontSize = MainWindow.mainWindow.Context.FontSizeLarge, FontWeight = MainWindow.mainWindow.Context.fontWeight, FontFamily = MainWindow.mainWindow.Context.fontFam, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Left };
@@ -293,7 +295,7 @@ namespace PlasmaInterconStandalone
 		/// </summary>
 		private static void LoadIntersectionLineArcGraphics(Assembly exe)
 		{
-			Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHIntLineArc.svg");
+			using Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHIntLineArc.svg");
 			MainWindow.mainWindow.GraphImage.Source = SvgReader.Load(stream);
 			Label label1 = new Label() { Content = "P1", Margin = new Thickness(52, 485, 0, 0), FontSize = MainWindow.mainWindow.Context.FontSizeLarge, FontWeight = MainWindow.mainWindow.Context.fontWeight, FontFamily = MainWindow.mainWindow.Context.fontFam, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Left };
 			Label label2 = new Label() { Content = "P2", Margin = new Thickness(817, 145, 0, 0), FontSize = MainWindow.mainWindow.Context.FontSizeLarge, FontWeight = MainWindow.mainWindow.Context.fontWeight, FontFamily = MainWindow.mainWindow.Context.fontFam, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Left };
@@ -313,7 +315,7 @@ namespace PlasmaInterconStandalone
 		/// </summary>
 		private static void LoadIntersectionArcArcGraphics(Assembly exe)
 		{
-			Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHIntArcArc.svg");
+			using Stream stream = exe.GetManifestResourceStream("PlasmaInterconStandalone.img.MHIntArcArc.svg");
 			MainWindow.mainWindow.GraphImage.Source = SvgReader.Load(stream);
 			Label label1 = new Label() { Content = "C1", Margin = new Thickness(312, 490, 0, 0), FontSize = MainWindow.mainWindow.Context.FontSizeLarge, FontWeight = MainWindow.mainWindow.Context.fontWeight, FontFamily = MainWindow.mainWindow.Context.fontFam, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Left };
 			Label label2 = new Label() { Content = "r", Margin = new Thickness(337, 340, 0, 0), FontSize = MainWindow.mainWindow.Context.FontSizeLarge, FontWeight = MainWindow.mainWindow.Context.fontWeight, FontFamily = MainWindow.mainWindow.Context.fontFam, VerticalAlignment = VerticalAlignment.Top, HorizontalAlignment = HorizontalAlignment.Left };
