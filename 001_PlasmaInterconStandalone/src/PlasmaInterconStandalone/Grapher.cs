@@ -637,10 +637,12 @@ namespace PlasmaInterconStandalone {
                 Pen = toolDic.GetTool<Pen>(new Tuple<Brush, double>(mainWindowContext.GraphCrossHair, strokeThickness)),
                 Tag = "originCrossHair"
             };
-            // Any earlier origin crosshair is removed, so only one is ever added.
+            // Any earlier origin crosshair is removed, so only one is ever added. After a removal
+            // the next child has moved into index i, so i is stepped back to look at it.
             for (int i = 0; i < MainWindow.mainWindow.GraphGrid.Children.Count; i++) {
                 if ((MainWindow.mainWindow.GraphGrid.Children[i] as CustomUIElement).Tag.ToString() == "originCrossHair") {
                     MainWindow.mainWindow.GraphGrid.Children.RemoveAt(i);
+                    i--;
                 }
             }
             MainWindow.mainWindow.GraphGrid.Children.Add(customGeometry);

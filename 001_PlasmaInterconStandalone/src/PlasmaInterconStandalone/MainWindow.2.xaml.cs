@@ -609,6 +609,7 @@ public partial class MainWindow : Window
             catch
             {
                 navigator.CloseRightView();
+                new PlasmaInterconStandalone.MessageBox.RYOMessageBox("File Could Not Be Loaded", 0).ShowDialog();
             }
             EscapeButtonFunction(false);
         }

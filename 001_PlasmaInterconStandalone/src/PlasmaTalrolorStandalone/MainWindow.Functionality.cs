@@ -146,8 +146,10 @@ namespace PlasmaInterconStandalone
             }
             catch
             {
-                // Any exception from loading or from updating the recent list ends up here.
+                // Any exception from loading or from updating the recent list ends up here, and
+                // the user is told the file did not load.
                 navigator.CloseRightView();
+                new RYOMessageBox("File Could Not Be Loaded", 0).ShowDialog();
             }
             // Runs after a load or a failed load. Cancelling the file dialog returns from inside
             // the try block and skips this call.
@@ -645,7 +647,8 @@ namespace PlasmaInterconStandalone
                     App.LastFocusedElement.Focus();
                 }
 
-                // Removal of the cross hairs.
+                // Removal of the cross hairs. After a removal the next child has moved into
+                // index i, so i is stepped back to look at it.
                 for (int i = 0; i < GraphGrid.Children.Count; i++)
                 {
                     if ((mainWindow.GraphGrid.Children[i] as CustomUIElement).Tag.ToString() == "originCrossHair")
@@ -653,6 +656,7 @@ namespace PlasmaInterconStandalone
                         if (mainWindow.GraphGrid.Children[i] is CustomGeometry)
                         {
                             mainWindow.GraphGrid.Children.RemoveAt(i);
+                            i--;
                         }
                     }
                 }
