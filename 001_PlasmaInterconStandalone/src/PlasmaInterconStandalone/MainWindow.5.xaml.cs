@@ -502,7 +502,14 @@ namespace PlasmaInterconStandalone
             {
 
                 Directory.SetCurrentDirectory(CurrentDirectory);
-                if (dxf.GetError() == Constants.Errors.NoError)
+                // A failure in the background work, such as a reader that can't be started, leaves
+                // the DXF without events, so it is reported and nothing is imported.
+                if (e.Error != null)
+                {
+                    messageBox.Close();
+                    new RYOMessageBox("ERROR\nCould not import DXF", 0).ShowDialog();
+                }
+                else if (dxf.GetError() == Constants.Errors.NoError)
                 {
 
 
@@ -645,6 +652,14 @@ namespace PlasmaInterconStandalone
 
             worker.RunWorkerCompleted += (o, e) =>
             {
+                // As for the DXF import, a failure in the background work is reported and nothing
+                // is imported.
+                if (e.Error != null)
+                {
+                    messageBox.Close();
+                    new RYOMessageBox("ERROR\nCould not import SVG", 0).ShowDialog();
+                    return;
+                }
                 if (insertingFromHeader)
                 {
                     start = currEvent + 2;
