@@ -788,7 +788,8 @@ namespace PlasmaInterconStandalone
         /// <summary>
         /// Steps back while the preceding positional event is listed in the last element's skip
         /// list. It then returns the position as seen from the first unskipped predecessor. When
-        /// every predecessor is skipped, it stops at index 0 and returns where the first event starts.
+        /// every predecessor is skipped, it stops at index 0 and returns where the first event
+        /// starts.
         /// </summary>
         public static Point SetCurrIgnoringSkippedEvents(List<Data> data, int currEvent)
         { 
