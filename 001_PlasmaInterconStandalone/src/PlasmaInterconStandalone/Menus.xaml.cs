@@ -667,10 +667,9 @@ namespace PlasmaInterconStandalone
                 modifyClicked = previousModifyClicked;
                 insertingFromHeader = previousInsertingFromHeader;
                 // The index is looked up again by event number, since it may have moved during the
-                // check, once the groups are collapsed again and the rows stand as the list shows
-                // them.
-                ResetCollapsedGroups(collapsedGroups);
+                // check.
                 currEvent = HelperFunctions.GetIndexFromEventNumber(Context.DataSet.ToList(), eventNumber);
+                ResetCollapsedGroups(collapsedGroups);
 
                 // The placeholder goes back only if it had been at an index above 0. A missing
                 // placeholder (-1) or one at index 0 is not restored.
