@@ -174,35 +174,44 @@ namespace PlasmaInterconStandalone
                 // If the startup file exists but fails to parse, the fixed default program is
                 // loaded and the saved settings are not applied. In that case the brushes, units
                 // and tolerances keep their view model defaults.
-                if (File.Exists(absolute))
+                // A last file or default program that is not a job, or ends early, opens the file
+                // menu, as a missing one does.
+                try
                 {
-                    lastLoaded = true;
-                    if (ParseStartup(absolute))
+                    if (File.Exists(absolute))
                     {
-                        InitSettings();
-                        LoadICP(startup.LastFile);
+                        lastLoaded = true;
+                        if (ParseStartup(absolute))
+                        {
+                            InitSettings();
+                            LoadICP(startup.LastFile);
+                        }
+                        else
+                        {
+                            LoadICP(ICPpath);
+                            startup.LastFile = ICPpath;
+                        }
+                        DisplayGraph();
+                        // The zoom is computed after the graph is drawn and writes the scale and
+                        // pan values straight into the window fields.
+                        grapher.ZoomAll(out scaleFactor, out scaleLeftRight, out scaleUpDown);
                     }
-                    else
+                    else if (File.Exists(ICPpath))
                     {
                         LoadICP(ICPpath);
                         startup.LastFile = ICPpath;
+                        DisplayGraph();
+                        grapher.ZoomAll(out scaleFactor, out scaleLeftRight, out scaleUpDown);
                     }
-                    DisplayGraph();
-                    // The zoom is computed after the graph is drawn and writes the scale and pan
-                    // values straight into the window fields.
-                    grapher.ZoomAll(out scaleFactor, out scaleLeftRight, out scaleUpDown);
+                    else
+                    {
+                        // If neither the startup file nor the default program exists, the file
+                        // menu opens and there is no graph or zoom.
+                        FileMenu();
+                    }
                 }
-                else if (File.Exists(ICPpath))
+                catch (Exception e) when (e is InvalidDataException || e is EndOfStreamException)
                 {
-                    LoadICP(ICPpath);
-                    startup.LastFile = ICPpath;
-                    DisplayGraph();
-                    grapher.ZoomAll(out scaleFactor, out scaleLeftRight, out scaleUpDown);
-                }
-                else
-                {
-                    // If neither the startup file nor the default program exists, the file menu
-                    // opens and there is no graph or zoom.
                     FileMenu();
                 }
 

@@ -294,13 +294,13 @@ namespace PlasmaInterconStandalone
             }
 
 
-            // The data set is emptied before the file is read. If the loader throws, the set is
-            // left empty and the exception reaches the caller. As for a new job, the undo history
-            // of the job before does not carry over.
-            Context.DataSet.Clear();
-            editor.Clear();
+            // The file is read before the data set is emptied. If the loader throws, the open job
+            // stays as it was and the exception reaches the caller. As for a new job, the undo
+            // history of the job before does not carry over.
             string fileNameNotUsed;
             List<Data> load = LoadSave.LoadICP(source, out fileNameNotUsed, out currEvent);
+            Context.DataSet.Clear();
+            editor.Clear();
             for (int i = 0; i < load.Count; i++)
             {
                 Context.DataSet.Add(load[i]);
