@@ -225,6 +225,12 @@ namespace PlasmaInterconStandalone
         #region P
         private void PostFunction()
         {
+            // As in the event menus, there is nothing to post without a job.
+            if (string.IsNullOrEmpty(context.FileName))
+            {
+                new RYOMessageBox("Please Create or Load a File", 0).ShowDialog();
+                return;
+            }
             CheckLicenseType();
             if (!CheckLimitations())
             {
@@ -272,13 +278,16 @@ namespace PlasmaInterconStandalone
                     return;
                 }
                 post.WriteToFile();
+                // The program was named from the job's name as it was posted; the save below may
+                // ask for a new name, and the program loaded is still the one just written.
+                string postedName = Context.DataSet[0].FileName;
                 SaveAsFunction(null, "Save");
                 if (m_skin.IsConstructed())
                 {
                     // The job name is the first entry's file name with its last four characters
                     // removed, so "Part1.abc" loads as "Part1.cnc" from the ncFiles folder. The
                     // name must be at least four characters long.
-                    m_skin.job.Load("ncFiles\\"+ Context.DataSet[0].FileName.Substring(0, Context.DataSet[0].FileName.Length - 4) + ".cnc", @"C:\cncm");
+                    m_skin.job.Load("ncFiles\\"+ postedName.Substring(0, postedName.Length - 4) + ".cnc", @"C:\cncm");
                     WindowState = WindowState.Minimized;
                 }
             };
@@ -293,6 +302,12 @@ namespace PlasmaInterconStandalone
         #region Group
         private void GroupFunction(bool skipCheck = false)
         {
+            // As in the event menus, there is nothing to group without a job.
+            if (string.IsNullOrEmpty(context.FileName))
+            {
+                new RYOMessageBox("Please Create or Load a File", 0).ShowDialog();
+                return;
+            }
             if (!CanGroup())
             {
                 return;
