@@ -1017,7 +1017,9 @@ namespace PlasmaInterconStandalone
                 {
                     // With no sender and no name, SaveAsFunction saves the modified job to the
                     // current file, or asks for a path when the job is new and was never saved.
+                    // A save that did not happen, such as a cancelled Save As, stops the exit.
                     SaveAsFunction(null, "");
+                    if (dataModified) return;
                 }
                 else if (dialog.Selection.Equals("Cancel"))
                 {

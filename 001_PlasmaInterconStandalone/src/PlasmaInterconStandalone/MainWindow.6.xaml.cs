@@ -561,7 +561,10 @@ public partial class MainWindow : Window
             bool? result = fileDialog.ShowDialog();
             if (result != DialogResult.Equals("Cancel"))
             {
+                // Only the copy is written, so the job keeps its unsaved changes.
+                bool modified = dataModified;
                 SaveICP(fileDialog.FileName);
+                dataModified = modified;
             }
 
         }

@@ -262,10 +262,12 @@ namespace PlasmaInterconStandalone
                 SaveDialog.SaveDialogWindow saveDialog = new SaveDialog.SaveDialogWindow(ref context, SaveDialog.SaveDialogWindow.DialogType.New);
                 saveDialog.ShowDialog();
                 // "Save" saves and goes on, "Cancel" stops, and any other choice goes on without
-                // saving. In both non-cancel cases the modified flag is cleared.
+                // saving. In both non-cancel cases the modified flag is cleared. A save that did
+                // not happen, such as a cancelled Save As, stops as well.
                 if (saveDialog.Selection.Equals("Save"))
                 {
                     SaveAsFunction();
+                    if (dataModified) return;
                 }
                 else if (saveDialog.Selection.Equals("Cancel"))
                 {

@@ -109,6 +109,8 @@ namespace PlasmaInterconStandalone
                 if (saveThePlanet.Selection.Equals("Save"))
                 {
                     SaveAsFunction();
+                    // A save that did not happen, such as a cancelled Save As, stops the load.
+                    if (dataModified) return;
                 }
                 else if (saveThePlanet.Selection.Equals("Cancel"))
                 {
@@ -138,9 +140,14 @@ namespace PlasmaInterconStandalone
                 }
                 else
                 {
-                    // Load the ICP file.
+                    // Load the ICP file. As for a recent file, only a job that was replaced makes
+                    // the path the current file, so Save never writes the old job to it.
+                    Data headBefore = Context.DataSet.FirstOrDefault();
                     LoadICP(dlg.FileName);
-                    AddRecent(dlg.FileName);
+                    if (Context.DataSet.Count > 0 && Context.DataSet[0] != headBefore)
+                    {
+                        AddRecent(dlg.FileName);
+                    }
                 }
                               
             }
@@ -239,6 +246,8 @@ namespace PlasmaInterconStandalone
                 if (saveThePlanet.Selection.Equals("Save"))
                 {
                     SaveAsFunction();
+                    // A save that did not happen, such as a cancelled Save As, stops the load.
+                    if (dataModified) return;
                 }
                 else if (saveThePlanet.Selection.Equals("Cancel"))
                 {
@@ -472,7 +481,9 @@ namespace PlasmaInterconStandalone
             else if (returnedItem.Menu == Menu.Main)
             {
                 // A Main entry carries a whole data set snapshot. The current set is pushed onto
-                // the redo stack before it is replaced, and then the snapshot is renumbered.
+                // the redo stack before it is replaced, and then the snapshot is renumbered. The
+                // job then differs from the one last saved.
+                dataModified = true;
                 editor.AddToRedoStackAndUpdateValues(returnedItem, Context.DataSet.ToList<Data>());
                 Context.DataSet.Clear();
                 for (int i = 0; i < returnedItem.Data.Count; i++)
@@ -554,6 +565,8 @@ namespace PlasmaInterconStandalone
             else if (returnedItem.Menu == Menu.Main)
             {
                 // The current set is pushed onto the undo stack before the snapshot replaces it.
+                // The job then differs from the one last saved.
+                dataModified = true;
                 editor.AddToUndoStackAndUpdateValues(returnedItem, Context.DataSet.ToList<Data>());
                 Context.DataSet.Clear();
                 for (int i = 0; i < returnedItem.Data.Count; i++)
@@ -672,7 +685,8 @@ namespace PlasmaInterconStandalone
         public void TranslateEventsToOrigin(double incrementX, double incrementY)
         {
             // Clones are stored so that the undo state does not share Data instances with the set
-            // being shifted.
+            // being shifted. Every event moves, so the job is modified.
+            dataModified = true;
             editor.SaveState(Context.DataSet.Select(objEntity => objEntity.Clone()).ToList<Data>());
             List<Data> shiftedEvents = HelperFunctions.TranslateEvents(Context.DataSet.ToList<Data>(), incrementX, incrementY);
             for (int i = 0; i < shiftedEvents.Count; i++)
