@@ -609,7 +609,7 @@ public partial class MainWindow : Window
             catch
             {
                 navigator.CloseRightView();
-                new PlasmaInterconStandalone.MessageBox.RYOMessageBox("File Could Not Be Loaded", 0).ShowDialog();
+                new PlasmaInterconStandalone.MessageBox.RYOMessageBox("File Could Not Be Loaded", PlasmaInterconStandalone.MessageBox.RYOMessageBox.MessageBoxType.Generic).ShowDialog();
             }
             EscapeButtonFunction(false);
         }
@@ -693,15 +693,13 @@ public partial class MainWindow : Window
 
     private void Tech_Support_Forum_Click(object sender, RoutedEventArgs e)
     {
-        string command = "https://forum.vendor.example/viewforum.php?f=65";
-        OpenBrowserLink(command);
+        OpenBrowserLink("https://forum.vendor.example/viewforum.php?f=65");
         e.Handled = true;
     }
 
     private void Check_For_Updates_Click(object sender, RoutedEventArgs e)
     {
-        string command = "https://www.vendor.example/downloads/software_downloads.html";
-        OpenBrowserLink(command);
+        OpenBrowserLink("https://www.vendor.example/downloads/software_downloads.html");
         e.Handled = true;
     }
 

@@ -294,7 +294,7 @@ namespace PlasmaInterconStandalone
         {
             if (string.IsNullOrEmpty(context.FileName))
             {
-                new PlasmaInterconStandalone.MessageBox.RYOMessageBox("Please Create or Load a File", (int)PlasmaInterconStandalone.MessageBox.RYOMessageBox.MessageBoxType.Generic).ShowDialog();
+                new PlasmaInterconStandalone.MessageBox.RYOMessageBox("Please Create or Load a File", PlasmaInterconStandalone.MessageBox.RYOMessageBox.MessageBoxType.Generic).ShowDialog();
                 return;
             }
 
@@ -335,7 +335,7 @@ namespace PlasmaInterconStandalone
         {
             if (string.IsNullOrEmpty(context.FileName))
             {
-                new PlasmaInterconStandalone.MessageBox.RYOMessageBox("Please Create or Load a File", (int)PlasmaInterconStandalone.MessageBox.RYOMessageBox.MessageBoxType.Generic).ShowDialog();
+                new PlasmaInterconStandalone.MessageBox.RYOMessageBox("Please Create or Load a File", PlasmaInterconStandalone.MessageBox.RYOMessageBox.MessageBoxType.Generic).ShowDialog();
                 return;
             }
 
@@ -373,7 +373,7 @@ namespace PlasmaInterconStandalone
         {
             if (string.IsNullOrEmpty(context.FileName))
             {
-                new PlasmaInterconStandalone.MessageBox.RYOMessageBox("Please Create or Load a File", (int)PlasmaInterconStandalone.MessageBox.RYOMessageBox.MessageBoxType.Generic).ShowDialog();
+                new PlasmaInterconStandalone.MessageBox.RYOMessageBox("Please Create or Load a File", PlasmaInterconStandalone.MessageBox.RYOMessageBox.MessageBoxType.Generic).ShowDialog();
                 return;
             }
 
@@ -411,7 +411,7 @@ namespace PlasmaInterconStandalone
         {
             if (string.IsNullOrEmpty(context.FileName))
             {
-                new PlasmaInterconStandalone.MessageBox.RYOMessageBox("Please Create or Load a File", (int)PlasmaInterconStandalone.MessageBox.RYOMessageBox.MessageBoxType.Generic).ShowDialog();
+                new PlasmaInterconStandalone.MessageBox.RYOMessageBox("Please Create or Load a File", PlasmaInterconStandalone.MessageBox.RYOMessageBox.MessageBoxType.Generic).ShowDialog();
                 return;
             }
 
@@ -449,7 +449,7 @@ namespace PlasmaInterconStandalone
         {
             if (string.IsNullOrEmpty(context.FileName))
             {
-                new PlasmaInterconStandalone.MessageBox.RYOMessageBox("Please Create or Load a File", (int)PlasmaInterconStandalone.MessageBox.RYOMessageBox.MessageBoxType.Generic).ShowDialog();
+                new PlasmaInterconStandalone.MessageBox.RYOMessageBox("Please Create or Load a File", PlasmaInterconStandalone.MessageBox.RYOMessageBox.MessageBoxType.Generic).ShowDialog();
                 return;
             }
 
@@ -491,7 +491,7 @@ namespace PlasmaInterconStandalone
         {
             if (string.IsNullOrEmpty(context.FileName))
             {
-                new PlasmaInterconStandalone.MessageBox.RYOMessageBox("Please Create or Load a File", (int)PlasmaInterconStandalone.MessageBox.RYOMessageBox.MessageBoxType.Generic).ShowDialog();
+                new PlasmaInterconStandalone.MessageBox.RYOMessageBox("Please Create or Load a File", PlasmaInterconStandalone.MessageBox.RYOMessageBox.MessageBoxType.Generic).ShowDialog();
                 return;
             }
 
@@ -831,11 +831,10 @@ namespace PlasmaInterconStandalone
         {
             Context.DataSet.Remove(Placeholder);
             InstructionNumberRecount(); // Recounts total instruction numbers to refresh
-            int selected = SelectEvent(currEvent, true);
 
             // When SelectEvent reports a nonzero result, the selection falls back to the last
             // instruction.
-            if (selected != 0)
+            if (SelectEvent(currEvent, true) != 0)
             {
                 currEvent = Context.DataSet.Count - 1;
                 UnselectAllEvents();

@@ -167,7 +167,7 @@ namespace PlasmaInterconStandalone
 
                 // This is a relative path, so it is resolved against the current working
                 // directory, not the executable's folder.
-                string absolute = @"PlasmaInterconStartupInfo.xml";
+                string startupPath = @"PlasmaInterconStartupInfo.xml";
                 string ICPpath = @"C:\Plasma Intercon\intercon\Hook.icp";
 
 
@@ -178,10 +178,10 @@ namespace PlasmaInterconStandalone
                 // menu, as a missing one does.
                 try
                 {
-                    if (File.Exists(absolute))
+                    if (File.Exists(startupPath))
                     {
                         lastLoaded = true;
-                        if (ParseStartup(absolute))
+                        if (ParseStartup(startupPath))
                         {
                             InitSettings();
                             LoadICP(startup.LastFile);
@@ -1009,7 +1009,7 @@ namespace PlasmaInterconStandalone
             //save needed
             if (dataModified)
             {
-                SaveDialog.SaveDialogWindow dialog = new SaveDialog.SaveDialogWindow(ref context, 0);
+                SaveDialog.SaveDialogWindow dialog = new SaveDialog.SaveDialogWindow(ref context, SaveDialog.SaveDialogWindow.DialogType.Exit);
                 dialog.ShowDialog();
 
                 // Open save menu
