@@ -10,6 +10,7 @@ using System.ComponentModel;
 using PlasmaInterconStandalone.Commands;
 using PlasmaInterconStandalone.TeachWindow;
 using PlasmaInterconStandalone.MessageBox;
+using Type = PlasmaInterconStandalone.MessageBox.RYOMessageBox.MessageBoxType;
 
 namespace PlasmaInterconStandalone
 {
@@ -20,7 +21,7 @@ namespace PlasmaInterconStandalone
     public partial class MainWindow : Window
     {
 
-        #region C
+        #region Cut
 
         private void CutFunction()
         {
@@ -85,7 +86,7 @@ namespace PlasmaInterconStandalone
         }
         #endregion
 
-        #region F
+        #region Copy
         private void CopyFunction()
         {
             if (selectedData.Count == 0)
@@ -171,7 +172,7 @@ namespace PlasmaInterconStandalone
         }
         #endregion
 
-        #region G
+        #region Paste
         private void PasteFunction()
         {
             if (clipboard.Count > 0)
@@ -216,19 +217,19 @@ namespace PlasmaInterconStandalone
             }
             else
             {
-                RYOMessageBox messageBox = new RYOMessageBox("Clipboard is empty", 0);
+                RYOMessageBox messageBox = new RYOMessageBox("Clipboard is empty", Type.Generic);
                 messageBox.ShowDialog();
             }
         }
         #endregion
 
-        #region P
+        #region Post
         private void PostFunction()
         {
             // As in the event menus, there is nothing to post without a job.
             if (string.IsNullOrEmpty(context.FileName))
             {
-                new RYOMessageBox("Please Create or Load a File", 0).ShowDialog();
+                new RYOMessageBox("Please Create or Load a File", Type.Generic).ShowDialog();
                 return;
             }
             CheckLicenseType();
@@ -242,11 +243,11 @@ namespace PlasmaInterconStandalone
             CheckAllMath(true, true);
             if (failed)
             {
-                RYOMessageBox message2 = new RYOMessageBox("ERROR\nCould not post", 0);
+                RYOMessageBox message2 = new RYOMessageBox("ERROR\nCould not post", Type.Generic);
                 message2.ShowDialog();
                 return;
             }
-            RYOMessageBox messageBox = new RYOMessageBox("Posting...", 1);
+            RYOMessageBox messageBox = new RYOMessageBox("Posting...", Type.Confirm);
             // The completion handler reads post, so it must be assigned before the lambdas capture
             // it. DoWork replaces it with the real result.
             Post post = new Post();
@@ -273,7 +274,7 @@ namespace PlasmaInterconStandalone
                 // nothing is written or loaded.
                 if (e.Error != null)
                 {
-                    RYOMessageBox message2 = new RYOMessageBox("ERROR\nCould not post", 0);
+                    RYOMessageBox message2 = new RYOMessageBox("ERROR\nCould not post", Type.Generic);
                     message2.ShowDialog();
                     return;
                 }
@@ -305,7 +306,7 @@ namespace PlasmaInterconStandalone
             // As in the event menus, there is nothing to group without a job.
             if (string.IsNullOrEmpty(context.FileName))
             {
-                new RYOMessageBox("Please Create or Load a File", 0).ShowDialog();
+                new RYOMessageBox("Please Create or Load a File", Type.Generic).ShowDialog();
                 return;
             }
             if (!CanGroup())
@@ -434,33 +435,33 @@ namespace PlasmaInterconStandalone
             // grouped entry by its 1-based number.
             if (Context.DataSet[currEvent].GroupNumber != 0 && selectedData.Count == 1)
             {
-                RYOMessageBox messageBox = new RYOMessageBox("Event #" + (currEvent + 1).ToString() + " is already part of a group", 0);
+                RYOMessageBox messageBox = new RYOMessageBox("Event #" + (currEvent + 1).ToString() + " is already part of a group", Type.Generic);
                 messageBox.ShowDialog();
                 return false;
             }
             else if (selectedData.Count > 0)
             {
-                List<int> outOfGroup = new List<int>();
+                List<int> alreadyGrouped = new List<int>();
 
                 foreach (int i in selectedData)
                 {
                     if (context.DataSet[i].GroupNumber != 0)
                     {
-                        outOfGroup.Add(i + 1);
+                        alreadyGrouped.Add(i + 1);
                     }
                 }
 
-                if (outOfGroup.Count == 1)
+                if (alreadyGrouped.Count == 1)
                 {
-                    RYOMessageBox messageBox = new RYOMessageBox("Event #" + outOfGroup[0].ToString() + " is already part of a group", 0);
+                    RYOMessageBox messageBox = new RYOMessageBox("Event #" + alreadyGrouped[0].ToString() + " is already part of a group", Type.Generic);
                     messageBox.ShowDialog();
                     return false;
                 }
-                else if (outOfGroup.Count > 1)
+                else if (alreadyGrouped.Count > 1)
                 {
                     // Only the first and last grouped numbers are reported, even when grouped and
                     // ungrouped entries are interleaved.
-                    RYOMessageBox messageBox = new RYOMessageBox("Events #" + outOfGroup[0].ToString() + " through #" + outOfGroup[outOfGroup.Count - 1].ToString() + " are already part of a group", 0);
+                    RYOMessageBox messageBox = new RYOMessageBox("Events #" + alreadyGrouped[0].ToString() + " through #" + alreadyGrouped[alreadyGrouped.Count - 1].ToString() + " are already part of a group", Type.Generic);
                     messageBox.ShowDialog();
                     return false;
                 }
@@ -497,7 +498,7 @@ namespace PlasmaInterconStandalone
             }
             editor.SaveState(Context.DataSet.ToList());
 
-            RYOMessageBox messageBox = new RYOMessageBox("Importing DXF...", 1);
+            RYOMessageBox messageBox = new RYOMessageBox("Importing DXF...", Type.Confirm);
             BackgroundWorker worker = new BackgroundWorker();
             DXF dxf = new DXF();
             // The file name is read before the worker starts; the existence check below uses the
@@ -522,7 +523,7 @@ namespace PlasmaInterconStandalone
                 if (e.Error != null)
                 {
                     messageBox.Close();
-                    new RYOMessageBox("ERROR\nCould not import DXF", 0).ShowDialog();
+                    new RYOMessageBox("ERROR\nCould not import DXF", Type.Generic).ShowDialog();
                 }
                 else if (dxf.GetError() == Constants.Errors.NoError)
                 {
@@ -622,7 +623,7 @@ namespace PlasmaInterconStandalone
                 else
                 {
                     messageBox.Close();
-                    RYOMessageBox message2 = new RYOMessageBox(dxf.GetError().ToFriendlyString(), 0);
+                    RYOMessageBox message2 = new RYOMessageBox(dxf.GetError().ToFriendlyString(), Type.Generic);
                     message2.ShowDialog();
                 }
             };
@@ -652,7 +653,7 @@ namespace PlasmaInterconStandalone
             }
             editor.SaveState(Context.DataSet.ToList());
 
-            RYOMessageBox messageBox = new RYOMessageBox("Importing SVG...", 1);
+            RYOMessageBox messageBox = new RYOMessageBox("Importing SVG...", Type.Confirm);
             BackgroundWorker worker = new BackgroundWorker();
             SVG svg = new SVG();
             // Same sequence as DXFFunction. The file is chosen on the UI thread, and only
@@ -672,7 +673,7 @@ namespace PlasmaInterconStandalone
                 if (e.Error != null)
                 {
                     messageBox.Close();
-                    new RYOMessageBox("ERROR\nCould not import SVG", 0).ShowDialog();
+                    new RYOMessageBox("ERROR\nCould not import SVG", Type.Generic).ShowDialog();
                     return;
                 }
                 if (insertingFromHeader)
@@ -777,7 +778,7 @@ namespace PlasmaInterconStandalone
         {
             if (string.IsNullOrEmpty(context.FileName))
             {
-                RYOMessageBox messageBox = new RYOMessageBox("Please Create or Load a File", 0);
+                RYOMessageBox messageBox = new RYOMessageBox("Please Create or Load a File", Type.Generic);
                 messageBox.ShowDialog();
                 return;
             }
@@ -829,7 +830,7 @@ namespace PlasmaInterconStandalone
         {
             if (string.IsNullOrEmpty(context.FileName))
             {
-                RYOMessageBox messageBox = new RYOMessageBox("Please Create or Load a File", 0);
+                RYOMessageBox messageBox = new RYOMessageBox("Please Create or Load a File", Type.Generic);
                 messageBox.ShowDialog();
                 return;
             }
@@ -875,7 +876,7 @@ namespace PlasmaInterconStandalone
         {
             if (string.IsNullOrEmpty(context.FileName))
             {
-                RYOMessageBox messageBox = new RYOMessageBox("Please Create or Load a File", 0);
+                RYOMessageBox messageBox = new RYOMessageBox("Please Create or Load a File", Type.Generic);
                 messageBox.ShowDialog();
                 return;
             }
@@ -920,7 +921,7 @@ namespace PlasmaInterconStandalone
         {
             if (string.IsNullOrEmpty(context.FileName))
             {
-                RYOMessageBox messageBox = new RYOMessageBox("Please Create or Load a File", 0);
+                RYOMessageBox messageBox = new RYOMessageBox("Please Create or Load a File", Type.Generic);
                 messageBox.ShowDialog();
                 return;
             }
@@ -985,7 +986,7 @@ namespace PlasmaInterconStandalone
 
             if (Context.DataSet.Count == 0)
             {
-                RYOMessageBox messageBox = new RYOMessageBox("Cannot Export Empty File", 0);
+                RYOMessageBox messageBox = new RYOMessageBox("Cannot Export Empty File", Type.Generic);
                 messageBox.ShowDialog();
                 return;
             }
@@ -1012,7 +1013,7 @@ namespace PlasmaInterconStandalone
             }
             else
             {
-                RYOMessageBox messageBox = new RYOMessageBox("Could Not Connect to CNC12", 0);
+                RYOMessageBox messageBox = new RYOMessageBox("Could Not Connect to CNC12", Type.Generic);
                 messageBox.ShowDialog();
             }
         }

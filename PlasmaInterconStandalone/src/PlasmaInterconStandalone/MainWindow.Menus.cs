@@ -56,10 +56,10 @@ namespace PlasmaInterconStandalone
                 return;
 
             rightFocusedElement.Focus();
-            var obj = (Control) rightFocusedElement;
+            var rightControl = (Control) rightFocusedElement;
             // Clears the highlight border of the right field that was being copied into.
-            obj.BorderThickness = new Thickness(0);
-            obj.BorderBrush = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
+            rightControl.BorderThickness = new Thickness(0);
+            rightControl.BorderBrush = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
             Cleanse_Buttons();
             SetButtonsForEventMenu();
         }

@@ -149,12 +149,12 @@ public partial class MainWindow : Window
         }
         checkFailed = false;
         RYOMessageBox message = new RYOMessageBox("Nesting...", Type.Confirm);
-        BackgroundWorker b = new BackgroundWorker() { WorkerSupportsCancellation = true };
+        BackgroundWorker worker = new BackgroundWorker() { WorkerSupportsCancellation = true };
         Data currData = new Data();
         Nest nest = new Nest(nestMenu.NestSpacing, context.NestRotation, context.NestIterations);
         // The work reads Context.DataSet from a worker thread and fills currData, which the
         // completion handler finishes on the UI thread.
-        b.DoWork += (object o, DoWorkEventArgs e) =>
+        worker.DoWork += (object o, DoWorkEventArgs e) =>
         {
             // Create a nest of parts
             
@@ -224,7 +224,7 @@ public partial class MainWindow : Window
         };
 
 
-        b.RunWorkerCompleted += (object o, RunWorkerCompletedEventArgs e) =>
+        worker.RunWorkerCompleted += (object o, RunWorkerCompletedEventArgs e) =>
         {
             message.Close();
             // A failure in the background work is reported, and the nest it may have half built
@@ -304,7 +304,7 @@ public partial class MainWindow : Window
             }
         };
         message.Show();
-        b.RunWorkerAsync();
+        worker.RunWorkerAsync();
     }
     /// <summary>
     /// The last event in the data set holds the skip list; this applies it in the same way as the
@@ -499,8 +499,8 @@ public partial class MainWindow : Window
 
     public void Event_DoubleClick(object sender, MouseButtonEventArgs e)
     {
-        ContentControl b = sender as ContentControl;
-        int eventSelected = HelperFunctions.GetIndexFromEventNumber(Context.DataSet.ToList(), (int)b.Tag);
+        ContentControl row = sender as ContentControl;
+        int eventSelected = HelperFunctions.GetIndexFromEventNumber(Context.DataSet.ToList(), (int)row.Tag);
         // An open right menu is accepted first so its pending edits are not lost before another
         // event is opened.
         if(context.RightSelectedViewModel != null)
@@ -604,7 +604,7 @@ public partial class MainWindow : Window
         }
         dataModified = false;
     }
-    private void SaveStartup(string pathAdmendment)
+    private void SaveStartup(string pathAmendment)
     {
         var doc = new System.Xml.XmlDocument();
         StringBuilder sb = new StringBuilder();
@@ -704,9 +704,9 @@ public partial class MainWindow : Window
         // The fragments are wrapped in Table and Setup and parsed, so malformed text fails here
         // before any file is written.
         doc.LoadXml("<Table><Setup>" + sb + "</Setup></Table>");
-        // The path is relative to the current working directory, and pathAdmendment must begin
+        // The path is relative to the current working directory, and pathAmendment must begin
         // with a backslash.
-        using (var writer = new System.Xml.XmlTextWriter(Environment.CurrentDirectory + pathAdmendment, null))
+        using (var writer = new System.Xml.XmlTextWriter(Environment.CurrentDirectory + pathAmendment, null))
         {
             writer.Formatting = System.Xml.Formatting.Indented;
             doc.Save(writer);

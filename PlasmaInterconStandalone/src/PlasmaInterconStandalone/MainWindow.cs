@@ -9,7 +9,7 @@ namespace PlasmaInterconStandalone
 {
     public partial class MainWindow : Window
     {
-        #region Line, Arc, Circle, Frame, New File, Program Header, Group, and End Group Menu Funcitons
+        #region Line, Arc, Circle, Frame, New File, Program Header, Group, and End Group Menu Functions
 
         /// <summary>
         /// Adds the line to data set with the specifications entered in by user
@@ -35,14 +35,14 @@ namespace PlasmaInterconStandalone
         {
             // True means the values are acceptable. It stays true when cuttingItems is set, so the
             // cutting path passes both checks.
-            bool arcConflicts = true;
+            bool arcValuesAcceptable = true;
             bool cantStart = false;
             // undoing stays true only while the arc menu validates or recalculates. It is reset
             // before either early return below, so it is never left set when this method exits.
             UndoRedo.undoing = true;
             if (!cuttingItems) //conflicts already checked during cutting
             {
-                arcConflicts = arcMenu.AllValuesAcceptable(arcMenu.ArcType);
+                arcValuesAcceptable = arcMenu.AllValuesAcceptable(arcMenu.ArcType);
                 cantStart = IsFirstEventCheck();    //check if arc is first event
             }
             else    //update arc after each cut
@@ -50,7 +50,7 @@ namespace PlasmaInterconStandalone
                 arcMenu.RecalculateParams();
             }
             UndoRedo.undoing = false;
-            if (!arcConflicts)
+            if (!arcValuesAcceptable)
             {
                 checkFailed = true;
                 new RYOMessageBox("One of your fields contains invalid data. Please verify information entered.").ShowDialog();
