@@ -104,15 +104,15 @@ namespace PlasmaInterconStandalone
             // Check if we need to save the current work before loading.
             if (dataModified == true)
             {
-                SaveDialogWindow saveThePlanet = new SaveDialogWindow(ref context, 1);
-                saveThePlanet.ShowDialog();
-                if (saveThePlanet.Selection.Equals("Save"))
+                SaveDialogWindow saveDialog = new SaveDialogWindow(ref context, 1);
+                saveDialog.ShowDialog();
+                if (saveDialog.Selection.Equals("Save"))
                 {
                     SaveAsFunction();
                     // A save that did not happen, such as a cancelled Save As, stops the load.
                     if (dataModified) return;
                 }
-                else if (saveThePlanet.Selection.Equals("Cancel"))
+                else if (saveDialog.Selection.Equals("Cancel"))
                 {
                     return;
                 }
@@ -227,8 +227,8 @@ namespace PlasmaInterconStandalone
                 {
                     // Only backslashes are split on. Example: "C:\Plasma Talrolor\talrolor\part.icp"
                     // gives "part.icp". Null or empty slots keep whatever name they already had.
-                    string[] folderNoFile = context.Last20[i].Split('\\');
-                    context.Last20Names[i] = folderNoFile[folderNoFile.Length - 1];
+                    string[] pathParts = context.Last20[i].Split('\\');
+                    context.Last20Names[i] = pathParts[pathParts.Length - 1];
                 }
             }
         }
@@ -241,15 +241,15 @@ namespace PlasmaInterconStandalone
             {
                 // LoadICP is public and is also reached directly from the recent-files list, so it
                 // repeats the unsaved-work prompt.
-                SaveDialogWindow saveThePlanet = new SaveDialogWindow(ref context, 1);
-                saveThePlanet.ShowDialog();
-                if (saveThePlanet.Selection.Equals("Save"))
+                SaveDialogWindow saveDialog = new SaveDialogWindow(ref context, 1);
+                saveDialog.ShowDialog();
+                if (saveDialog.Selection.Equals("Save"))
                 {
                     SaveAsFunction();
                     // A save that did not happen, such as a cancelled Save As, stops the load.
                     if (dataModified) return;
                 }
-                else if (saveThePlanet.Selection.Equals("Cancel"))
+                else if (saveDialog.Selection.Equals("Cancel"))
                 {
                     return;
                 }
@@ -283,20 +283,16 @@ namespace PlasmaInterconStandalone
                     case "System.ArgumentNullException":
                     case "System.IO.PathTooLongException":
                     case "System.IO.DirectoryNotFoundException":
-                        RYOMessageBox directoryNotFound = new RYOMessageBox("File Path Is Invalid", 0);
-                        directoryNotFound.ShowDialog();
+                        new RYOMessageBox("File Path Is Invalid", 0).ShowDialog();
                         break;
                     case "System.IO.IOException":
-                        RYOMessageBox directoryInUse = new RYOMessageBox("File Is In Use By Another Program", 0);
-                        directoryInUse.ShowDialog();
+                        new RYOMessageBox("File Is In Use By Another Program", 0).ShowDialog();
                         break;
                     case "System.IO.FileNotFoundException":
-                        RYOMessageBox directoryFNF = new RYOMessageBox("File Could Not Be Found", 0);
-                        directoryFNF.ShowDialog();
+                        new RYOMessageBox("File Could Not Be Found", 0).ShowDialog();
                         break;
                     default:
-                        RYOMessageBox unknownException = new RYOMessageBox("An Error Has Occured", 0);
-                        unknownException.ShowDialog();
+                        new RYOMessageBox("An Error Has Occured", 0).ShowDialog();
                         break;
                 }
                 return;
@@ -453,8 +449,7 @@ namespace PlasmaInterconStandalone
                 {
                     toInsert = i + currEvent;
                 }
-                int num = endAdded = startAdded + i;
-                eventInfo[i].EventNumber = num;
+                eventInfo[i].EventNumber = endAdded = startAdded + i;
                 // Each UID is checked against the set as it grows, so later entries are also
                 // checked against the ones just inserted.
                 eventInfo[i].UID = UndoRedo.ValidateUID(Context.DataSet.ToList<Data>(), eventInfo[i].UID);
@@ -857,7 +852,7 @@ namespace PlasmaInterconStandalone
         {
             // Collapsing is allowed from the main menu or when currMenu is 0. The checking flag
             // overrides the check.
-            if (currMenu != Menu.Main && currMenu != 0 && checking == false)
+            if (currMenu != Menu.Main && currMenu != Menu.None && checking == false)
             {
                 new RYOMessageBox("Cannot collapse groups while modifying an event", 0).ShowDialog();
                 return;
@@ -908,13 +903,13 @@ namespace PlasmaInterconStandalone
             }
 
             int currentEventNumber = Context.DataSet[currEvent].EventNumber;
-            int adder = indexOfGroup + 1;
+            int insertAt = indexOfGroup + 1;
             for (int i = 0; i < Context.DataSet[indexOfGroup].SubEvents.Count; i++)
             {
                 // Sub events go back in their original order, directly after the group row.
-                Context.DataSet.Insert(adder, Context.DataSet[indexOfGroup].SubEvents[i]);
+                Context.DataSet.Insert(insertAt, Context.DataSet[indexOfGroup].SubEvents[i]);
                 
-                adder++;
+                insertAt++;
             }
 
             // SubEvents is cleared only after every entry has been inserted back. Clearing earlier

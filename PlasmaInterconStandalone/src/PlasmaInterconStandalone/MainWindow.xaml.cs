@@ -935,68 +935,68 @@ namespace PlasmaInterconStandalone
             {
                 if (!(App.LastFocusedElement is FrameworkElement teach))
                     return;
-                string ValX;
-                string ValY;
+                string fieldX;
+                string fieldY;
                 // Either field of an X/Y pair selects both names, so the X and Y values are taught
                 // together. Any other field gives empty names and nothing is written.
                 switch (teach.Name)
                 {
                     case "RapidEndXScreen":
                     case "RapidEndYScreen":
-                        ValX = "RapidEndXScreen";
-                        ValY = "RapidEndYScreen";
+                        fieldX = "RapidEndXScreen";
+                        fieldY = "RapidEndYScreen";
                         break;
                     case "LineEndXScreen":
                     case "LineEndYScreen":
-                        ValX = "LineEndXScreen";
-                        ValY = "LineEndYScreen";
+                        fieldX = "LineEndXScreen";
+                        fieldY = "LineEndYScreen";
                         break;
                     case "ArcMidXScreen":
                     case "ArcMidYScreen":
-                        ValX = "ArcMidXScreen";
-                        ValY = "ArcMidYScreen";
+                        fieldX = "ArcMidXScreen";
+                        fieldY = "ArcMidYScreen";
                         break;
                     case "ArcEndXScreen":
                     case "ArcEndYScreen":
-                        ValX = "ArcEndXScreen";
-                        ValY = "ArcEndYScreen";
+                        fieldX = "ArcEndXScreen";
+                        fieldY = "ArcEndYScreen";
                         break;
                     case "ArcCentXScreen":
                     case "ArcCentYScreen":
-                        ValX = "ArcCentXScreen";
-                        ValY = "ArcCentYScreen";
+                        fieldX = "ArcCentXScreen";
+                        fieldY = "ArcCentYScreen";
                         break;
                     case "CircFrameCentPosXScreen":
                     case "CircFrameCentPosYScreen":
-                        ValX = "CircFrameCentPosXScreen";
-                        ValY = "CircFrameCentPosYScreen";
+                        fieldX = "CircFrameCentPosXScreen";
+                        fieldY = "CircFrameCentPosYScreen";
                         break;
                     case "RecFramePosXScreen":
                     case "RecFramePosYScreen":
-                        ValX = "RecFramePosXScreen";
-                        ValY = "RecFramePosYScreen";
+                        fieldX = "RecFramePosXScreen";
+                        fieldY = "RecFramePosYScreen";
                         break;
                     case "IncrementXScreen":
                     case "IncrementYScreen":
-                        ValX = "IncrementXScreen";
-                        ValY = "IncrementYScreen";
+                        fieldX = "IncrementXScreen";
+                        fieldY = "IncrementYScreen";
                         break;
                     case "CenterXScreen":
                     case "CenterYScreen":
-                        ValX = "CenterXScreen";
-                        ValY = "CenterYScreen";
+                        fieldX = "CenterXScreen";
+                        fieldY = "CenterYScreen";
                         break;
                     case "XOffsetScreen":
                     case "YOffsetScreen":
-                        ValX = "XOffsetScreen";
-                        ValY = "YOffsetScreen";
+                        fieldX = "XOffsetScreen";
+                        fieldY = "YOffsetScreen";
                         break;
                     default:
-                        ValX = "";
-                        ValY = "";
+                        fieldX = "";
+                        fieldY = "";
                         break;
                 }
-                if (string.IsNullOrEmpty(ValX) || string.IsNullOrEmpty(ValY))
+                if (string.IsNullOrEmpty(fieldX) || string.IsNullOrEmpty(fieldY))
                 {
                     return;
                 }
@@ -1004,8 +1004,8 @@ namespace PlasmaInterconStandalone
                 // The second move starts from App.LastFocusedElement, not from teach. Focus ends
                 // two fields further on only when that property has already followed the first
                 // move.
-                SetValue(ValX, teachWindow.Context.XValueScreen);
-                SetValue(ValY, teachWindow.Context.YValueScreen);
+                SetValue(fieldX, teachWindow.Context.XValueScreen);
+                SetValue(fieldY, teachWindow.Context.YValueScreen);
                 // move focus through
                 teach.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
                 (App.LastFocusedElement as UIElement).MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
