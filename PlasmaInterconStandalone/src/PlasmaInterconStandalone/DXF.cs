@@ -137,7 +137,7 @@ namespace PlasmaInterconStandalone
         static void LaunchCommandLineApp(string name)
         {
             // Disposing the Process object releases its handle; the reader goes on running.
-            using var proc1 = new Process();
+            using var process = new Process();
             var procStartInfo = new ProcessStartInfo()
             {
                 WindowStyle = ProcessWindowStyle.Hidden,
@@ -145,8 +145,8 @@ namespace PlasmaInterconStandalone
                 WorkingDirectory = "C:\\Plasma Intercon\\",
                 Arguments = "\"" + name + "\""
             };
-            proc1.StartInfo = procStartInfo;
-            proc1.Start();
+            process.StartInfo = procStartInfo;
+            process.Start();
         }
         /// <summary>
         /// Only "entities" nodes at the document root are walked. Each child is matched by name,
@@ -352,9 +352,9 @@ namespace PlasmaInterconStandalone
             dataPoint.StartY = dataPoint.ShadowStartY = dataPoint.ArcCentY + dataPoint.ArcRad * Math.Sin(startAngle * Math.PI / 180);
             dataPoint.EndX = dataPoint.ShadowEndX = dataPoint.ArcCentX + dataPoint.ArcRad * Math.Cos(endAngle * Math.PI / 180);
             dataPoint.EndY = dataPoint.ShadowEndY = dataPoint.ArcCentY + dataPoint.ArcRad * Math.Sin(endAngle * Math.PI / 180);
-            (_, _, _, Point InterCircle) = ArcCalc.EPandRValues(dataPoint.ArcRad, new Point(dataPoint.ShadowStartX, dataPoint.ShadowStartY), new Point(dataPoint.ShadowEndX, dataPoint.ShadowEndY), dataPoint.ArcDir, dataPoint.ArcAngleLess);
-            dataPoint.ArcMidX = InterCircle.X;
-            dataPoint.ArcMidY = InterCircle.Y;
+            (_, _, _, Point arcMid) = ArcCalc.EPandRValues(dataPoint.ArcRad, new Point(dataPoint.ShadowStartX, dataPoint.ShadowStartY), new Point(dataPoint.ShadowEndX, dataPoint.ShadowEndY), dataPoint.ArcDir, dataPoint.ArcAngleLess);
+            dataPoint.ArcMidX = arcMid.X;
+            dataPoint.ArcMidY = arcMid.Y;
             dataPoint.EventBezierPoints = ArcCalc.CalculateBezierPoints(new Point(dataPoint.ArcCentX, dataPoint.ArcCentY), new Point(dataPoint.ShadowStartX, dataPoint.ShadowStartY), new Point(dataPoint.ShadowEndX, dataPoint.ShadowEndY), dataPoint.ArcRad, dataPoint.ArcAngle, false);
             dxfEvents.Add(dataPoint);
         }
@@ -426,7 +426,7 @@ namespace PlasmaInterconStandalone
             {
                 controlPointPointList.Add(new Point(control_points[i][0], control_points[i][1]));
             }
-            BSpline bSpline = new(controlPointPointList, knotsList,Convert.ToInt32(degree));
+            BSpline bSpline = new(controlPointPointList, knotsList,degree);
             bSpline.ConvertToBezierFriendlySpline();
             Point firstpoint = bSpline.ControlPoints[0];
             Point last = firstpoint;
@@ -827,7 +827,7 @@ namespace PlasmaInterconStandalone
         /// </summary>
         public static List<Data> RemoveEmptyItems(List<Data> data)
         {
-            List<Data> csvPart = new List<Data>();
+            List<Data> keptItems = new List<Data>();
 
             int i = 0;
             while (i < data.Count - 1) //no loop at the ending point
@@ -837,17 +837,17 @@ namespace PlasmaInterconStandalone
                     i += 2; // skip this rapid and the empty
                     continue;
                 }
-                csvPart.Add(data[i].Clone());
+                keptItems.Add(data[i].Clone());
                 i += 1;
             }
             // The last item is kept only if it is a non-empty group. A trailing rapid or other
             // item is dropped.
             if (data[data.Count - 1].Type == Data.Shape.Unmodifiable && data[data.Count - 1].SubEvents.Count != 0)
             {
-                csvPart.Add(data[data.Count - 1].Clone());
+                keptItems.Add(data[data.Count - 1].Clone());
             }
 
-            return csvPart;
+            return keptItems;
         }
 
         /// <summary>
@@ -879,16 +879,16 @@ namespace PlasmaInterconStandalone
                         splitData.Add(newLine2);
                         break;
                     case Data.Shape.Arc:
-                        (int status1, double _, double _, Point dstCirc1) = ArcCalc.CPandEPValues(new Point(split.ShadowStartX, split.ShadowStartY), new Point(split.ArcCentX, split.ArcCentY), new Point(split.ArcMidX, split.ArcMidY), split.ArcDir);
-                        (int status2, double _, double _, Point dstCirc2) = ArcCalc.CPandEPValues(new Point(split.ArcMidX, split.ArcMidY), new Point(split.ArcCentX, split.ArcCentY), new Point(split.ShadowEndX, split.ShadowEndY), split.ArcDir);
+                        (int status1, double _, double _, Point firstHalfMid) = ArcCalc.CPandEPValues(new Point(split.ShadowStartX, split.ShadowStartY), new Point(split.ArcCentX, split.ArcCentY), new Point(split.ArcMidX, split.ArcMidY), split.ArcDir);
+                        (int status2, double _, double _, Point secondHalfMid) = ArcCalc.CPandEPValues(new Point(split.ArcMidX, split.ArcMidY), new Point(split.ArcCentX, split.ArcCentY), new Point(split.ShadowEndX, split.ShadowEndY), split.ArcDir);
                         // If either half-arc cannot be computed, the original unsplit arc is kept.
                         if (status1 != 0 || status2 != 0) //check if zero
                         {
                             splitData.Add(data[i]);
                             continue;
                         }
-                        Data arc1 = SVG.BuildArc(new Point(split.ShadowStartX, split.ShadowStartY), dstCirc1, new Point(split.ArcMidX, split.ArcMidY));
-                        Data arc2 = SVG.BuildArc(new Point(split.ArcMidX, split.ArcMidY), dstCirc2, new Point(split.ShadowEndX, split.ShadowEndY));
+                        Data arc1 = SVG.BuildArc(new Point(split.ShadowStartX, split.ShadowStartY), firstHalfMid, new Point(split.ArcMidX, split.ArcMidY));
+                        Data arc2 = SVG.BuildArc(new Point(split.ArcMidX, split.ArcMidY), secondHalfMid, new Point(split.ShadowEndX, split.ShadowEndY));
                         splitData.Add(arc1);
                         splitData.Add(arc2);
                         break;

@@ -84,11 +84,11 @@ namespace PlasmaInterconStandalone {
             // The origin crosshair lives among the grid children, so whether one is present has to
             // be checked before Clear. After the clear it is recreated at its stored center. This
             // loop casts every child to CustomUIElement and reads its Tag.
-            bool AddCrossHair = false;
+            bool hadOriginCrossHair = false;
 
             for (int i = 0; i < MainWindow.mainWindow.GraphGrid.Children.Count; i++) {
                 if ((MainWindow.mainWindow.GraphGrid.Children[i] as CustomUIElement).Tag.ToString() == "originCrossHair" && MainWindow.mainWindow.GraphGrid.Children[i] is CustomGeometry) {
-                    AddCrossHair = true;
+                    hadOriginCrossHair = true;
                 }
             }
 
@@ -122,7 +122,7 @@ namespace PlasmaInterconStandalone {
             CreateHashMarks();
             ParseData(workingData);
 
-            if (AddCrossHair) {
+            if (hadOriginCrossHair) {
                 AddOriginCrossHair(crossHairCenter);
             }
         }
@@ -130,7 +130,7 @@ namespace PlasmaInterconStandalone {
         /// <summary>
         ///     Resizes to fit everything.
         /// </summary>
-        public void ZoomAll(out double scaleFactor, out double scaleLeftRight, out double scaleUpDown) {
+        public void ZoomAll(out double scaleFactor, out double panLeftRight, out double panUpDown) {
 
             // Fits the bounding box into the grid with 100 px taken from each dimension twice,
             // once here and once in the division. The pan then brings the box's left edge and top
@@ -147,9 +147,9 @@ namespace PlasmaInterconStandalone {
                 scaleFactor = 1;
             }
 
-            scaleLeftRight = -boundingRect.Left;
-            scaleUpDown = boundingRect.Top;
-            UpdateGraph(ref scaleFactor, ref scaleLeftRight, ref scaleUpDown);
+            panLeftRight = -boundingRect.Left;
+            panUpDown = boundingRect.Top;
+            UpdateGraph(ref scaleFactor, ref panLeftRight, ref panUpDown);
         }
 
         /// <summary>
@@ -666,15 +666,15 @@ namespace PlasmaInterconStandalone {
         /// is called.
         /// </summary>
         private Point TransformPoint(Point oldPoint) {
-            Geometry.Point3D arcPoint = new Geometry.Point3D {
+            Geometry.Point3D point3D = new Geometry.Point3D {
                 X = oldPoint.X,
                 Y = oldPoint.Y,
                 Z = 0
             };
 
             Point newPoint = new Point {
-                X = (arcPoint.X - center.X) * cosZ - (arcPoint.Y - center.Y) * sinZ + panHorizontal,
-                Y = (arcPoint.X - center.X) * sinZCosX + (arcPoint.Y - center.Y) * cosZCosX - (arcPoint.Z - center.Z) * sinX - panVertical
+                X = (point3D.X - center.X) * cosZ - (point3D.Y - center.Y) * sinZ + panHorizontal,
+                Y = (point3D.X - center.X) * sinZCosX + (point3D.Y - center.Y) * cosZCosX - (point3D.Z - center.Z) * sinX - panVertical
             };
 
             newPoint.X *= scaleFactor;

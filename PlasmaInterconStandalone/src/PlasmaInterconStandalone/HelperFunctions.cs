@@ -905,8 +905,8 @@ namespace PlasmaInterconStandalone
         /// </summary>
         public static Point GetCenterPointOfRect(Data recData)
         {
-            double x2 = recData.RectFrameLength / 2;
-            double y2 = recData.RectFrameWidth / 2;
+            double halfLength = recData.RectFrameLength / 2;
+            double halfWidth = recData.RectFrameWidth / 2;
             switch (recData.RectFramePosType)
             {
                 case Constants.PositionTypes.Center:
@@ -914,19 +914,19 @@ namespace PlasmaInterconStandalone
 
 
                 case Constants.PositionTypes.UpperLeft:
-                    return new Point(recData.RectFrameCentX + (x2), recData.RectFrameCentY - y2);
+                    return new Point(recData.RectFrameCentX + (halfLength), recData.RectFrameCentY - halfWidth);
 
 
                 case Constants.PositionTypes.UpperRight:
-                    return new Point(recData.RectFrameCentX - (x2), recData.RectFrameCentY - y2);
+                    return new Point(recData.RectFrameCentX - (halfLength), recData.RectFrameCentY - halfWidth);
 
 
                 case Constants.PositionTypes.LowerLeft:
-                    return new Point(recData.RectFrameCentX + (x2), recData.RectFrameCentY + y2);
+                    return new Point(recData.RectFrameCentX + (halfLength), recData.RectFrameCentY + halfWidth);
 
 
                 case Constants.PositionTypes.LowerRight:
-                    return new Point(recData.RectFrameCentX - (x2), recData.RectFrameCentY + y2);
+                    return new Point(recData.RectFrameCentX - (halfLength), recData.RectFrameCentY + halfWidth);
 
 
             }
@@ -935,73 +935,56 @@ namespace PlasmaInterconStandalone
 
         /// <summary>
         /// Reverses the contour in place and returns the same object, so the caller's list changes
-        /// too. The Data0–Data5 and Data00–Data07 names are only aliases: the first three point at
-        /// the first sub-event and the last three at the last. All values are read into locals
-        /// before any write, so the swap also holds when there is only one sub-event.
+        /// too. All values are read into locals before any write, so the swap also holds when there
+        /// is only one sub-event.
         /// </summary>
         public static Data ReverseDirectionOfSubEvents(Data data)
         {
             data.SubEvents.Reverse();
 
-            Data Data0 = data.SubEvents[0];
-            Data Data1 = data.SubEvents[0];
-            Data Data2 = data.SubEvents[0];
-            Data Data3 = data.SubEvents[data.SubEvents.Count - 1];
-            Data Data4 = data.SubEvents[data.SubEvents.Count - 1];
-            Data Data5 = data.SubEvents[data.SubEvents.Count - 1];
-
             // The lead-in type and both lead lengths move between the old last and the old first
             // element. After the reversal, the old lead-out length becomes the new lead-in length,
             // and the other way round.
-            Constants.LeadType s = data.SubEvents[data.SubEvents.Count - 1].LeadInType;
-            double s1 = data.SubEvents[data.SubEvents.Count - 1].LeadOutLengthOrRadius;
-            double s2 = data.SubEvents[data.SubEvents.Count - 1].LeadInLengthOrRadius;
+            Constants.LeadType lastLeadInType = data.SubEvents[data.SubEvents.Count - 1].LeadInType;
+            double lastLeadOutLength = data.SubEvents[data.SubEvents.Count - 1].LeadOutLengthOrRadius;
+            double lastLeadInLength = data.SubEvents[data.SubEvents.Count - 1].LeadInLengthOrRadius;
 
-            Constants.LeadType s3 = data.SubEvents[0].LeadInType;
-            double s4 = data.SubEvents[0].LeadOutLengthOrRadius;
-            double s5 = data.SubEvents[0].LeadInLengthOrRadius;
+            Constants.LeadType firstLeadInType = data.SubEvents[0].LeadInType;
+            double firstLeadOutLength = data.SubEvents[0].LeadOutLengthOrRadius;
+            double firstLeadInLength = data.SubEvents[0].LeadInLengthOrRadius;
 
 
-            Data0.LeadInType =  s;
-            Data1.LeadInLengthOrRadius =  s1;
-            Data2.LeadOutLengthOrRadius =  s2;
+            data.SubEvents[0].LeadInType = lastLeadInType;
+            data.SubEvents[0].LeadInLengthOrRadius = lastLeadOutLength;
+            data.SubEvents[0].LeadOutLengthOrRadius = lastLeadInLength;
 
-            Data3.LeadInType =  s3;
-            Data4.LeadInLengthOrRadius =  s4;
-            Data5.LeadOutLengthOrRadius =  s5;
+            data.SubEvents[data.SubEvents.Count - 1].LeadInType = firstLeadInType;
+            data.SubEvents[data.SubEvents.Count - 1].LeadInLengthOrRadius = firstLeadOutLength;
+            data.SubEvents[data.SubEvents.Count - 1].LeadOutLengthOrRadius = firstLeadInLength;
 
             for (int i = 0; i < data.SubEvents.Count; i++)
             {
-                Data Data00 = data.SubEvents[i];
-                Data Data01 = data.SubEvents[i];
-                Data Data02 = data.SubEvents[i];
-                Data Data03 = data.SubEvents[i];
-                Data Data04 = data.SubEvents[i];
-                Data Data05 = data.SubEvents[i];
-                Data Data06 = data.SubEvents[i];
-                Data Data07 = data.SubEvents[i];
-
                 // Start and end are captured before either is written. Without this the second
                 // pair of assignments would copy back the values just written.
-                double s6 = data.SubEvents[i].EndX;
-                double s7 = data.SubEvents[i].EndY;
-                double s8 = data.SubEvents[i].ShadowEndX;
-                double s9 = data.SubEvents[i].ShadowEndY;
+                double endX = data.SubEvents[i].EndX;
+                double endY = data.SubEvents[i].EndY;
+                double shadowEndX = data.SubEvents[i].ShadowEndX;
+                double shadowEndY = data.SubEvents[i].ShadowEndY;
 
-                double s10 = data.SubEvents[i].StartX;
-                double s11 = data.SubEvents[i].StartY;
-                double s12 = data.SubEvents[i].ShadowStartX;
-                double s13 = data.SubEvents[i].ShadowStartY;
+                double startX = data.SubEvents[i].StartX;
+                double startY = data.SubEvents[i].StartY;
+                double shadowStartX = data.SubEvents[i].ShadowStartX;
+                double shadowStartY = data.SubEvents[i].ShadowStartY;
 
-                Data00.StartX =  s6;
-                Data01.StartY =  s7;
-                Data02.ShadowStartX =  s8;
-                Data03.ShadowStartY =  s9;
+                data.SubEvents[i].StartX = endX;
+                data.SubEvents[i].StartY = endY;
+                data.SubEvents[i].ShadowStartX = shadowEndX;
+                data.SubEvents[i].ShadowStartY = shadowEndY;
 
-                Data04.EndX =  s10;
-                Data05.EndY =  s11;
-                Data06.ShadowEndX =  s12;
-                Data07.ShadowEndY =  s13;
+                data.SubEvents[i].EndX = startX;
+                data.SubEvents[i].EndY = startY;
+                data.SubEvents[i].ShadowEndX = shadowStartX;
+                data.SubEvents[i].ShadowEndY = shadowStartY;
                 switch (data.SubEvents[i].Type)
                 {
                     case Data.Shape.Line:
