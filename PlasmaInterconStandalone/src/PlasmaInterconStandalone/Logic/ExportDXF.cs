@@ -43,8 +43,7 @@ namespace PlasmaInterconStandalone
             }
             catch (Exception e) when (e is System.IO.IOException || e is UnauthorizedAccessException || e is ArgumentException || e is NotSupportedException)
             {
-                MessageBox.RYOMessageBox message = new MessageBox.RYOMessageBox("Could not export DXF\n" + e.Message, 0);
-                message.ShowDialog();
+                new MessageBox.RYOMessageBox("Could not export DXF\n" + e.Message, MessageBox.RYOMessageBox.MessageBoxType.Generic).ShowDialog();
             }
         }
 

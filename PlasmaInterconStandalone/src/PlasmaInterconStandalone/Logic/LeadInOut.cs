@@ -38,9 +38,8 @@ namespace PlasmaInterconStandalone
             Vector startTangent = StartTangent(data);
             Vector endTangent = EndTangent(data);
             bool rightSide = IsRightSide(data);
-            string sideDir = rightSide ? "CW" : "CCW";
 
-            data.LeadOutDir = sideDir;
+            data.LeadOutDir = rightSide ? "CW" : "CCW";
             data.LeadInStart = start;
             data.LeadInArcBezierPoints = new List<Point>();
             data.LeadOutEnd = end;
