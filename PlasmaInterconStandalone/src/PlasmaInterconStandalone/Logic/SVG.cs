@@ -59,10 +59,10 @@ namespace PlasmaInterconStandalone
             {
                 svgDoc = LoadDocument(svgFileName);
             }
-            catch (Exception e1)
+            catch (Exception e)
             {
                 svgDoc = null;
-                MessageBox.RYOMessageBox winDialog = new(e1.Message, 0);
+                MessageBox.RYOMessageBox winDialog = new(e.Message, MessageBox.RYOMessageBox.MessageBoxType.Generic);
                 winDialog.ShowDialog();
             }
         }
@@ -190,17 +190,17 @@ namespace PlasmaInterconStandalone
         }
 
         /// <summary>
-        /// The arc event from start through center to end, where center is a point on the arc
+        /// The arc event from start through mid to end, where mid is a point on the arc
         /// between them (the DXF import passes the point halfway along, as ArcCalc.CPandEPValues
         /// gives it), not the circle's centre. The three points fix the circle and the direction:
-        /// start, center and end turning counter-clockwise (Y up) give "CCW". Three points in a
+        /// start, mid and end turning counter-clockwise (Y up) give "CCW". Three points in a
         /// line give a line event from start to end; a start equal to end gives the full circle
-        /// through center, counter-clockwise.
+        /// through mid, counter-clockwise.
         /// </summary>
-        public static Data BuildArc(Point start, Point center, Point end)
+        public static Data BuildArc(Point start, Point mid, Point end)
         {
-            double cross = ((center.X - start.X) * (end.Y - start.Y)) - ((center.Y - start.Y) * (end.X - start.X));
-            double scale = Math.Max(Distance(start, center), Math.Max(Distance(center, end), Distance(start, end)));
+            double cross = ((mid.X - start.X) * (end.Y - start.Y)) - ((mid.Y - start.Y) * (end.X - start.X));
+            double scale = Math.Max(Distance(start, mid), Math.Max(Distance(mid, end), Distance(start, end)));
             Point arcCenter;
             string arcDir;
             double sweep;
@@ -212,7 +212,7 @@ namespace PlasmaInterconStandalone
 
             if (Distance(start, end) <= 1e-9 * scale)
             {
-                arcCenter = new Point((start.X + center.X) / 2.0, (start.Y + center.Y) / 2.0);
+                arcCenter = new Point((start.X + mid.X) / 2.0, (start.Y + mid.Y) / 2.0);
                 arcDir = "CCW";
                 sweep = 360;
             }
@@ -223,14 +223,14 @@ namespace PlasmaInterconStandalone
             else
             {
                 // The circumcentre of the three points.
-                double d = 2 * ((start.X * (center.Y - end.Y)) + (center.X * (end.Y - start.Y)) + (end.X * (start.Y - center.Y)));
+                double d = 2 * ((start.X * (mid.Y - end.Y)) + (mid.X * (end.Y - start.Y)) + (end.X * (start.Y - mid.Y)));
                 double s2 = (start.X * start.X) + (start.Y * start.Y);
-                double c2 = (center.X * center.X) + (center.Y * center.Y);
+                double m2 = (mid.X * mid.X) + (mid.Y * mid.Y);
                 double e2 = (end.X * end.X) + (end.Y * end.Y);
                 arcCenter = new Point(
-                    ((s2 * (center.Y - end.Y)) + (c2 * (end.Y - start.Y)) + (e2 * (start.Y - center.Y))) / d,
-                    ((s2 * (end.X - center.X)) + (c2 * (start.X - end.X)) + (e2 * (center.X - start.X))) / d);
-                // cross is (center - start) x (end - start): positive when the three points turn
+                    ((s2 * (mid.Y - end.Y)) + (m2 * (end.Y - start.Y)) + (e2 * (start.Y - mid.Y))) / d,
+                    ((s2 * (end.X - mid.X)) + (m2 * (start.X - end.X)) + (e2 * (mid.X - start.X))) / d);
+                // cross is (mid - start) x (end - start): positive when the three points turn
                 // counter-clockwise.
                 arcDir = cross > 0 ? "CCW" : "CW";
                 double a0 = Math.Atan2(start.Y - arcCenter.Y, start.X - arcCenter.X);
