@@ -269,20 +269,20 @@ namespace PlasmaInterconStandalone.ViewModel
         /// </summary>
         private void GetColor_Click(object parameters)
         {
-            ColorDialog colseDg = new ColorDialog("000000");
+            ColorDialog colorDialog = new ColorDialog("000000");
             // The dialog opens on the colour currently stored for the element named by the command
             // parameter. An unknown parameter falls back to "000000" through
             // GetHexCodeFromParameter.
-            colseDg.SetStartingHexcode(GetHexCodeFromParameter(parameters.ToString()));
+            colorDialog.SetStartingHexcode(GetHexCodeFromParameter(parameters.ToString()));
             // The dialog is placed at a fixed screen position, 700 across and 72 down, whatever
             // the size of the main window.
-            colseDg.SetStartingPosition(700, 72);
-            colseDg.ShowDialog();
+            colorDialog.SetStartingPosition(700, 72);
+            colorDialog.ShowDialog();
 
             // DialogResult is a nullable bool; .Value throws InvalidOperationException if the
             // dialog closes without setting a result. A cancelled pick (false) leaves every colour
             // as it was.
-            if (colseDg.DialogResult.Value)
+            if (colorDialog.DialogResult.Value)
             {
                 // These parameter strings must match the keys in GetHexCodeFromParameter exactly,
                 // comparison being ordinal and case-sensitive. A string that matches no branch
@@ -292,82 +292,82 @@ namespace PlasmaInterconStandalone.ViewModel
                     // The brush is set here and then set again by the BackColor setter, because
                     // the stored string has no '#'. The second brush is built from RGB only, so it
                     // is always opaque.
-                    centroidBlueColor = new SolidColorBrush(colseDg.colorPicker.SelectedColor);
+                    centroidBlueColor = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
                     // Color.ToString() gives "#AARRGGBB"; Substring(3) drops the '#' and the alpha
                     // pair, so an opaque pure red (FF, FF, 00, 00) is stored as "FF0000". Any
                     // alpha the picker chose is lost from the stored string, although the brush
                     // set just above keeps it.
-                    BackColor = colseDg.colorPicker.SelectedColor.ToString().Substring(3, colseDg.colorPicker.SelectedColor.ToString().Length - 3);
+                    BackColor = colorDialog.colorPicker.SelectedColor.ToString().Substring(3, colorDialog.colorPicker.SelectedColor.ToString().Length - 3);
                 }
                 else if (parameters.ToString().Equals("Headline"))
                 {
-                    centroidYellowColor = new SolidColorBrush(colseDg.colorPicker.SelectedColor);
-                    HeadlineColor = colseDg.colorPicker.SelectedColor.ToString().Substring(3, colseDg.colorPicker.SelectedColor.ToString().Length - 3);
+                    centroidYellowColor = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
+                    HeadlineColor = colorDialog.colorPicker.SelectedColor.ToString().Substring(3, colorDialog.colorPicker.SelectedColor.ToString().Length - 3);
                 }
                 else if (parameters.ToString().Equals("BodyText"))
                 {
-                    centroidWhiteColor = new SolidColorBrush(colseDg.colorPicker.SelectedColor);
-                    BodyColor = colseDg.colorPicker.SelectedColor.ToString().Substring(3, colseDg.colorPicker.SelectedColor.ToString().Length - 3);
+                    centroidWhiteColor = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
+                    BodyColor = colorDialog.colorPicker.SelectedColor.ToString().Substring(3, colorDialog.colorPicker.SelectedColor.ToString().Length - 3);
                 }
                 else if (parameters.ToString().Equals("GraphBack"))
                 {
-                    GraphBack = new SolidColorBrush(colseDg.colorPicker.SelectedColor);
-                    GraphBackColor = colseDg.colorPicker.SelectedColor.ToString().Substring(3, colseDg.colorPicker.SelectedColor.ToString().Length - 3);
+                    GraphBack = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
+                    GraphBackColor = colorDialog.colorPicker.SelectedColor.ToString().Substring(3, colorDialog.colorPicker.SelectedColor.ToString().Length - 3);
                 }
                 else if (parameters.ToString().Equals("GraphTHCOn"))
                 {
-                    GraphTHCOn = new SolidColorBrush(colseDg.colorPicker.SelectedColor);
-                    GraphTHCOnColor = colseDg.colorPicker.SelectedColor.ToString().Substring(3, colseDg.colorPicker.SelectedColor.ToString().Length - 3);
+                    GraphTHCOn = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
+                    GraphTHCOnColor = colorDialog.colorPicker.SelectedColor.ToString().Substring(3, colorDialog.colorPicker.SelectedColor.ToString().Length - 3);
                 }
                 else if (parameters.ToString().Equals("GraphTHCOff"))
                 {
-                    GraphTHCOff = new SolidColorBrush(colseDg.colorPicker.SelectedColor);
-                    GraphTHCOffColor = colseDg.colorPicker.SelectedColor.ToString().Substring(3, colseDg.colorPicker.SelectedColor.ToString().Length - 3);
+                    GraphTHCOff = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
+                    GraphTHCOffColor = colorDialog.colorPicker.SelectedColor.ToString().Substring(3, colorDialog.colorPicker.SelectedColor.ToString().Length - 3);
                 }
                 else if (parameters.ToString().Equals("GraphCrossHair"))
                 {
-                    GraphCrossHair = new SolidColorBrush(colseDg.colorPicker.SelectedColor);
-                    GraphCrossHairColor = colseDg.colorPicker.SelectedColor.ToString().Substring(3, colseDg.colorPicker.SelectedColor.ToString().Length - 3);
+                    GraphCrossHair = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
+                    GraphCrossHairColor = colorDialog.colorPicker.SelectedColor.ToString().Substring(3, colorDialog.colorPicker.SelectedColor.ToString().Length - 3);
                 }
                 else if (parameters.ToString().Equals("GraphRapid"))
                 {
-                    GraphRapid = new SolidColorBrush(colseDg.colorPicker.SelectedColor);
-                    GraphRapidColor = colseDg.colorPicker.SelectedColor.ToString().Substring(3, colseDg.colorPicker.SelectedColor.ToString().Length - 3);
+                    GraphRapid = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
+                    GraphRapidColor = colorDialog.colorPicker.SelectedColor.ToString().Substring(3, colorDialog.colorPicker.SelectedColor.ToString().Length - 3);
                 }
                 else if (parameters.ToString().Equals("FuncBack"))
                 {
-                    FunctionBlueColor = new SolidColorBrush(colseDg.colorPicker.SelectedColor);
-                    FuncBackColor = colseDg.colorPicker.SelectedColor.ToString().Substring(3, colseDg.colorPicker.SelectedColor.ToString().Length - 3);
+                    FunctionBlueColor = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
+                    FuncBackColor = colorDialog.colorPicker.SelectedColor.ToString().Substring(3, colorDialog.colorPicker.SelectedColor.ToString().Length - 3);
                 }
                 else if (parameters.ToString().Equals("FuncBord"))
                 {
-                    FunctionBorderColor = new SolidColorBrush(colseDg.colorPicker.SelectedColor);
-                    FuncBordColor = colseDg.colorPicker.SelectedColor.ToString().Substring(3, colseDg.colorPicker.SelectedColor.ToString().Length - 3);
+                    FunctionBorderColor = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
+                    FuncBordColor = colorDialog.colorPicker.SelectedColor.ToString().Substring(3, colorDialog.colorPicker.SelectedColor.ToString().Length - 3);
                 }
                 else if (parameters.ToString().Equals("GraphScales"))
                 {
-                    GraphScales = new SolidColorBrush(colseDg.colorPicker.SelectedColor);
-                    GraphScalesColor = colseDg.colorPicker.SelectedColor.ToString().Substring(3, colseDg.colorPicker.SelectedColor.ToString().Length - 3);
+                    GraphScales = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
+                    GraphScalesColor = colorDialog.colorPicker.SelectedColor.ToString().Substring(3, colorDialog.colorPicker.SelectedColor.ToString().Length - 3);
                 }
                 else if (parameters.ToString().Equals("DivLine"))
                 {
-                    DivLines = new SolidColorBrush(colseDg.colorPicker.SelectedColor);
-                    DivLinesColor = colseDg.colorPicker.SelectedColor.ToString().Substring(3, colseDg.colorPicker.SelectedColor.ToString().Length - 3);
+                    DivLines = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
+                    DivLinesColor = colorDialog.colorPicker.SelectedColor.ToString().Substring(3, colorDialog.colorPicker.SelectedColor.ToString().Length - 3);
                 }
                 else if (parameters.ToString().Equals("Highlight"))
                 {
-                    Highlight = new SolidColorBrush(colseDg.colorPicker.SelectedColor);
-                    HighlightColor = colseDg.colorPicker.SelectedColor.ToString().Substring(3, colseDg.colorPicker.SelectedColor.ToString().Length - 3);
+                    Highlight = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
+                    HighlightColor = colorDialog.colorPicker.SelectedColor.ToString().Substring(3, colorDialog.colorPicker.SelectedColor.ToString().Length - 3);
                 }
                 else if (parameters.ToString().Equals("GraphHighlight"))
                 {
-                    GraphHighlight = new SolidColorBrush(colseDg.colorPicker.SelectedColor);
-                    GraphHighlightColor = colseDg.colorPicker.SelectedColor.ToString().Substring(3, colseDg.colorPicker.SelectedColor.ToString().Length - 3);
+                    GraphHighlight = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
+                    GraphHighlightColor = colorDialog.colorPicker.SelectedColor.ToString().Substring(3, colorDialog.colorPicker.SelectedColor.ToString().Length - 3);
                 }
                 else if (parameters.ToString().Equals("GraphHover"))
                 {
-                    GraphHover = new SolidColorBrush(colseDg.colorPicker.SelectedColor);
-                    GraphHoverColor = colseDg.colorPicker.SelectedColor.ToString().Substring(3, colseDg.colorPicker.SelectedColor.ToString().Length - 3);
+                    GraphHover = new SolidColorBrush(colorDialog.colorPicker.SelectedColor);
+                    GraphHoverColor = colorDialog.colorPicker.SelectedColor.ToString().Substring(3, colorDialog.colorPicker.SelectedColor.ToString().Length - 3);
                 }
 
             }
