@@ -10,7 +10,7 @@ namespace PlasmaInterconStandalone.ViewModel
     /// </summary>
     public abstract class MathHelpSolutionsViewModel<TSolution> : MathHelpSolverViewModel
     {
-        private int solution;
+        private int currentIndex;
 
         /// <summary>
         /// Starts with every box empty and no answer; names are all the solver's boxes.
@@ -30,7 +30,7 @@ namespace PlasmaInterconStandalone.ViewModel
         /// </summary>
         protected TSolution Current
         {
-            get { return Solutions[solution]; }
+            get { return Solutions[currentIndex]; }
         }
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace PlasmaInterconStandalone.ViewModel
         {
             base.ClearAll();
             Solutions.Clear();
-            solution = 0;
+            currentIndex = 0;
         }
 
         /// <summary>
@@ -50,9 +50,9 @@ namespace PlasmaInterconStandalone.ViewModel
         {
             Solutions.Clear();
             FindSolutions();
-            if (solution >= Solutions.Count)
+            if (currentIndex >= Solutions.Count)
             {
-                solution = 0;
+                currentIndex = 0;
             }
             Show();
         }
@@ -64,7 +64,7 @@ namespace PlasmaInterconStandalone.ViewModel
         {
             if (Solutions.Count > 0)
             {
-                solution = (solution + by + Solutions.Count) % Solutions.Count;
+                currentIndex = (currentIndex + by + Solutions.Count) % Solutions.Count;
             }
             Show();
         }
