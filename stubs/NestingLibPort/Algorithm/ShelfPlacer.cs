@@ -1,4 +1,4 @@
-// Stand-in for the nesting library's placer: own code (written from the callers, no published nesting library recalled) that puts part outlines on a sheet row by row.
+// Stand-in for the nesting library's placer: puts part outlines on a sheet row by row.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the nesting library's placement result: where one copy of a part goes on the sheet (own code written from the callers).
+// Stand-in for the nesting library's placement result: where one copy of a part goes on the sheet.
 namespace NestingLibPort.Data
 {
     /// <summary>
