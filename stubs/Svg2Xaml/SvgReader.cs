@@ -130,13 +130,13 @@ namespace Svg2Xaml
                     break;
                 case "polyline":
                 case "polygon":
-                    List<double> n = Numbers((string)element.Attribute("points"));
-                    if (n.Count >= 4)
+                    List<double> coordinates = Numbers((string)element.Attribute("points"));
+                    if (coordinates.Count >= 4)
                     {
-                        PathFigure figure = new PathFigure { StartPoint = new Point(n[0], n[1]), IsClosed = element.Name.LocalName == "polygon" };
-                        for (int i = 2; i + 1 < n.Count; i += 2)
+                        PathFigure figure = new PathFigure { StartPoint = new Point(coordinates[0], coordinates[1]), IsClosed = element.Name.LocalName == "polygon" };
+                        for (int i = 2; i + 1 < coordinates.Count; i += 2)
                         {
-                            figure.Segments.Add(new LineSegment(new Point(n[i], n[i + 1]), true));
+                            figure.Segments.Add(new LineSegment(new Point(coordinates[i], coordinates[i + 1]), true));
                         }
 
                         geometry = new PathGeometry(new[] { figure });
@@ -483,30 +483,30 @@ namespace Svg2Xaml
                     continue;
                 }
 
-                List<double> a = Numbers(part.Substring(open + 1));
+                List<double> arguments = Numbers(part.Substring(open + 1));
                 Matrix step = Matrix.Identity;
                 switch (part.Substring(0, open).Trim(' ', ',', '\t', '\r', '\n'))
                 {
-                    case "matrix" when a.Count >= 6:
-                        step = new Matrix(a[0], a[1], a[2], a[3], a[4], a[5]);
+                    case "matrix" when arguments.Count >= 6:
+                        step = new Matrix(arguments[0], arguments[1], arguments[2], arguments[3], arguments[4], arguments[5]);
                         break;
-                    case "translate" when a.Count >= 1:
-                        step.Translate(a[0], a.Count > 1 ? a[1] : 0);
+                    case "translate" when arguments.Count >= 1:
+                        step.Translate(arguments[0], arguments.Count > 1 ? arguments[1] : 0);
                         break;
-                    case "scale" when a.Count >= 1:
-                        step.Scale(a[0], a.Count > 1 ? a[1] : a[0]);
+                    case "scale" when arguments.Count >= 1:
+                        step.Scale(arguments[0], arguments.Count > 1 ? arguments[1] : arguments[0]);
                         break;
-                    case "rotate" when a.Count >= 3:
-                        step.RotateAt(a[0], a[1], a[2]);
+                    case "rotate" when arguments.Count >= 3:
+                        step.RotateAt(arguments[0], arguments[1], arguments[2]);
                         break;
-                    case "rotate" when a.Count >= 1:
-                        step.Rotate(a[0]);
+                    case "rotate" when arguments.Count >= 1:
+                        step.Rotate(arguments[0]);
                         break;
-                    case "skewX" when a.Count >= 1:
-                        step.Skew(a[0], 0);
+                    case "skewX" when arguments.Count >= 1:
+                        step.Skew(arguments[0], 0);
                         break;
-                    case "skewY" when a.Count >= 1:
-                        step.Skew(0, a[0]);
+                    case "skewY" when arguments.Count >= 1:
+                        step.Skew(0, arguments[0]);
                         break;
                 }
 
