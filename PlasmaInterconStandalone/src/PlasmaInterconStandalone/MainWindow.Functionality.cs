@@ -104,7 +104,7 @@ namespace PlasmaInterconStandalone
             // Check if we need to save the current work before loading.
             if (dataModified == true)
             {
-                SaveDialogWindow saveDialog = new SaveDialogWindow(ref context, 1);
+                SaveDialogWindow saveDialog = new SaveDialogWindow(ref context, SaveDialogWindow.DialogType.Load);
                 saveDialog.ShowDialog();
                 if (saveDialog.Selection.Equals("Save"))
                 {
@@ -156,7 +156,7 @@ namespace PlasmaInterconStandalone
                 // Any exception from loading or from updating the recent list ends up here, and
                 // the user is told the file did not load.
                 navigator.CloseRightView();
-                new RYOMessageBox("File Could Not Be Loaded", 0).ShowDialog();
+                new RYOMessageBox("File Could Not Be Loaded", RYOMessageBox.MessageBoxType.Generic).ShowDialog();
             }
             // Runs after a load or a failed load. Cancelling the file dialog returns from inside
             // the try block and skips this call.
@@ -241,7 +241,7 @@ namespace PlasmaInterconStandalone
             {
                 // LoadICP is public and is also reached directly from the recent-files list, so it
                 // repeats the unsaved-work prompt.
-                SaveDialogWindow saveDialog = new SaveDialogWindow(ref context, 1);
+                SaveDialogWindow saveDialog = new SaveDialogWindow(ref context, SaveDialogWindow.DialogType.Load);
                 saveDialog.ShowDialog();
                 if (saveDialog.Selection.Equals("Save"))
                 {
@@ -283,16 +283,16 @@ namespace PlasmaInterconStandalone
                     case "System.ArgumentNullException":
                     case "System.IO.PathTooLongException":
                     case "System.IO.DirectoryNotFoundException":
-                        new RYOMessageBox("File Path Is Invalid", 0).ShowDialog();
+                        new RYOMessageBox("File Path Is Invalid", RYOMessageBox.MessageBoxType.Generic).ShowDialog();
                         break;
                     case "System.IO.IOException":
-                        new RYOMessageBox("File Is In Use By Another Program", 0).ShowDialog();
+                        new RYOMessageBox("File Is In Use By Another Program", RYOMessageBox.MessageBoxType.Generic).ShowDialog();
                         break;
                     case "System.IO.FileNotFoundException":
-                        new RYOMessageBox("File Could Not Be Found", 0).ShowDialog();
+                        new RYOMessageBox("File Could Not Be Found", RYOMessageBox.MessageBoxType.Generic).ShowDialog();
                         break;
                     default:
-                        new RYOMessageBox("An Error Has Occured", 0).ShowDialog();
+                        new RYOMessageBox("An Error Has Occured", RYOMessageBox.MessageBoxType.Generic).ShowDialog();
                         break;
                 }
                 return;
@@ -471,7 +471,7 @@ namespace PlasmaInterconStandalone
             if (returnedItem.UID == -2)
             {
                 // No more undo operations are possible in stack.
-                new RYOMessageBox("No more Undo actions available", 0).ShowDialog();
+                new RYOMessageBox("No more Undo actions available", RYOMessageBox.MessageBoxType.Generic).ShowDialog();
             }
             else if (returnedItem.Menu == Menu.Main)
             {
@@ -555,7 +555,7 @@ namespace PlasmaInterconStandalone
             if (returnedItem.UID == -2)
             {
                 // No more redo operations are possible in stack.
-                new RYOMessageBox("No more Redo actions available", 0).ShowDialog();
+                new RYOMessageBox("No more Redo actions available", RYOMessageBox.MessageBoxType.Generic).ShowDialog();
             }
             else if (returnedItem.Menu == Menu.Main)
             {
@@ -844,7 +844,7 @@ namespace PlasmaInterconStandalone
             }
             catch
             {
-                new RYOMessageBox("Could not open browser", 0).ShowDialog();
+                new RYOMessageBox("Could not open browser", RYOMessageBox.MessageBoxType.Generic).ShowDialog();
             }
         }
         // —————————————————————————————————————————————————————————————————
@@ -854,7 +854,7 @@ namespace PlasmaInterconStandalone
             // overrides the check.
             if (currMenu != Menu.Main && currMenu != Menu.None && checking == false)
             {
-                new RYOMessageBox("Cannot collapse groups while modifying an event", 0).ShowDialog();
+                new RYOMessageBox("Cannot collapse groups while modifying an event", RYOMessageBox.MessageBoxType.Generic).ShowDialog();
                 return;
             }
 
@@ -898,7 +898,7 @@ namespace PlasmaInterconStandalone
             // Only an open group menu blocks expanding, because it works on the group's contents.
             if (currMenu == Menu.Group)
             {
-                new RYOMessageBox("Cannot expand groups while modifying a group", 0).ShowDialog();
+                new RYOMessageBox("Cannot expand groups while modifying a group", RYOMessageBox.MessageBoxType.Generic).ShowDialog();
                 return;
             }
 
