@@ -196,7 +196,7 @@ namespace PlasmaInterconStandalone {
                         });
                     }
 
-                    MainWindow.mainWindow.LineCanvas.lines.Add(new LineCanvas.Lline() { brush = toolDic.GetTool<Pen>(new Tuple<Brush, double>(mainWindowContext.GraphScales, strokeThickness)), start = hashXStart, end = hashXEnd });
+                    MainWindow.mainWindow.LineCanvas.lines.Add(new LineCanvas.Line() { pen = toolDic.GetTool<Pen>(new Tuple<Brush, double>(mainWindowContext.GraphScales, strokeThickness)), start = hashXStart, end = hashXEnd });
                 }
 
                 //Draw Horizontal At ever 5 and 100 mm
@@ -226,7 +226,7 @@ namespace PlasmaInterconStandalone {
                         }
                     }
 
-                    MainWindow.mainWindow.LineCanvas.lines.Add(new LineCanvas.Lline() { brush = toolDic.GetTool<Pen>(new Tuple<Brush, double>(mainWindowContext.GraphScales, strokeThickness)), start = hashYStart, end = hashYEnd });
+                    MainWindow.mainWindow.LineCanvas.lines.Add(new LineCanvas.Line() { pen = toolDic.GetTool<Pen>(new Tuple<Brush, double>(mainWindowContext.GraphScales, strokeThickness)), start = hashYStart, end = hashYEnd });
                 }
 
                 // Minor ticks are added only between scales of 30 and 7000.
@@ -310,7 +310,7 @@ namespace PlasmaInterconStandalone {
                         hashXEnd_2.X = 40.0 + 5;
                     }
 
-                    MainWindow.mainWindow.LineCanvas.lines.Add(new LineCanvas.Lline() { brush = toolDic.GetTool<Pen>(new Tuple<Brush, double>(mainWindowContext.GraphScales, strokeThickness)), start = hashXStart_2, end = hashXEnd_2 });
+                    MainWindow.mainWindow.LineCanvas.lines.Add(new LineCanvas.Line() { pen = toolDic.GetTool<Pen>(new Tuple<Brush, double>(mainWindowContext.GraphScales, strokeThickness)), start = hashXStart_2, end = hashXEnd_2 });
                 }
 
                 // Vertical left to right
@@ -323,7 +323,7 @@ namespace PlasmaInterconStandalone {
                         hashYEnd_2.Y = MainWindow.mainWindow.GraphGrid.Height - 40 - 5;
                     }
 
-                    MainWindow.mainWindow.LineCanvas.lines.Add(new LineCanvas.Lline() { brush = toolDic.GetTool<Pen>(new Tuple<Brush, double>(mainWindowContext.GraphScales, strokeThickness)), start = hashYStart_2, end = hashYEnd_2 });
+                    MainWindow.mainWindow.LineCanvas.lines.Add(new LineCanvas.Line() { pen = toolDic.GetTool<Pen>(new Tuple<Brush, double>(mainWindowContext.GraphScales, strokeThickness)), start = hashYStart_2, end = hashYEnd_2 });
                 }
 
                 // Combined with the loop's own j++, this leaves only j = 0 and j = 5 at a scale of

@@ -14,7 +14,7 @@ namespace PlasmaInterconStandalone
         /// <summary>
         /// The hash marks to draw.
         /// </summary>
-        public List<LineCanvas.Lline> lines = new List<LineCanvas.Lline>();
+        public List<LineCanvas.Line> lines = new List<LineCanvas.Line>();
 
         /// <summary>
         /// The labels to draw.
@@ -26,11 +26,11 @@ namespace PlasmaInterconStandalone
         /// </summary>
         protected override void OnRender(DrawingContext drawingContext)
         {
-            foreach (Lline line in lines)
+            foreach (Line line in lines)
             {
-                if (line.brush != null)
+                if (line.pen != null)
                 {
-                    drawingContext.DrawLine(line.brush, line.start, line.end);
+                    drawingContext.DrawLine(line.pen, line.start, line.end);
                 }
             }
 
@@ -46,12 +46,12 @@ namespace PlasmaInterconStandalone
         /// <summary>
         /// A straight scale mark.
         /// </summary>
-        public class Lline
+        public class Line
         {
             /// <summary>
             /// The pen the mark is drawn with.
             /// </summary>
-            public Pen brush;
+            public Pen pen;
 
             /// <summary>
             /// Where the mark ends.
