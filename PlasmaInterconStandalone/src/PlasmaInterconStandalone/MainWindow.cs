@@ -487,7 +487,7 @@ namespace PlasmaInterconStandalone
                             {
                                 Context.DataSet[currEvent].SubEvents[i].KerfOff = "Left";
                                 string correctCutDir;
-                                if (groupMenu.NumOfUnmodifeableEvents == 1)//only designed that needs to be inter-con cut is outside border, cut this outside border clockwise
+                                if (groupMenu.NumOfUnmodifiableEvents == 1)//only designed that needs to be inter-con cut is outside border, cut this outside border clockwise
                                 {
                                     correctCutDir = "CW";
                                 }
@@ -508,7 +508,7 @@ namespace PlasmaInterconStandalone
                             // cut CW, and every earlier one is cut CCW. With three imported
                             // shapes, counts 3 and 2 give CCW and count 1 gives CW. The counter
                             // ends lower than it started.
-                            groupMenu.NumOfUnmodifeableEvents--;
+                            groupMenu.NumOfUnmodifiableEvents--;
                         }
                     }
                 }
@@ -644,7 +644,7 @@ namespace PlasmaInterconStandalone
                             {
                                 Context.DataSet[i].KerfOff = "Left";
                                 string correctCutDir;
-                                if (groupMenu.NumOfUnmodifeableEvents == 1)//only designed that needs to be inter-con cut is outside border, cut this outside border clockwise
+                                if (groupMenu.NumOfUnmodifiableEvents == 1)//only designed that needs to be inter-con cut is outside border, cut this outside border clockwise
                                 {
                                     correctCutDir = "CW";
                                 }
@@ -663,7 +663,7 @@ namespace PlasmaInterconStandalone
                             // This is the same countdown as in the collapsed branch. Only the
                             // Unmodifiable event reached when the count is 1, within currEvent up
                             // to GroupEndEventIndex, is cut CW.
-                            groupMenu.NumOfUnmodifeableEvents--;
+                            groupMenu.NumOfUnmodifiableEvents--;
                         }
                     }
                 }

@@ -68,7 +68,7 @@ namespace PlasmaInterconStandalone.ViewModel
             List<int> members = Enumerable.Range(firstIndex, Math.Max(0, GroupEndEventIndex - firstIndex)).ToList();
             List<int> simple = members.Where(index => events[index].Type == Data.Shape.Line || events[index].Type == Data.Shape.Arc).ToList();
             List<int> closed = members.Where(index => events[index].Type == Data.Shape.Circ || events[index].Type == Data.Shape.Rect || events[index].Type == Data.Shape.Unmodifiable).ToList();
-            NumOfUnmodifeableEvents = members.Count(index => events[index].Type == Data.Shape.Unmodifiable);
+            NumOfUnmodifiableEvents = members.Count(index => events[index].Type == Data.Shape.Unmodifiable);
 
             // Without lines or arcs the group's lead values land on its GroupEnd, which holds none.
             FirstEventWithLeadInIndex = simple.Count > 0 ? simple[0] : GroupEndEventIndex;
@@ -94,7 +94,7 @@ namespace PlasmaInterconStandalone.ViewModel
             LastEventLeadOutRadiusScreen = ScreenValue.Format(leadOut != null ? leadOut.LeadOutLengthOrRadius : 0, context.DecimalAccuracy);
 
             // Imported shapes keep the DXF/SVG presets they were given on import.
-            ApplyDXFSVGPresetsScreen = context.DXFApplyOnImport && NumOfUnmodifeableEvents > 0 ? "Yes" : "No";
+            ApplyDXFSVGPresetsScreen = context.DXFApplyOnImport && NumOfUnmodifiableEvents > 0 ? "Yes" : "No";
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace PlasmaInterconStandalone.ViewModel
         /// <summary>
         /// The number of imported shapes in the group; the accept counts it down.
         /// </summary>
-        public int NumOfUnmodifeableEvents { get; set; }
+        public int NumOfUnmodifiableEvents { get; set; }
 
         /// <summary>
         /// The index of the first line or arc, which gets the group's lead-in.
