@@ -169,25 +169,25 @@ public partial class MainWindow : Window
                 {
                     // The on-screen distance is divided by the zoom so the drawing follows the
                     // cursor; at scaleFactor 2 a 10 pixel drag shifts the view by 5 graph units.
-                    scaleUpDown -= deltaY / scaleFactor;
+                    panUpDown -= deltaY / scaleFactor;
                 }
                 else
                 {
-                    scaleUpDown += deltaY / scaleFactor;
+                    panUpDown += deltaY / scaleFactor;
                 }
 
                 //panning left and right.
                 if (context.InvertXAxis.Equals("Yes"))
                 {
-                    scaleLeftRight -= deltaX / scaleFactor;
+                    panLeftRight -= deltaX / scaleFactor;
                 }
                 else
                 {
-                    scaleLeftRight += deltaX / scaleFactor;
+                    panLeftRight += deltaX / scaleFactor;
                 }
                 // The values are passed by ref, so the grapher can change them, for instance by
                 // clamping, and the next event uses the changed values.
-                grapher.UpdateGraph(ref scaleFactor, ref scaleLeftRight, ref scaleUpDown);
+                grapher.UpdateGraph(ref scaleFactor, ref panLeftRight, ref panUpDown);
                 e.Handled = true;
 
             }
@@ -236,7 +236,7 @@ public partial class MainWindow : Window
                 // divisions above never divide by zero.
                 scaleFactor = Math.Max(0.1, scaleFactor - (0.1 * scaleFactor));
             }
-            grapher.UpdateGraph(ref scaleFactor, ref scaleLeftRight, ref scaleUpDown);
+            grapher.UpdateGraph(ref scaleFactor, ref panLeftRight, ref panUpDown);
             grapher.PersistHighlight();
         }
     }
@@ -245,7 +245,7 @@ public partial class MainWindow : Window
     {
         // Zoom all writes the new scale and offsets back through the out parameters, so the state
         // used for later panning and zooming matches the fitted view.
-        grapher.ZoomAll(out scaleFactor, out scaleLeftRight, out scaleUpDown);
+        grapher.ZoomAll(out scaleFactor, out panLeftRight, out panUpDown);
         grapher.PersistHighlight();
         e.Handled = true;
     }

@@ -316,7 +316,7 @@ namespace PlasmaInterconStandalone
             Context.DataSet[0].FileName = context.FileName = source.Name.Split('\\')[source.Name.Split('\\').Length - 1];
             currEvent = currEvent - 1;
             DisplayCommands();
-            grapher.ZoomAll(out scaleFactor, out scaleLeftRight, out scaleUpDown);
+            grapher.ZoomAll(out scaleFactor, out panLeftRight, out panUpDown);
         }
         // —————————————————————————————————————————————————————————————————
         private void InstructionNumberRecount()
@@ -690,10 +690,10 @@ namespace PlasmaInterconStandalone
                 // events than the set holds.
                 Context.DataSet[i] = shiftedEvents[i];
             }
-            grapher.UpdateGraph(ref scaleFactor, ref scaleLeftRight, ref scaleUpDown, Context.DataSet.ToList<Data>());
+            grapher.UpdateGraph(ref scaleFactor, ref panLeftRight, ref panUpDown, Context.DataSet.ToList<Data>());
             // The view is zoomed to the shifted extents, and the highlight is reapplied last,
             // after the redraw.
-            grapher.ZoomAll(out scaleFactor, out scaleLeftRight, out scaleUpDown);
+            grapher.ZoomAll(out scaleFactor, out panLeftRight, out panUpDown);
             grapher.PersistHighlight();
         }
         // —————————————————————————————————————————————————————————————————

@@ -617,7 +617,7 @@ namespace PlasmaInterconStandalone
                     SelectEvent(currEvent, true);
                     GroupMenu();
                     // Only the DXF import zooms to fit afterwards.
-                    grapher.ZoomAll(out scaleFactor, out scaleLeftRight, out scaleUpDown);
+                    grapher.ZoomAll(out scaleFactor, out panLeftRight, out panUpDown);
                     messageBox.Close();
                 }
                 else

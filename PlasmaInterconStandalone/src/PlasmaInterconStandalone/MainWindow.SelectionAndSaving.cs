@@ -289,7 +289,7 @@ public partial class MainWindow : Window
                     }
                 
                     InstructionNumberRecount();
-                    grapher.UpdateGraph(ref scaleFactor, ref scaleLeftRight, ref scaleUpDown, Context.DataSet.ToList());
+                    grapher.UpdateGraph(ref scaleFactor, ref panLeftRight, ref panUpDown, Context.DataSet.ToList());
                 }
                 else
                 {
@@ -353,7 +353,7 @@ public partial class MainWindow : Window
         GraphGrid.Children.Clear();
         // A new Grapher is built on every redraw from a copy of the current data set.
         grapher = new Grapher(ref context, Context.DataSet.ToList());
-        grapher.UpdateGraph(ref scaleFactor, ref scaleLeftRight, ref scaleUpDown);
+        grapher.UpdateGraph(ref scaleFactor, ref panLeftRight, ref panUpDown);
     }
 
     #endregion

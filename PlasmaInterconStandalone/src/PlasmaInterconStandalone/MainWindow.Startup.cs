@@ -32,7 +32,7 @@ namespace PlasmaInterconStandalone
         private readonly Stack<Stack<Data>> clipboard = new Stack<Stack<Data>>();
         public bool mathHelpGraphicsOn = true;
         private readonly Data Placeholder = new Data();
-        public double scaleFactor = 1, scaleLeftRight = 50.0, scaleUpDown = 50.0;
+        public double scaleFactor = 1, panLeftRight = 50.0, panUpDown = 50.0;
         private readonly PlasmaInterconStandalone.View.EventList.PlasmaEventList PlasmaEventList = new PlasmaInterconStandalone.View.EventList.PlasmaEventList();
         public Menu subMenu = Menu.Main;
 
@@ -194,14 +194,14 @@ namespace PlasmaInterconStandalone
                         DisplayGraph();
                         // The zoom is computed after the graph is drawn and writes the scale and
                         // pan values straight into the window fields.
-                        grapher.ZoomAll(out scaleFactor, out scaleLeftRight, out scaleUpDown);
+                        grapher.ZoomAll(out scaleFactor, out panLeftRight, out panUpDown);
                     }
                     else if (File.Exists(ICPpath))
                     {
                         LoadICP(ICPpath);
                         startup.LastFile = ICPpath;
                         DisplayGraph();
-                        grapher.ZoomAll(out scaleFactor, out scaleLeftRight, out scaleUpDown);
+                        grapher.ZoomAll(out scaleFactor, out panLeftRight, out panUpDown);
                     }
                     else
                     {

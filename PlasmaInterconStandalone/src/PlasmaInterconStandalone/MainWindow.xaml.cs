@@ -262,7 +262,7 @@ namespace PlasmaInterconStandalone
                     // Each press shrinks the scale by 10% of itself, with a floor of 0.1: 1.0 ->
                     // 0.9 -> 0.81. A minus then a plus does not restore it: 1.0 -> 0.9 -> 0.99.
                     scaleFactor = Math.Max(0.1, scaleFactor - 0.1 * scaleFactor);
-                    grapher.UpdateGraph(ref scaleFactor, ref scaleLeftRight, ref scaleUpDown, null);
+                    grapher.UpdateGraph(ref scaleFactor, ref panLeftRight, ref panUpDown, null);
                     grapher.PersistHighlight();
                     e.Handled = true;
                 }
@@ -273,7 +273,7 @@ namespace PlasmaInterconStandalone
                 {
                     // There is no upper limit: 1.0 -> 1.1 -> 1.21.
                     scaleFactor += 0.1 * scaleFactor;
-                    grapher.UpdateGraph(ref scaleFactor, ref scaleLeftRight, ref scaleUpDown, null);
+                    grapher.UpdateGraph(ref scaleFactor, ref panLeftRight, ref panUpDown, null);
                     grapher.PersistHighlight();
                     e.Handled = true;
                 }

@@ -289,7 +289,7 @@ namespace PlasmaInterconStandalone
             Renumber(dataSet);
             window.GraphGrid.Children.Clear();
             window.grapher = new Grapher(ref window.context, dataSet.ToList());
-            window.grapher.UpdateGraph(ref window.scaleFactor, ref window.scaleLeftRight, ref window.scaleUpDown);
+            window.grapher.UpdateGraph(ref window.scaleFactor, ref window.panLeftRight, ref window.panUpDown);
             if (placeholder != null)
             {
                 int placeholderIndex = Math.Max(0, Math.Min(dataSet.Count - afterPlaceholder, dataSet.Count - 1));
